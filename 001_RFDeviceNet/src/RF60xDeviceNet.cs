@@ -1,0 +1,146 @@
+using System;
+using RFDevice;
+
+namespace RFDeviceNet {
+
+public unsafe partial class RF60xDeviceNet : RFSerialDeviceNet
+{
+    /// <summary>
+    /// Same native object as the base pointers, typed for the methods that only exist at this
+    /// level.
+    /// </summary>
+    protected RF60xDevice* _rf60xDevice;
+
+    public static RF60xDeviceNet CreateRF60xDevice() {
+        RF60xDevice*  device1 = (RF60xDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RF60xDevice));
+        *device1 = new RF60xDevice();
+        return new RF60xDeviceNet((RF60xDevice*)device1);
+    }
+    /// <summary>
+    /// Hides the base OpenPort but calls the same native routine; the ANSI copy is not freed here
+    /// either.
+    /// </summary>
+    public int OpenPort(System.String port_Name, uint speed) {
+        sbyte* port_Name2 = (sbyte*) System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(port_Name);
+        return ((RFSerialDevice*)_rf60xDevice)->OpenPort(port_Name2, speed);
+    }
+    public void BindNetworkAddress(byte address) {
+        _rf60xDevice->BindNetworkAddress(address);
+    }
+    /// <summary>
+    /// Five timeouts are read in a single native call; each one is copied back through an int
+    /// reinterpretation, and all are written even when ret signals a failure.
+    /// </summary>
+    public int GetTimeouts(ref uint readIntervalTimeout, ref uint readTotalTimeoutMultiplier, ref uint readTotalTimeoutConstant, ref uint writeTotalTimeoutMultiplier, ref uint writeTotalTimeoutConstant) {
+        uint* readIntervalTimeout2 = stackalloc uint[1];
+        uint* readTotalTimeoutMultiplier2 = stackalloc uint[1];
+        uint* readTotalTimeoutConstant2 = stackalloc uint[1];
+        uint* writeTotalTimeoutMultiplier2 = stackalloc uint[1];
+        uint* writeTotalTimeoutConstant2 = stackalloc uint[1];
+        int ret = _rf60xDevice->GetTimeouts(readIntervalTimeout2, readTotalTimeoutMultiplier2, readTotalTimeoutConstant2, writeTotalTimeoutMultiplier2, writeTotalTimeoutConstant2);
+        // Read as int and cast to uint, so the bit pattern is kept unchanged.
+        readIntervalTimeout = (uint)(*((int*)readIntervalTimeout2));
+        readTotalTimeoutMultiplier = (uint)(*((int*)readTotalTimeoutMultiplier2));
+        readTotalTimeoutConstant = (uint)(*((int*)readTotalTimeoutConstant2));
+        writeTotalTimeoutMultiplier = (uint)(*((int*)writeTotalTimeoutMultiplier2));
+        writeTotalTimeoutConstant = (uint)(*((int*)writeTotalTimeoutConstant2));
+        return ret;
+    }
+    public int SetTimeouts(uint readIntervalTimeout, uint readTotalTimeoutMultiplier, uint readTotalTimeoutConstant, uint writeTotalTimeoutMultiplier, uint writeTotalTimeoutConstant) {
+        return _rf60xDevice->SetTimeouts(readIntervalTimeout, readTotalTimeoutMultiplier, readTotalTimeoutConstant, writeTotalTimeoutMultiplier, writeTotalTimeoutConstant);
+    }
+    public int HelloCmd() {
+        return _rf60xDevice->HelloCmd();
+    }
+    public int SetLogicOutModeToResZeroing() {
+        return _rf60xDevice->SetLogicOutModeToResZeroing();
+    }
+    public int GetSingleMeasure(ref ushort lpwValue) {
+        ushort* lpwValue2 = stackalloc ushort[1];
+        // The second argument is always 0 here.
+        int ret = _rf60xDevice->GetSingleMeasure(lpwValue2, 0);
+        lpwValue = *lpwValue2;
+        return ret;
+    }
+    /// <summary>
+    /// The bool is marshalled as one byte and sent to native code as 1 or 0.
+    /// </summary>
+    public int EnableSensor([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool enable) {
+        return _rf60xDevice->EnableSensor(enable ? 1 : 0);
+    }
+    public int EnableAnalogOut([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool enable) {
+        return _rf60xDevice->EnableAnalogOut(enable ? 1 : 0);
+    }
+    public int SetSampleAveraging(byte value) {
+        return _rf60xDevice->SetSampleAveraging(value);
+    }
+    public int SetAverageModeByQuantity() {
+        return _rf60xDevice->SetAverageModeByQuantity();
+    }
+    public int SetAverageModeByTime() {
+        return _rf60xDevice->SetAverageModeByTime();
+    }
+    public int SetCANModeByRequest() {
+        return _rf60xDevice->SetCANModeByRequest();
+    }
+    public int SetCANModeByClk() {
+        return _rf60xDevice->SetCANModeByClk();
+    }
+    public int SetLogicOutModeToRangeOverflow() {
+        return _rf60xDevice->SetLogicOutModeToRangeOverflow();
+    }
+    public int SetLogicOutModeToMutualSynchronization() {
+        return _rf60xDevice->SetLogicOutModeToMutualSynchronization();
+    }
+    public int SetLogicOutModeToLaserPower() {
+        return _rf60xDevice->SetLogicOutModeToLaserPower();
+    }
+    public int SetAnalogOutModeToFrameMode() {
+        return _rf60xDevice->SetAnalogOutModeToFrameMode();
+    }
+
+    /// <summary>
+    /// Hands the pointer to the base constructor, so every level of the hierarchy refers to one
+    /// allocation.
+    /// </summary>
+    protected RF60xDeviceNet(RF60xDevice* device) : base((RFSerialDevice*)device) {
+        bool handleAllocated = false;
+        try {
+            _rf60xDevice = device;;
+            handleAllocated = true;
+        } finally {
+            if(!handleAllocated) base.Dispose(true);
+        }
+    }
+
+    /// <summary>
+    /// The parameterless chain also runs the base parameterless constructors, and each of them
+    /// allocates its own native object, so every level ends up holding a different instance.
+    /// </summary>
+    protected RF60xDeviceNet() : base() {
+        bool handleAllocated = false;
+        try {
+            RF60xDevice* device = (RF60xDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RF60xDevice));
+            *device = new RF60xDevice();
+            _rf60xDevice = device;;
+            handleAllocated = true;
+        } finally {
+            if(!handleAllocated) base.Dispose(true);
+        }
+    }
+
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
+        // Releases this level first, then the base levels in turn, down to RFDeviceObjectNet.
+        if(disposing) {
+            try {
+                ReleaseRF60xDevice();
+            } finally {    
+                base.Dispose(true);
+            }
+        }
+        else base.Dispose(false);
+    }
+}
+
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+#nullable enable
+namespace RFDeviceNet
+{
+  public partial class RF60xDeviceNet : RFSerialDeviceNet
+  {
+    protected unsafe RFDevice.RF60xDevice* _rf60xDevice;
+
+    protected unsafe RF60xDeviceNet(RFDevice.RF60xDevice* device) : base((RFDevice.RFSerialDevice*) device)
+    {
+      this._rf60xDevice = device;
+    }
+
+    /// <summary>
+    /// Hides the base OpenPort; it makes the same native call and the ANSI string is not freed
+    /// either.
+    /// </summary>
+    public new unsafe int OpenPort(string port_Name, uint speed)
+    {
+      IntPtr num = Marshal.StringToHGlobalAnsi(port_Name);
+      sbyte* pointer = (sbyte*) num.ToPointer();
+      return Module1.ace((RFDevice.RFSerialDevice*) this._rf60xDevice, pointer, speed);
+    }
+
+    public unsafe void BindNetworkAddress(byte address) => Module1.acd(this._rf60xDevice, address);
+
+    public unsafe int GetTimeouts(
+      ref uint readIntervalTimeout,
+      ref uint readTotalTimeoutMultiplier,
+      ref uint readTotalTimeoutConstant,
+      ref uint writeTotalTimeoutMultiplier,
+      ref uint writeTotalTimeoutConstant)
+    {
+      // Five 4-byte cells receive the timeout values from native code and are read back after the
+      // call.
+      void* pointer1 = Module1.@new(4U);
+      void* pointer2 = Module1.@new(4U);
+      void* pointer3 = Module1.@new(4U);
+      void* pointer4 = Module1.@new(4U);
+      void* pointer5 = Module1.@new(4U);
+      int timeouts = Module1.acc(this._rf60xDevice, (uint*) pointer1, (uint*) pointer2, (uint*) pointer3, (uint*) pointer4, (uint*) pointer5);
+      readIntervalTimeout = *(uint*) pointer1;
+      readTotalTimeoutMultiplier = *(uint*) pointer2;
+      readTotalTimeoutConstant = *(uint*) pointer3;
+      writeTotalTimeoutMultiplier = *(uint*) pointer4;
+      writeTotalTimeoutConstant = *(uint*) pointer5;
+      return timeouts;
+    }
+
+    public unsafe int SetTimeouts(
+      uint readIntervalTimeout,
+      uint readTotalTimeoutMultiplier,
+      uint readTotalTimeoutConstant,
+      uint writeTotalTimeoutMultiplier,
+      uint writeTotalTimeoutConstant)
+    {
+      return Module1.acb(this._rf60xDevice, readIntervalTimeout, readTotalTimeoutMultiplier, readTotalTimeoutConstant, writeTotalTimeoutMultiplier, writeTotalTimeoutConstant);
+    }
+
+    public unsafe int HelloCmd() => Module1.aca(this._rf60xDevice);
+
+    public unsafe int SetLogicOutModeToResZeroing() => Module1.abo(this._rf60xDevice);
+
+    public unsafe int GetSingleMeasure(ref ushort lpwValue)
+    {
+      void* pointer = Module1.@new(2U);
+      // The trailing byte argument is always 0 here.
+      int singleMeasure = Module1.aby(this._rf60xDevice, (ushort*) pointer, (byte) 0);
+      lpwValue = *(ushort*) pointer;
+      return singleMeasure;
+    }
+
+    public unsafe int EnableSensor([MarshalAs(UnmanagedType.U1)] bool enable) => Module1.abx(this._rf60xDevice, enable ? (byte) 1 : (byte) 0);
+
+    public unsafe int EnableAnalogOut([MarshalAs(UnmanagedType.U1)] bool enable) => Module1.abw(this._rf60xDevice, enable ? (byte) 1 : (byte) 0);
+
+    public unsafe int SetSampleAveraging(byte value) => Module1.abv(this._rf60xDevice, value);
+
+    public unsafe int SetAverageModeByQuantity() => Module1.abu(this._rf60xDevice);
+
+    public unsafe int SetAverageModeByTime() => Module1.abt(this._rf60xDevice);
+
+    public unsafe int SetCANModeByRequest() => Module1.abs(this._rf60xDevice);
+
+    public unsafe int SetCANModeByClk() => Module1.abr(this._rf60xDevice);
+
+    public unsafe int SetLogicOutModeToRangeOverflow() => Module1.abq(this._rf60xDevice);
+
+    public unsafe int SetLogicOutModeToMutualSynchronization() => Module1.abp(this._rf60xDevice);
+
+    public unsafe int SetLogicOutModeToLaserPower() => Module1.abn(this._rf60xDevice);
+
+    public unsafe int SetAnalogOutModeToFrameMode() => Module1.abm(this._rf60xDevice);
+
+    /// <summary>
+    /// Releases the RF60x native part first, then runs the base chain even if that release throws.
+    /// </summary>
+    [HandleProcessCorruptedStateExceptions]
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+      if (disposing)
+      {
+        try
+        {
+          this.amq();
+        }
+        finally
+        {
+          base.Dispose(true);
+        }
+      }
+      else
+        base.Dispose(false);
+    }
+  }
+}

@@ -1,0 +1,179 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+#nullable enable
+namespace RFDeviceNet
+{
+  public partial class RFSerialDeviceNet : RFDeviceObjectNet
+  {
+    protected unsafe RFDevice.RFSerialDevice* _rfSerialDevice;
+
+    protected unsafe RFSerialDeviceNet(RFDevice.RFSerialDevice* device) : base((RFDevice.RFDeviceObject*) device)
+    {
+      this._rfSerialDevice = device;
+    }
+
+    public unsafe int OpenPort(string port_name, uint speed)
+    {
+      // The ANSI copy is handed to native code as a char*, and this method never frees it.
+      IntPtr num = Marshal.StringToHGlobalAnsi(port_name);
+      sbyte* pointer = (sbyte*) num.ToPointer();
+      return Module1.ace(this._rfSerialDevice, pointer, speed);
+    }
+
+    public unsafe int ClosePort() => Module1.amm(this._rfSerialDevice);
+
+    /// <summary>
+    /// The native call writes its result into a 4-byte heap cell, and value is left unchanged when
+    /// that allocation returns null.
+    /// </summary>
+    public unsafe int ReadParameter(byte address, ushort parameter, ref uint value)
+    {
+      void* pointer = Module1.@new(4U);
+      int num = Module1.aml(this._rfSerialDevice, address, parameter, (uint*) pointer);
+      if (pointer != null)
+        value = *(uint*) pointer;
+      return num;
+    }
+
+    public unsafe int WriteParameter(byte address, ushort parameter, uint value) => Module1.amk(this._rfSerialDevice, address, parameter, value);
+
+    public unsafe int ReadCustomParameter(
+      byte address,
+      byte parameterAddress,
+      byte parameterSize,
+      ref byte[] value)
+    {
+      // value may arrive with any length; it is replaced to match parameterSize before the copy.
+      byte* pointer = (byte*) Module1.@new((uint) parameterSize);
+      int parameter = Module1.amj(this._rfSerialDevice, address, parameterAddress, parameterSize, (void*) pointer);
+      if (value.Length != (int) parameterSize)
+        value = new byte[(int) parameterSize];
+      for (int index = 0; index < (int) parameterSize; ++index)
+        value[index] = pointer[index];
+      return parameter;
+    }
+
+    public unsafe int WriteCustomParameter(
+      byte address,
+      byte parameterAddress,
+      byte parameterSize,
+      ref byte[] value)
+    {
+      // Only min(parameterSize, value.Length) bytes are copied in, and afterwards value is
+      // refilled from the buffer, so it returns what the native side left there.
+      byte* pointer = (byte*) Module1.@new((uint) parameterSize);
+      for (int index = 0; index < (int) parameterSize && index < value.Length; ++index)
+        pointer[index] = value[index];
+      int parameter = Module1.ami(this._rfSerialDevice, address, parameterAddress, parameterSize, (void*) pointer);
+      if (value.Length != (int) parameterSize)
+        value = new byte[(int) parameterSize];
+      for (int index = 0; index < (int) parameterSize; ++index)
+        value[index] = pointer[index];
+      return parameter;
+    }
+
+    public unsafe int FlushToFlash(byte address) => Module1.amh(this._rfSerialDevice, address);
+
+    public unsafe int RestoreFromFlash(byte address) => Module1.amg(this._rfSerialDevice, address);
+
+    public unsafe int LockResult(byte address) => Module1.amf(this._rfSerialDevice, address);
+
+    /// <summary>
+    /// nBufLengt is ignored and forced to 2, and only the first byte of the 2-byte result reaches
+    /// value.
+    /// </summary>
+    public unsafe int GetMeasure(byte address, ref byte value, int nBufLengt)
+    {
+      byte* pointer = (byte*) Module1.@new(2U);
+      nBufLengt = 2;
+      int measure = Module1.ame(this._rfSerialDevice, address, pointer, nBufLengt);
+      value = *pointer;
+      return measure;
+    }
+
+    public unsafe int StartStream(byte address) => Module1.amd(this._rfSerialDevice, address);
+
+    public unsafe int StopStream(byte address) => Module1.amc(this._rfSerialDevice, address);
+
+    public unsafe int GetStreamMeasure(ref ushort value)
+    {
+      void* pointer = Module1.@new(2U);
+      int streamMeasure = Module1.amb(this._rfSerialDevice, (ushort*) pointer);
+      value = *(ushort*) pointer;
+      return streamMeasure;
+    }
+
+    public unsafe int CustomCmd(
+      byte[] inData,
+      uint inSize,
+      ref byte[] outData,
+      ref uint outSize)
+    {
+      sbyte* pointer1 = (sbyte*) Module1.@new((uint) inData.Length);
+      for (int index = 0; index < inData.Length; ++index)
+        pointer1[index] = (sbyte) inData[index];
+      // A zero outSize still gets a 1-byte buffer; the reported length is then capped to the
+      // capacity so the copy stays in bounds.
+      uint outCapacity = outSize > 0U ? outSize : 1U;
+      sbyte* pointer2 = (sbyte*) Module1.@new(outCapacity);
+      void* pointer3 = Module1.@new(4U);
+      *(uint*) pointer3 = outCapacity;
+      int num = Module1.alz(this._rfSerialDevice, pointer1, inSize, pointer2, (uint*) pointer3);
+      outSize = *(uint*) pointer3;
+      if (outSize > outCapacity)
+        outSize = outCapacity;
+      outData = new byte[(int) outSize];
+      if (pointer2 != null)
+      {
+        for (int index = 0; index < (int) outSize; ++index)
+          outData[index] = (byte) pointer2[index];
+      }
+      return num;
+    }
+
+    public unsafe IntPtr GetPortHandle()
+    {
+      int portHandle = Module1.ama(this._rfSerialDevice);
+      return new IntPtr(portHandle);
+    }
+
+    /// <summary>
+    /// dataLength goes to native code on its own terms and is not checked against data.Length.
+    /// </summary>
+    public static unsafe int ValidateData(byte[] data, int dataLength)
+    {
+      byte* pointer = (byte*) Module1.@new((uint) data.Length);
+      int index = 0;
+      foreach (byte num in data)
+      {
+        pointer[index] = num;
+        ++index;
+      }
+      return Module1.aly(pointer, dataLength);
+    }
+
+    /// <summary>
+    /// The native release runs inside try so base disposal still happens if it throws, including
+    /// corrupted-state exceptions.
+    /// </summary>
+    [HandleProcessCorruptedStateExceptions]
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+      if (disposing)
+      {
+        try
+        {
+          this.amp();
+        }
+        finally
+        {
+          base.Dispose(true);
+        }
+      }
+      else
+        base.Dispose(false);
+    }
+  }
+}
