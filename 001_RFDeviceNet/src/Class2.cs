@@ -1,5 +1,5 @@
 using System;
-using RFDevice;
+using static RFDevice;
 
 namespace RFDeviceNet {
 

@@ -1,5 +1,5 @@
 using System;
-using RFDevice;
+using static RFDevice;
 
 namespace RFDeviceNet {
 
@@ -154,6 +154,11 @@ public unsafe partial class RF603DeviceNet : RF605DeviceNet
         } finally {
             if(!handleAllocated) base.Dispose(true);
         }
+    }
+
+    // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.
+    private void ReleaseRF603Device() {
+        _rf603Device = null;
     }
 
     /// <summary>

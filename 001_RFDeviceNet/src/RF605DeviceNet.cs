@@ -1,4 +1,4 @@
-using RFDevice;
+using static RFDevice;
 
 namespace RFDeviceNet {
 public unsafe partial class RF605DeviceNet : RF60xDeviceNet
@@ -40,6 +40,11 @@ public unsafe partial class RF605DeviceNet : RF60xDeviceNet
         } finally {
             if(!handleAllocated) base.Dispose(true);
         }
+    }
+
+    // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.
+    private void ReleaseRF605Device() {
+        _rf605Device = null;
     }
 
     /// <summary>

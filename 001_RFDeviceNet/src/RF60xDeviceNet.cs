@@ -1,5 +1,5 @@
 using System;
-using RFDevice;
+using static RFDevice;
 
 namespace RFDeviceNet {
 
@@ -127,6 +127,11 @@ public unsafe partial class RF60xDeviceNet : RFSerialDeviceNet
         } finally {
             if(!handleAllocated) base.Dispose(true);
         }
+    }
+
+    // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.
+    private void ReleaseRF60xDevice() {
+        _rf60xDevice = null;
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

@@ -162,13 +162,14 @@ namespace RFDeviceNet
             return status;
         }
         /// <summary>
-        /// The contents of resultBuffer are never passed on. The native converter always gets a
-        /// freshly allocated, all-zero 2050-float buffer, so the output does not depend on the
-        /// argument.
+        /// Up to 2050 values of resultBuffer are copied into the buffer handed to the native
+        /// converter; shorter input leaves the rest zero.
         /// </summary>
         unsafe public UInt16 ConvertResultToPoints (Single [] resultBuffer, ref UInt32 [] pointsBuffer, ref ushort count) 
         {
             float[] buffer = new float[2050];
+            for (int i=0; i < resultBuffer.Length && i < buffer.Length; i++)
+                buffer[i] = resultBuffer[i];
             // The output buffer is 2048 elements, two fewer than the input buffer. The native call
             // must not write past 2048 values.
             UInt32[] mmBuffer1 = new UInt32[2048];
@@ -657,6 +658,12 @@ namespace RFDeviceNet
 
             tmpPointer = RFDevice.RF620Device.createRF620Device(); 
             this._rf620Device = tmpPointer;
+        }
+
+        // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.
+        unsafe private void DestroyDevice()
+        {
+            _rf620Device = null;
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using RFDevice;
+using static RFDevice;
 
 namespace RFDeviceNet {
 public unsafe partial class RFEthernetDeviceNet : RFDeviceObjectNet
@@ -43,6 +43,11 @@ public unsafe partial class RFEthernetDeviceNet : RFDeviceObjectNet
         } finally {
             if(!handleAllocated) base.Dispose(true);
         }
+    }
+
+    // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.
+    private void ReleaseEthernetDevice() {
+        _rfEthernetDevice = null;
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

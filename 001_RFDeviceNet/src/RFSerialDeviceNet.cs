@@ -1,5 +1,5 @@
 using System;
-using RFDevice;
+using static RFDevice;
 
 namespace RFDeviceNet {
 
@@ -176,6 +176,11 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
         } finally {
             if(!handleAllocated) base.Dispose(true);
         }
+    }
+
+    // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.
+    private void ReleaseSerialDevice() {
+        _rfSerialDevice = null;
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

@@ -235,7 +235,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void MarshalString(string source, bs* os)
 	{
-		nint intPtr = Marshal.StringToHGlobalAnsi(source);
+		IntPtr intPtr = Marshal.StringToHGlobalAnsi(source);
 		sbyte* chars = (sbyte*)intPtr.ToPointer();
 		AssignNarrowString(os, chars);
 		System.IntPtr buffer = new System.IntPtr((void*)chars);
@@ -244,7 +244,7 @@ internal partial class Module1
 
 	internal static unsafe void MarshalString(string source, cd* os)
 	{
-		nint intPtr = Marshal.StringToHGlobalUni(source);
+		IntPtr intPtr = Marshal.StringToHGlobalUni(source);
 		char* chars = (char*)intPtr.ToPointer();
 		AssignWideString(os, chars);
 		System.IntPtr buffer = new System.IntPtr((void*)chars);

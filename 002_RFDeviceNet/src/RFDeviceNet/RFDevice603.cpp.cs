@@ -159,6 +159,12 @@ namespace RFDeviceNet
             }
         }
 
+        // Drops this level's view; the base deletes the shared native object once.
+        private unsafe void DestroyDevice()
+        {
+            _rf603Device = null;
+        }
+
         /// <summary>
         /// The attribute lets the finally block run even when native cleanup raises a
         /// corrupted-state exception.

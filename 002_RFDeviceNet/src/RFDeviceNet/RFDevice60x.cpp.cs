@@ -176,6 +176,12 @@ namespace RFDeviceNet
             }
         }
 
+        // Drops this level's view; the base deletes the shared native object once.
+        private unsafe void DestroyDevice()
+        {
+            _rf60xDevice = null;
+        }
+
         /// <summary>
         /// On .NET 4, corrupted-state exceptions such as access violations raised in native code
         /// skip managed handlers by default. This attribute lets the finally block below still run

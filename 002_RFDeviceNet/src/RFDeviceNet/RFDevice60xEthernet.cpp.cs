@@ -53,6 +53,12 @@ namespace RFDeviceNet
             }
         }
 
+        // Drops this level's view; the base deletes the shared native object once.
+        private unsafe void DestroyDevice()
+        {
+            _rfEthernetDevice = null;
+        }
+
         /// <summary>
         /// The attribute lets the finally block run even when native cleanup raises a
         /// corrupted-state exception.

@@ -309,6 +309,9 @@ namespace RFDeviceNet
 			}
 		}
 
+		// Drops this level's view; the base deletes the shared native object once.
+		private unsafe void DestroyLegacyDevice() => this._rf625Device_Legacy = null;
+
 		/// <summary>
 		/// Marked HandleProcessCorruptedStateExceptions so that faults from native teardown can be
 		/// caught during disposal.
@@ -569,6 +572,9 @@ namespace RFDeviceNet
 			}
 		}
 
+		// Drops this level's view; the base deletes the shared native object once.
+		private unsafe void DestroyRF625Device() => this._rf625Device = null;
+
 		/// <summary>
 		/// Destroys the RF625 device, then hands off to the legacy Dispose, which calls
 		/// DestroyLegacyDevice on the same pointer.
@@ -759,6 +765,9 @@ namespace RFDeviceNet
 			}
 		}
 
+		// Drops this level's view; the base deletes the shared native object once.
+		private unsafe void DestroyRF65xDevice() => this._rf65xDevice = null;
+
 		/// <summary>
 		/// Destroys the RF65x device, then always disposes the serial base. The finalizer path
 		/// leaves the work to the base.
@@ -817,9 +826,9 @@ namespace RFDeviceNet
 		public unsafe int SetResTypeBoundaryQuantity(uint value) => Module1.RF656_SetResTypeBoundaryQuantity(this._rf656Device, value);
 
 		/// <summary>
-		/// Forwards to the native RF656_SetResTypeBoundaryQuantity.
+		/// Forwards to the native RF656_SetControlBoundaryNumber.
 		/// </summary>
-		public unsafe int SetControlBoundaryNumber(uint value) => Module1.RF656_SetResTypeBoundaryQuantity(this._rf656Device, value);
+		public unsafe int SetControlBoundaryNumber(uint value) => Module1.RF656_SetControlBoundaryNumber(this._rf656Device, value);
 
 		public unsafe int SetLowLimit(uint value) => Module1.RF656_SetLowLimit(this._rf656Device, value);
 
@@ -884,6 +893,9 @@ namespace RFDeviceNet
 				throw;
 			}
 		}
+
+		// Drops this level's view; the base deletes the shared native object once.
+		private unsafe void DestroyRF656Device() => this._rf656Device = null;
 
 		/// <summary>
 		/// Destroys the RF656 device and then runs RF65xDeviceNet.Dispose, which in turn calls

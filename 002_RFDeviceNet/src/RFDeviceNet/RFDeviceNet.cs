@@ -77,6 +77,18 @@ namespace RFDeviceNet
             }
         }
 
+        /// <summary>
+        /// Deletes the shared native object once, through its deleting destructor, and forgets it.
+        /// </summary>
+        private unsafe void ast()
+        {
+            if (_rfDeviceObject != null)
+            {
+                Module1.DeleteRFDeviceObject(_rfDeviceObject, 1);
+                _rfDeviceObject = null;
+            }
+        }
+
         public void Dispose()
         {
             Dispose(true);
@@ -292,6 +304,14 @@ namespace RFDeviceNet
         }
 
         /// <summary>
+        /// Drops this level's view; the base deletes the shared native object.
+        /// </summary>
+        private unsafe void asu()
+        {
+            _rfSerialDevice = null;
+        }
+
+        /// <summary>
         /// This attribute lets native access violations thrown during teardown be caught, so the
         /// finally block below still reaches base disposal.
         /// </summary>
@@ -346,6 +366,31 @@ namespace RFDeviceNet
             IP = new byte[4];
             MAC = new byte[6];
             Info = new byte[256];
+        }
+
+        /// <summary>
+        /// Copies a native block. A null block leaves the arrays zeroed and both pointers null.
+        /// </summary>
+        public unsafe _UDP_DEVINFOBLOCK_PC_Net(RFDevice._UDP_DEVINFOBLOCK_PC* pDevBlock) : this()
+        {
+            if (pDevBlock != null)
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    IP[i] = pDevBlock->IP[i];
+                }
+                for (int i = 0; i < 6; i++)
+                {
+                    MAC[i] = pDevBlock->MAC[i];
+                }
+                for (int i = 0; i < 256; i++)
+                {
+                    Info[i] = pDevBlock->Info[i];
+                }
+                DeviceType = pDevBlock->DeviceType;
+                pNextDevBlock = pDevBlock->pNextDevBlock;
+                _pDevBlock = pDevBlock;
+            }
         }
 
         /// <summary>

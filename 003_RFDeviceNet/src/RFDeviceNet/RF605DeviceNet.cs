@@ -13,6 +13,11 @@ namespace RFDeviceNet
       this._rf605Device = device;
     }
 
+    public static unsafe RF605DeviceNet CreateRF605Device() => new RF605DeviceNet(RFDevice.CreateRF605Device());
+
+    // Drops this level's view; the base deletes the shared native object.
+    private unsafe void amr() => this._rf605Device = null;
+
     /// <summary>
     /// Same ordering as RF60xDeviceNet: the derived native release comes first, and base disposal
     /// is guaranteed by finally.

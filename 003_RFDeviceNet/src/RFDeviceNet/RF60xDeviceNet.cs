@@ -14,6 +14,8 @@ namespace RFDeviceNet
       this._rf60xDevice = device;
     }
 
+    public static unsafe RF60xDeviceNet CreateRF60xDevice() => new RF60xDeviceNet(RFDevice.CreateRF60xDevice());
+
     /// <summary>
     /// Hides the base OpenPort; it makes the same native call and the ANSI string is not freed
     /// either.
@@ -94,6 +96,9 @@ namespace RFDeviceNet
     public unsafe int SetLogicOutModeToLaserPower() => Module1.abn(this._rf60xDevice);
 
     public unsafe int SetAnalogOutModeToFrameMode() => Module1.abm(this._rf60xDevice);
+
+    // Drops this level's view; the base deletes the shared native object.
+    private unsafe void amq() => this._rf60xDevice = null;
 
     /// <summary>
     /// Releases the RF60x native part first, then runs the base chain even if that release throws.

@@ -6,6 +6,16 @@ namespace RFDeviceNet {
     public partial class RF625DeviceNet_Legacy : RFEthernetDeviceNet {
         protected unsafe RFDevice.RF625Device_Legacy* _rf625Device_Legacy;
 
+        /// <summary>
+        /// Allocates the native legacy device and constructs it in place, as part 002's factory
+        /// does.
+        /// </summary>
+        public static unsafe RF625DeviceNet_Legacy CreateRF625Device_Legacy() {
+            RFDevice.RF625Device_Legacy* device = (RFDevice.RF625Device_Legacy*)Module1.@new(1080u);
+            *device = new RFDevice.RF625Device_Legacy();
+            return new RF625DeviceNet_Legacy(device);
+        }
+
         public unsafe int Connect() {
             int local = Module1.Connect_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
             return local;
@@ -150,8 +160,10 @@ namespace RFDeviceNet {
             // Pointers 2, 3 and 4 are each two-byte slots that the native code writes into. The
             // last argument is passed through as the checksum switch.
             ushort local7 = Module1.ConvertResultToPoints_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, (void*)pointer5, pointer, pointer2, pointer3, pointer4, ChecksumCheck);
-            // Only the point count is copied back out of the native out slots here.
+            // The point, measure and packet counts are copied back out of the native out slots.
             count = *pointer2;
+            MeasureCnt = *pointer3;
+            PacketCnt = *pointer4;
             pointsBuffer = new float[2562];
             for (int num6 = 0; num6 < 2562; num6++) {
                 pointsBuffer[num6] = pointer[num6];
@@ -566,6 +578,11 @@ namespace RFDeviceNet {
                     base.Dispose(true);
                 }
             }
+        }
+
+        // Drops this level's view; the Ethernet base deletes the shared native object.
+        private unsafe void ReleaseDevice() {
+            this._rf625Device_Legacy = null;
         }
 
         /// <summary>

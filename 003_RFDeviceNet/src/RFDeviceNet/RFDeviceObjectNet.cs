@@ -26,6 +26,17 @@ namespace RFDeviceNet
         this.amo();
     }
 
+    /// <summary>
+    /// Deletes the shared native object once, through its deleting destructor, and forgets it.
+    /// </summary>
+    private unsafe void amo()
+    {
+      if (this._rfDeviceObject == null)
+        return;
+      Module1.DeviceObjectDeletingDestruct(this._rfDeviceObject, 1U);
+      this._rfDeviceObject = null;
+    }
+
     public void Dispose()
     {
       // Calling Dispose(true) and then suppressing finalization is the standard dispose pattern.

@@ -14,6 +14,16 @@ namespace RFDeviceNet
       this._rfSerialDevice = device;
     }
 
+    /// <summary>
+    /// Allocates the native serial device and constructs it in place, as part 002's factory does.
+    /// </summary>
+    public static unsafe RFSerialDeviceNet CreateRFSerialDevice()
+    {
+      RFDevice.RFSerialDevice* device = (RFDevice.RFSerialDevice*) Module1.@new(88U);
+      *device = new RFDevice.RFSerialDevice();
+      return new RFSerialDeviceNet(device);
+    }
+
     public unsafe int OpenPort(string port_name, uint speed)
     {
       // The ANSI copy is handed to native code as a char*, and this method never frees it.
@@ -153,6 +163,9 @@ namespace RFDeviceNet
       }
       return Module1.aly(pointer, dataLength);
     }
+
+    // Drops this level's view; the base deletes the shared native object.
+    private unsafe void amp() => this._rfSerialDevice = null;
 
     /// <summary>
     /// The native release runs inside try so base disposal still happens if it throws, including

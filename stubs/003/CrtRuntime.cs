@@ -1,0 +1,383 @@
+// Stands in for the C++ runtime pieces that Module1.cs and Module1.2.cs name (std types, the
+// CRT implementation details, startup flags, lock and at-exit helpers). This is not the real
+// runtime: nothing reachable from the library's public API calls these, they exist only so the
+// two Module1 files compile. Bodies are empty except where the obvious one is a line or two.
+using System;
+using System.Runtime.InteropServices;
+using b;
+using std;
+
+namespace std
+{
+	internal struct _Exception_ptr
+	{
+	}
+
+	internal struct _Container_proxy
+	{
+	}
+
+	internal struct _Iterator_base12
+	{
+	}
+
+	internal struct exception
+	{
+	}
+
+	internal struct runtime_error
+	{
+	}
+
+	internal struct system_error
+	{
+	}
+
+	internal struct ios_base
+	{
+		internal struct failure
+		{
+		}
+	}
+
+	internal struct locale
+	{
+	}
+
+	internal struct br
+	{
+	}
+
+	internal struct bs
+	{
+	}
+
+	internal struct cd
+	{
+	}
+
+	internal struct da
+	{
+	}
+
+	internal struct df
+	{
+	}
+
+	internal struct dl
+	{
+	}
+
+	internal struct dd
+	{
+	}
+
+	internal struct de
+	{
+	}
+
+	internal struct di
+	{
+	}
+}
+
+namespace b
+{
+	internal struct ThisModule
+	{
+	}
+
+	internal struct LanguageSupport
+	{
+	}
+
+	internal static class Progress
+	{
+		internal enum State
+		{
+			None
+		}
+	}
+
+	internal enum __enative_startup_state
+	{
+		__uninitialized
+	}
+
+	internal class ModuleLoadException : Exception
+	{
+		internal ModuleLoadException(string message)
+			: base(message)
+		{
+		}
+
+		internal ModuleLoadException(string message, Exception innerException)
+			: base(message, innerException)
+		{
+		}
+	}
+
+	internal class ModuleLoadExceptionHandlerException : ModuleLoadException
+	{
+		internal ModuleLoadExceptionHandlerException(string message, Exception innerException, Exception nestedException)
+			: base(message, innerException)
+		{
+		}
+	}
+
+	internal class ModuleUninitializer
+	{
+		internal static ModuleUninitializer _ModuleUninitializer = new ModuleUninitializer();
+
+		internal void AddHandler(EventHandler handler)
+		{
+		}
+	}
+}
+
+internal struct iw
+{
+}
+
+internal struct _GUID
+{
+}
+
+internal struct _EXCEPTION_POINTERS
+{
+}
+
+internal struct EHExceptionRecord
+{
+}
+
+internal partial class Module1
+{
+	internal static uint __native_dllmain_reason = uint.MaxValue;
+	internal static uint __native_vcclrit_reason = uint.MaxValue;
+	internal static __enative_startup_state __native_startup_state;
+	internal static int qv;
+	internal static int ql;
+	internal static bool qq;
+	internal static Progress.State qy;
+	internal static Progress.State qt;
+	internal static Progress.State rb;
+	internal static Progress.State qo;
+	internal static bool rd;
+	internal static bool rf;
+	internal static bool re;
+	internal static bool ro;
+	internal static int rg;
+	internal static unsafe void* rv;
+	internal static int rw;
+	internal static uint rs;
+	internal static unsafe delegate*<void>* rt;
+	internal static unsafe delegate*<void>* ru;
+	internal static uint __exit_list_size_app_domain;
+	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+	internal static unsafe delegate*<void>* __onexitend_app_domain;
+	internal static uint ln = uint.MaxValue;
+	internal static uint lo = uint.MaxValue;
+
+	internal static unsafe void __ExceptionPtrCopy(void* dest, void* src)
+	{
+	}
+
+	internal static unsafe void* memcpy(void* dest, void* src, uint count)
+	{
+		Buffer.MemoryCopy(src, dest, count, count);
+		return dest;
+	}
+
+	internal static unsafe void* memmove(void* dest, void* src, uint count)
+	{
+		Buffer.MemoryCopy(src, dest, count, count);
+		return dest;
+	}
+
+	internal static unsafe uint wcslen(char* str)
+	{
+		uint length = 0u;
+		while (str[length] != '\0')
+		{
+			length++;
+		}
+		return length;
+	}
+
+	internal static unsafe uint strlen(sbyte* str)
+	{
+		uint length = 0u;
+		while (str[length] != 0)
+		{
+			length++;
+		}
+		return length;
+	}
+
+	internal static unsafe void sm(_Iterator_base12* self, _Iterator_base12* right)
+	{
+	}
+
+	internal static unsafe void sn(_Iterator_base12* self)
+	{
+	}
+
+	internal static unsafe void abl(exception* self)
+	{
+	}
+
+	internal static void zy(int facet)
+	{
+	}
+
+	internal static unsafe void tk(RFDevice.RF60xDevice* self, RFDevice.RF60xDevice* other)
+	{
+	}
+
+	internal static unsafe void xa(RFDevice.RF625Device* self, uint flags)
+	{
+	}
+
+	internal static unsafe void xg(RFDevice.RF65xDevice* self, RFDevice.RF65xDevice* other)
+	{
+	}
+
+	internal static unsafe bs* ue(bs* self, sbyte* ptr)
+	{
+		return self;
+	}
+
+	internal static unsafe cd* uj(cd* self, char* ptr)
+	{
+		return self;
+	}
+
+	internal static unsafe void ur(bs* self)
+	{
+	}
+
+	internal static unsafe void uw(cd* self)
+	{
+	}
+
+	internal static unsafe void uq(bs* self, uint newSize)
+	{
+	}
+
+	internal static unsafe void uu(cd* self, uint newSize)
+	{
+	}
+
+	internal static unsafe void vd(bs* self)
+	{
+	}
+
+	internal static unsafe void vh(cd* self)
+	{
+	}
+
+	internal static unsafe void vk(bs* self, uint newSize, uint oldSize)
+	{
+	}
+
+	internal static unsafe void vf(cd* self, uint newSize, uint oldSize)
+	{
+	}
+
+	internal static unsafe void ua(de* self, de* other)
+	{
+	}
+
+	internal static unsafe _Container_proxy* vu(uint count, int hint)
+	{
+		return null;
+	}
+
+	internal static unsafe char* vv(uint count, int hint)
+	{
+		return null;
+	}
+
+	internal static unsafe sbyte* vw(uint count, int hint)
+	{
+		return null;
+	}
+
+	internal static unsafe void vx(dl* alval, _Container_proxy* dest, _Container_proxy* src)
+	{
+	}
+
+	internal static bool xz()
+	{
+		return false;
+	}
+
+	internal static bool ya()
+	{
+		return false;
+	}
+
+	internal static void yd()
+	{
+	}
+
+	internal static unsafe void yr(LanguageSupport* self)
+	{
+	}
+
+	internal static void yu()
+	{
+	}
+
+	internal static unsafe string zd(iw* self)
+	{
+		return GcRootToString(self);
+	}
+
+	internal static unsafe void zh(object value)
+	{
+		rv = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+	}
+
+	internal static unsafe object zi()
+	{
+		if (rv == null)
+		{
+			return null;
+		}
+		return GCHandle.FromIntPtr(new IntPtr(rv)).Target;
+	}
+
+	internal static unsafe void zj()
+	{
+		GCHandle.FromIntPtr(new IntPtr(rv)).Free();
+		rv = null;
+	}
+
+	internal static void terminate()
+	{
+	}
+
+	internal static unsafe void* EncodePointer(void* pointer)
+	{
+		return pointer;
+	}
+
+	internal static unsafe void* DecodePointer(void* pointer)
+	{
+		return pointer;
+	}
+
+	internal static void _app_exit_callback()
+	{
+	}
+
+	internal static void _exit_callback()
+	{
+	}
+
+	internal static void _cexit()
+	{
+	}
+}

@@ -1,0 +1,156 @@
+// Stands in for the native entry points that part 003's wrappers reach through Module1: each one
+// hands on to the RFDevice stand-in (stubs/RFDevice), which simulates the SDK and the sensors.
+using System;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+	internal static unsafe void* @new(uint size) => Marshal.AllocHGlobal((int)size).ToPointer();
+	internal static unsafe void delete(void* pointer) => Marshal.FreeHGlobal((IntPtr)pointer);
+	internal static int Initialize() => RFDevice.Initialize();
+	internal static void Cleanup() => RFDevice.Cleanup();
+
+	// Native destructors: every level destroys the one simulated device behind the object.
+	internal static unsafe void abe(RFDevice.RFDeviceObject* self) => self->Destroy();
+	internal static unsafe void abd(RFDevice.RFSerialDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void abc(RFDevice.RF60xDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void abb(RFDevice.RF605Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void aba(RFDevice.RF603Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void afi(RFDevice.RFEthernetDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void afh(RFDevice.RF620Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void ahr(RFDevice.RF625Device_Legacy* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void ahp(RFDevice.RF625Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void alp(RFDevice.RF65xDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe void alo(RFDevice.RF656Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+	internal static unsafe int ahq(RFDevice.RF625Device_Legacy* self, void* buffer) => self->GetResult(buffer);
+
+	// Serial sensors.
+	internal static unsafe int ace(RFDevice.RFSerialDevice* self, sbyte* portName, uint speed) => self->OpenPort(portName, speed);
+	internal static unsafe int amm(RFDevice.RFSerialDevice* self) => self->ClosePort();
+	internal static unsafe int aml(RFDevice.RFSerialDevice* self, byte address, ushort parameter, uint* value) => self->ReadParameter(address, parameter, value);
+	internal static unsafe int amk(RFDevice.RFSerialDevice* self, byte address, ushort parameter, uint value) => self->WriteParameter(address, parameter, value);
+	internal static unsafe int amj(RFDevice.RFSerialDevice* self, byte address, byte parameterAddress, byte size, void* value) => self->ReadCustomParameter(address, parameterAddress, size, value);
+	internal static unsafe int ami(RFDevice.RFSerialDevice* self, byte address, byte parameterAddress, byte size, void* value) => self->WriteCustomParameter(address, parameterAddress, size, value);
+	internal static unsafe int amh(RFDevice.RFSerialDevice* self, byte address) => self->FlushToFlash(address);
+	internal static unsafe int amg(RFDevice.RFSerialDevice* self, byte address) => self->RestoreFromFlash(address);
+	internal static unsafe int amf(RFDevice.RFSerialDevice* self, byte address) => self->LockResult(address);
+	internal static unsafe int ame(RFDevice.RFSerialDevice* self, byte address, byte* buffer, int length) => self->GetMeasure(address, buffer, length);
+	internal static unsafe int amd(RFDevice.RFSerialDevice* self, byte address) => self->StartStream(address);
+	internal static unsafe int amc(RFDevice.RFSerialDevice* self, byte address) => self->StopStream(address);
+	internal static unsafe int amb(RFDevice.RFSerialDevice* self, ushort* value) => self->GetStreamMeasure(value);
+	internal static unsafe int alz(RFDevice.RFSerialDevice* self, sbyte* input, uint inSize, sbyte* output, uint* outSize) => self->CustomCmd(input, inSize, output, outSize);
+	internal static unsafe int ama(RFDevice.RFSerialDevice* self) => self->GetPortHandle();
+	internal static unsafe int aly(byte* data, int length) => RFDevice.RFSerialDevice.ValidateData(data, length);
+
+	// RF60x sensors.
+	internal static unsafe void acd(RFDevice.RF60xDevice* self, byte address) => self->BindNetworkAddress(address);
+	internal static unsafe int acc(RFDevice.RF60xDevice* self, uint* a, uint* b, uint* c, uint* d, uint* e) => self->GetTimeouts(a, b, c, d, e);
+	internal static unsafe int acb(RFDevice.RF60xDevice* self, uint a, uint b, uint c, uint d, uint e) => self->SetTimeouts(a, b, c, d, e);
+	internal static unsafe int aca(RFDevice.RF60xDevice* self) => self->HelloCmd();
+	internal static unsafe int aby(RFDevice.RF60xDevice* self, ushort* value, byte flags) => self->GetSingleMeasure(value, flags);
+	internal static unsafe int abx(RFDevice.RF60xDevice* self, int enable) => self->EnableSensor(enable);
+	internal static unsafe int abw(RFDevice.RF60xDevice* self, int enable) => self->EnableAnalogOut(enable);
+	internal static unsafe int abv(RFDevice.RF60xDevice* self, byte value) => self->SetSampleAveraging(value);
+	internal static unsafe int abu(RFDevice.RF60xDevice* self) => self->SetAverageModeByQuantity();
+	internal static unsafe int abt(RFDevice.RF60xDevice* self) => self->SetAverageModeByTime();
+	internal static unsafe int abs(RFDevice.RF60xDevice* self) => self->SetCANModeByRequest();
+	internal static unsafe int abr(RFDevice.RF60xDevice* self) => self->SetCANModeByClk();
+	internal static unsafe int abq(RFDevice.RF60xDevice* self) => self->SetLogicOutModeToRangeOverflow();
+	internal static unsafe int abp(RFDevice.RF60xDevice* self) => self->SetLogicOutModeToMutualSynchronization();
+	internal static unsafe int abo(RFDevice.RF60xDevice* self) => self->SetLogicOutModeToResZeroing();
+	internal static unsafe int abn(RFDevice.RF60xDevice* self) => self->SetLogicOutModeToLaserPower();
+	internal static unsafe int abm(RFDevice.RF60xDevice* self) => self->SetAnalogOutModeToFrameMode();
+
+	// RF625 legacy scanner.
+	internal static unsafe int Connect_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->Connect();
+	internal static unsafe ushort ConvertResultToPoints_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, void* packet, float* points, ushort* count, ushort* measureCount, ushort* packetCount, int checksumCheck) => self->ConvertResultToPoints(packet, points, count, measureCount, packetCount, checksumCheck);
+	internal static unsafe int Disconnect_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->Disconnect();
+	internal static unsafe int FlushParams_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int factoryDefaults) => self->FlushParams(factoryDefaults);
+	internal static unsafe byte GetAnalogueOutputNumberOfPoints_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetAnalogueOutputNumberOfPoints();
+	internal static unsafe byte GetAnalogueOutputPointHoldupTime_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetAnalogueOutputPointHoldupTime();
+	internal static unsafe int GetAnalogueOutputSyncEdge_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetAnalogueOutputSyncEdge();
+	internal static unsafe int GetAnalogueOutputSyncEnabled_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetAnalogueOutputSyncEnabled();
+	internal static unsafe int GetAnalogueOutputTTL_OUT0Level_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetAnalogueOutputTTL_OUT0Level();
+	internal static unsafe int GetAutoExposure_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, ushort* value) => self->GetAutoExposure(value);
+	internal static unsafe byte GetAutoExposureMode_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetAutoExposureMode();
+	internal static unsafe ushort GetBaseDistance_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetBaseDistance();
+	internal static unsafe int GetCapsAnalogueOutputByCurrent_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetCapsAnalogueOutputByCurrent();
+	internal static unsafe int GetCapsAnalogueOutputByVoltage_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetCapsAnalogueOutputByVoltage();
+	internal static unsafe int GetCapsExternalMeasurementSync_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetCapsExternalMeasurementSync();
+	internal static unsafe int GetCapsExternalResultSync_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetCapsExternalResultSync();
+	internal static unsafe int GetCapsLaserModulation_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetCapsLaserModulation();
+	internal static unsafe RFDevice._UDP_DEVINFOBLOCK_PC* GetDevBlock_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetDevBlock();
+	internal static unsafe byte* GetDeviceIPAddress_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetDeviceIPAddress();
+	internal static unsafe ushort GetDevicePortNumber_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetDevicePortNumber();
+	internal static unsafe int GetEnabledInterpolation_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetEnabledInterpolation();
+	internal static unsafe int GetEnabledLegacyMode_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetEnabledLegacyMode();
+	internal static unsafe int GetEnabledRawImageMode_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetEnabledRawImageMode();
+	internal static unsafe ushort GetExposureTime_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetExposureTime();
+	internal static unsafe int GetExternalMeasurementSyncEdge_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetExternalMeasurementSyncEdge();
+	internal static unsafe int GetExternalMeasurementSyncEnabled_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetExternalMeasurementSyncEnabled();
+	internal static unsafe int GetExternalResultSyncEdge_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetExternalResultSyncEdge();
+	internal static unsafe int GetExternalResultSyncEnabled_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetExternalResultSyncEnabled();
+	internal static unsafe byte GetExternalSignalDivisor_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetExternalSignalDivisor();
+	internal static unsafe uint GetFirmwareVersion_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetFirmwareVersion();
+	internal static unsafe byte GetFrequency_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetFrequency();
+	internal static unsafe byte* GetHostIPAddress_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetHostIPAddress();
+	internal static unsafe ushort GetHostPortNumber_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetHostPortNumber();
+	internal static unsafe sbyte* GetHumanReadableDeviceIPAddress_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetHumanReadableDeviceIPAddress();
+	internal static unsafe sbyte* GetHumanReadableHostIPAddress_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetHumanReadableHostIPAddress();
+	internal static unsafe sbyte* GetHumanReadableNetworkMask_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetHumanReadableNetworkMask();
+	internal static unsafe int GetImage_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, void* buffer) => self->GetImage(buffer);
+	internal static unsafe byte GetLaserLevel_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetLaserLevel();
+	internal static unsafe byte GetLeftBoundary_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetLeftBoundary();
+	internal static unsafe byte GetMeasurementDelay_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetMeasurementDelay();
+	internal static unsafe ushort GetMeasurementRangeXEMR_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetMeasurementRangeXEMR();
+	internal static unsafe ushort GetMeasurementRangeXSMR_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetMeasurementRangeXSMR();
+	internal static unsafe ushort GetMeasurementRangeZ_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetMeasurementRangeZ();
+	internal static unsafe byte* GetNetworkMask_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetNetworkMask();
+	internal static unsafe ushort GetNormalizedResult_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, float* points, ushort* count, int first, int second) => self->GetNormalizedResult(points, count, first, second);
+	internal static unsafe byte GetPixelBrightnessThreshold_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetPixelBrightnessThreshold();
+	internal static unsafe int GetResult_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, void* buffer) => self->GetResult(buffer);
+	internal static unsafe short GetResultInclinationAngle_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetResultInclinationAngle();
+	internal static unsafe short GetRotationAngle_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetRotationAngle();
+	internal static unsafe uint GetSerialNumber_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetSerialNumber();
+	internal static unsafe ushort GetSignalProcessingTime_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetSignalProcessingTime();
+	internal static unsafe byte GetUpperBoundary_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetUpperBoundary();
+	internal static unsafe byte GetWindowHeight_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetWindowHeight();
+	internal static unsafe byte GetWindowWidth_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->GetWindowWidth();
+	internal static unsafe int PingTest_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->PingTest();
+	internal static unsafe int PowerOff_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->PowerOff();
+	internal static unsafe int ReadParams_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->ReadParams();
+	internal static unsafe int Reboot_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->Reboot();
+	internal static unsafe int SetAnalogueOutputNumberOfPoints_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetAnalogueOutputNumberOfPoints(value);
+	internal static unsafe int SetAnalogueOutputPointHoldupTime_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetAnalogueOutputPointHoldupTime(value);
+	internal static unsafe int SetAnalogueOutputSyncEdge_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int value) => self->SetAnalogueOutputSyncEdge(value);
+	internal static unsafe int SetAnalogueOutputSyncEnabled_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int value) => self->SetAnalogueOutputSyncEnabled(value);
+	internal static unsafe int SetAnalogueOutputTTL_OUT0Level_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int value) => self->SetAnalogueOutputTTL_OUT0Level(value);
+	internal static unsafe int SetAutoExposureMode_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetAutoExposureMode(value);
+	internal static unsafe int SetDevicePortNumber_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, ushort value) => self->SetDevicePortNumber(value);
+	internal static unsafe int SetEnableInterpolation_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int enable) => self->SetEnableInterpolation(enable);
+	internal static unsafe int SetEnableLegacyMode_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int enable) => self->SetEnableLegacyMode(enable);
+	internal static unsafe int SetEnableRawImageMode_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int enable) => self->SetEnableRawImageMode(enable);
+	internal static unsafe int SetExposureTime_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, ushort value) => self->SetExposureTime(value);
+	internal static unsafe int SetExternalMeasurementSyncEdge_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int value) => self->SetExternalMeasurementSyncEdge(value);
+	internal static unsafe int SetExternalMeasurementSyncEnabled_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int value) => self->SetExternalMeasurementSyncEnabled(value);
+	internal static unsafe int SetExternalResultSyncEdge_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int value) => self->SetExternalResultSyncEdge(value);
+	internal static unsafe int SetExternalResultSyncEnabled_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int value) => self->SetExternalResultSyncEnabled(value);
+	internal static unsafe int SetExternalSignalDivisor_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetExternalSignalDivisor(value);
+	internal static unsafe int SetFrequency_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetFrequency(value);
+	internal static unsafe int SetHostPortNumber_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, ushort value) => self->SetHostPortNumber(value);
+	internal static unsafe int SetLaserLevel_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetLaserLevel(value);
+	internal static unsafe int SetLeftBoundary_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetLeftBoundary(value);
+	internal static unsafe int SetMeasurementDelay_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetMeasurementDelay(value);
+	internal static unsafe int SetPixelBrightnessThreshold_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetPixelBrightnessThreshold(value);
+	internal static unsafe int SetRotationAngle_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, short value) => self->SetRotationAngle(value);
+	internal static unsafe int SetSignalProcessingTime_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, ushort value) => self->SetSignalProcessingTime(value);
+	internal static unsafe int SetUpperBoundary_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetUpperBoundary(value);
+	internal static unsafe int SetWindowHeight_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetWindowHeight(value);
+	internal static unsafe int SetWindowWidth_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, byte value) => self->SetWindowWidth(value);
+	internal static unsafe int UDPConnect_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, ushort port, sbyte* localAddress) => self->UDPConnect(port, localAddress);
+	internal static unsafe int UDPDisconnect_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self) => self->UDPDisconnect();
+	internal static unsafe ushort UDPGetNormalizedResult_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, float* points, ushort* count, int first, int second) => self->UDPGetNormalizedResult(points, count, first, second);
+	internal static unsafe int UDPGetResult_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, void* buffer, int flags) => self->UDPGetResult(buffer, flags);
+	internal static unsafe ushort UDPPacketCounter_RF625Device_Legacy(void* buffer) => RFDevice.RF625Device_Legacy.UDPPacketCounter(buffer);
+	internal static unsafe int WriteParams_RF625Device_Legacy(RFDevice.RF625Device_Legacy* self, int first, int second) => self->WriteParams(first, second);
+}
