@@ -734,35 +734,35 @@ namespace RFDeviceNet
 			}
 		}
 
-		public unsafe RF65xDeviceNet()
+		public unsafe RF65xDeviceNet() : this(RF65xDeviceNet.ConstructNative())
 		{
+		}
+
+		/// <summary>
+		/// Builds the native device that the public constructor hands to every level, so the
+		/// base levels and this one share a single object.
+		/// </summary>
+		private unsafe static RFDevice.RF65xDevice * ConstructNative()
+		{
+			RFDevice.RF65xDevice * device = (RFDevice.RF65xDevice *) Module1.@new(0x100UL);
+			RFDevice.RF65xDevice * device2;
 			try
 			{
-				RFDevice.RF65xDevice * device = (RFDevice.RF65xDevice *) Module1.@new(0x100UL);
-				RFDevice.RF65xDevice * device2;
-				try
+				if (device != null)
 				{
-					if (device != null)
-					{
-						device2 = Module1.RF65x_Construct(device);
-					}
-					else
-					{
-						device2 = null;
-					}
+					device2 = Module1.RF65x_Construct(device);
 				}
-				catch
+				else
 				{
-					Module1.delete((void *) device);
-					throw;
+					device2 = null;
 				}
-				this._rf65xDevice = device2;
 			}
 			catch
 			{
-				base.Dispose(true);
+				Module1.delete((void *) device);
 				throw;
 			}
+			return device2;
 		}
 
 		// Drops this level's view; the base deletes the shared native object once.
@@ -863,35 +863,35 @@ namespace RFDeviceNet
 			}
 		}
 
-		public unsafe RF656DeviceNet()
+		public unsafe RF656DeviceNet() : this(RF656DeviceNet.ConstructNative())
 		{
+		}
+
+		/// <summary>
+		/// Builds the native device that the public constructor hands to every level, so the
+		/// base levels and this one share a single object.
+		/// </summary>
+		private unsafe static RFDevice.RF656Device * ConstructNative()
+		{
+			RFDevice.RF656Device * device = (RFDevice.RF656Device *) Module1.@new(0x100UL);
+			RFDevice.RF656Device * device2;
 			try
 			{
-				RFDevice.RF656Device * device = (RFDevice.RF656Device *) Module1.@new(0x100UL);
-				RFDevice.RF656Device * device2;
-				try
+				if (device != null)
 				{
-					if (device != null)
-					{
-						device2 = Module1.RF656_Construct(device);
-					}
-					else
-					{
-						device2 = null;
-					}
+					device2 = Module1.RF656_Construct(device);
 				}
-				catch
+				else
 				{
-					Module1.delete((void *) device);
-					throw;
+					device2 = null;
 				}
-				this._rf656Device = device2;
 			}
 			catch
 			{
-				base.Dispose(true);
+				Module1.delete((void *) device);
 				throw;
 			}
+			return device2;
 		}
 
 		// Drops this level's view; the base deletes the shared native object once.

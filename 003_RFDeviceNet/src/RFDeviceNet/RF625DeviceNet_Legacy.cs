@@ -26,7 +26,7 @@ namespace RFDeviceNet {
         }
 
         /// <summary>
-        /// 10250 bytes (0x281a) is the size of one raw profile block. GetResult and UDPGetResult
+        /// 10250 bytes (0x280a) is the size of one raw profile block. GetResult and UDPGetResult
         /// size their buffers to match this.
         /// </summary>
         public static uint ProfileBufferSize = 10250;
@@ -50,8 +50,8 @@ namespace RFDeviceNet {
             int local = Module1.GetResult_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, (void*)local2);
             // The array is created only after the native call. It is always replaced, even when
             // the call reports failure.
-            buffer = new byte[0x281a];
-            for (uint num = 0; num < 0x281au; num++) {
+            buffer = new byte[0x280a];
+            for (uint num = 0; num < 0x280au; num++) {
                 // Casting sbyte to byte keeps the bit pattern and does not clamp. For example, -1
                 // becomes 255 and -128 becomes 128.
                 buffer[num] = (byte)local2[num];
@@ -119,8 +119,8 @@ namespace RFDeviceNet {
         public unsafe int UDPGetResult(ref byte[] buffer) {
             sbyte* local2 = (sbyte*)Module1.@new(10250u);
             int local = Module1.UDPGetResult_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, (void*)local2, 0);
-            buffer = new byte[0x281a];
-            for (uint num = 0; num < 0x281au; num++) {
+            buffer = new byte[0x280a];
+            for (uint num = 0; num < 0x280au; num++) {
                 buffer[num] = (byte)local2[num];
             }
             return local;
