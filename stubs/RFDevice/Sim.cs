@@ -102,9 +102,12 @@ public static unsafe partial class RFDevice
         internal byte* Bytes(string key, uint value)
         {
             byte* b = Block(key, 4);
-            for (int i = 0; i < 4; i++) b[i] = (byte)(value >> (24 - 8 * i));
+            PutAddress(b, value);
             return b;
         }
+
+        /// <summary>An IPv4 address as four bytes, most significant first.</summary>
+        static void PutAddress(byte* b, uint value) { for (int i = 0; i < 4; i++) b[i] = (byte)(value >> (24 - 8 * i)); }
 
         internal sbyte* Text(string key, string text)
         {
@@ -355,7 +358,7 @@ public static unsafe partial class RFDevice
             Model m = M;
             _UDP_DEVINFOBLOCK_PC* b = (_UDP_DEVINFOBLOCK_PC*)Block("DevBlock", sizeof(_UDP_DEVINFOBLOCK_PC));
             b->DeviceType = m.Type;
-            for (int i = 0; i < 4; i++) b->IP[i] = (byte)(DeviceIP >> (24 - 8 * i));
+            PutAddress(b->IP, DeviceIP);
             for (int i = 0; i < 6; i++) b->MAC[i] = i == 0 ? (byte)2 : i == 5 ? (byte)id : (byte)0;
             string info = $"{modelName} SN {m.Serial}";
             for (int i = 0; i < info.Length; i++) b->Info[i] = (byte)info[i];
