@@ -384,8 +384,8 @@ public static unsafe partial class RFDevice
         public int HelloCmd() => S.HelloCmd();
         public int EthernetOpenPort() => S.EthernetOpenPort();
         public int EthernetGetStreamMeasure() => S.EthernetGetStreamMeasure();
-        public int StartStream() => S.StartStream(1);
-        public int StopStream() => S.StopStream(1);
+        public int StartStream() => S.StartStream();
+        public int StopStream() => S.StopStream();
         public int GetStreamMeasure(ushort* value) => S.GetStreamMeasure(value);
         public void BindNetworkAddress(byte address) => S.BindNetworkAddress(address);
         public int GetSingleMeasure(ushort* value) => S.GetSingleMeasure(value);

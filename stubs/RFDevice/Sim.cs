@@ -202,6 +202,10 @@ public static unsafe partial class RFDevice
 
         internal int StopStream(byte address) { if (!At(address)) return 0; streaming = false; return 1; }
 
+        internal int StartStream() => StartStream(bound);
+
+        internal int StopStream() => StopStream(bound);
+
         internal int GetStreamMeasure(ushort* value)
         {
             if (!streaming || !Measuring(1)) return 0;
@@ -310,7 +314,6 @@ public static unsafe partial class RFDevice
 
         bool connected, udp;
         ushort counter;
-        ushort[] lastProfile;
         Dictionary<string, long> work = new Dictionary<string, long>(FactorySettings), device = new Dictionary<string, long>(FactorySettings), flashed = new Dictionary<string, long>(FactorySettings);
 
         internal int Connect() => Ok(connected = NetworkReady);
@@ -390,8 +393,7 @@ public static unsafe partial class RFDevice
         {
             int n = M.Samples;
             packet[0] = ++counter;
-            lastProfile = new ushort[n];
-            for (int i = 0; i < n; i++) packet[i + 1] = lastProfile[i] = Scene(i);
+            for (int i = 0; i < n; i++) packet[i + 1] = Scene(i);
             packet[n + 1] = Checksum(packet, n);
         }
 
@@ -449,13 +451,14 @@ public static unsafe partial class RFDevice
 
         internal ushort UDPGetNormalizedResult(float* points, uint* micrometres, ushort* count) => Normalized(udp, points, micrometres, count);
 
-        /// <summary>Whole degrees between the first and the last valid sample of the last profile.</summary>
+        /// <summary>Whole degrees between the first and the last valid sample of the scene the scanner sees now.</summary>
         internal short GetResultInclinationAngle()
         {
-            if (lastProfile == null) return 0;
-            int first = Array.FindIndex(lastProfile, v => v != 0), last = Array.FindLastIndex(lastProfile, v => v != 0);
-            if (first < 0 || last == first) return 0;
-            double dz = Millimetres(lastProfile[last]) - Millimetres(lastProfile[first]);
+            int first = 0, last = M.Samples - 1;
+            while (first < M.Samples && Scene(first) == 0) first++;
+            while (last > first && Scene(last) == 0) last--;
+            if (first >= last) return 0;
+            double dz = Millimetres(Scene(last)) - Millimetres(Scene(first));
             double dx = (last - first) * (double)M.Xsmr / M.Samples;
             return (short)Math.Round(Math.Atan2(dz, dx) * 180 / Math.PI);
         }

@@ -281,6 +281,18 @@ public class Part002Tests
             }
             Assert.Equal(1, scanner.Connect());
             Assert.Equal(1, scanner.PingTest());
+            RFDevice.SimulatedTarget = 8192;
+            try
+            {
+                RFDevice.SimulatedSlope = 1;
+                Assert.Equal(21, scanner.GetResultInclinationAngle());
+                RFDevice.SimulatedSlope = -3;
+                Assert.Equal(-50, scanner.GetResultInclinationAngle());
+            }
+            finally
+            {
+                RFDevice.SimulatedSlope = 0;
+            }
             Assert.Equal(1, scanner.Disconnect());
             Assert.Equal(0, scanner.PingTest());
         }
@@ -547,6 +559,10 @@ public class Part002Tests
         {
             Assert.Equal(1, device.OpenPort("P002_RF656", 9600));
             Assert.Equal(1, device.HelloCmd());
+            device.BindNetworkAddress(7);
+            Assert.Equal(0, device.StartStream());
+            device.BindNetworkAddress(1);
+            Assert.Equal(1, device.StartStream());
             Assert.Equal(1, device.SetResTypeBoundaryQuantity(3));
             Assert.Equal(1, device.SetControlBoundaryNumber(5));
             Assert.Equal(1, device.SetLowLimit(100));
@@ -589,8 +605,12 @@ public class Part002Tests
         device.BindNetworkAddress(3);
         Assert.Equal(0, device.HelloCmd());
         Assert.Equal(0, device.GetSingleMeasure(ref value));
+        Assert.Equal(0, device.StartStream());
+        Assert.Equal(0, device.StopStream());
         device.BindNetworkAddress(1);
         Assert.Equal(1, device.HelloCmd());
+        Assert.Equal(1, device.StartStream());
+        Assert.Equal(1, device.StopStream());
     }
 
     static unsafe void Fill(RFDevice._UDP_DEVINFOBLOCK_PC* block, ushort type, byte seed, string info, RFDevice._UDP_DEVINFOBLOCK_PC* next)
