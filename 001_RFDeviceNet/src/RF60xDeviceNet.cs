@@ -17,12 +17,15 @@ public unsafe partial class RF60xDeviceNet : RFSerialDeviceNet
         return new RF60xDeviceNet((RF60xDevice*)device1);
     }
     /// <summary>
-    /// Hides the base OpenPort but calls the same native routine; the ANSI copy is not freed here
-    /// either.
+    /// Hides the base OpenPort but calls the same native routine, and frees the ANSI copy after it.
     /// </summary>
     public int OpenPort(System.String port_Name, uint speed) {
         sbyte* port_Name2 = (sbyte*) System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(port_Name);
-        return ((RFSerialDevice*)_rf60xDevice)->OpenPort(port_Name2, speed);
+        try {
+            return ((RFSerialDevice*)_rf60xDevice)->OpenPort(port_Name2, speed);
+        } finally {
+            System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)port_Name2);
+        }
     }
     public void BindNetworkAddress(byte address) {
         _rf60xDevice->BindNetworkAddress(address);

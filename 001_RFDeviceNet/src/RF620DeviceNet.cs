@@ -88,9 +88,17 @@ namespace RFDeviceNet
 
         unsafe public int UDPConnect (UInt16 UDPPort, String localIPAddress)
         {
-          // The string is copied to unmanaged ANSI memory with StringToHGlobalAnsi. That memory is
-          // not released here. A null localIPAddress becomes a null pointer.
-          return _rf620Device->UDPConnect(UDPPort, (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(localIPAddress));
+          // The string is copied to unmanaged ANSI memory with StringToHGlobalAnsi, which is released
+          // after the call. A null localIPAddress becomes a null pointer.
+          IntPtr localIPAddress2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(localIPAddress);
+          try
+          {
+            return _rf620Device->UDPConnect(UDPPort, (sbyte*)localIPAddress2);
+          }
+          finally
+          {
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(localIPAddress2);
+          }
         }
         
         unsafe public int UDPDisconnect()
@@ -632,11 +640,12 @@ namespace RFDeviceNet
 
         /// <summary>
         /// The new wrapper shares the same native device pointer as this one, so both refer to one
-        /// device. Disposing either of them destroys the device the other still points to.
+        /// device. Only this wrapper owns it: disposing the clone leaves the device alive.
         /// </summary>
         unsafe public void CloneParameters(ref RF620DeviceNet dev)
         {
           dev = new RF620DeviceNet(_rf620Device);
+          dev._rfDeviceObject = null;
         }        
         
         /// <summary>

@@ -21,10 +21,12 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
         return new RFSerialDeviceNet((RFSerialDevice*)device1);
     }
     public int OpenPort(System.String port_name, uint speed) {
-        // The ANSI copy from StringToHGlobalAnsi is never freed here, so each call leaves one
-        // unmanaged string behind.
         sbyte* port_name2 = (sbyte*) System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(port_name);
-        return _rfSerialDevice->OpenPort(port_name2, speed);
+        try {
+            return _rfSerialDevice->OpenPort(port_name2, speed);
+        } finally {
+            System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)port_name2);
+        }
     }
     public int ClosePort() {
         return _rfSerialDevice->ClosePort();

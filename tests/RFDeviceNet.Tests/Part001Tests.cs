@@ -273,6 +273,9 @@ public unsafe class Part001Tests
             Assert.Equal(1, clone.SetLaserLevel(77));
             Assert.Equal(77, dev.GetLaserLevel());
             Assert.Equal(1, clone.PingTest());
+            int live = RFDevice.LiveDevices;
+            clone.Dispose();
+            Assert.Equal(live, RFDevice.LiveDevices);
 
             Assert.Equal(1, dev.Disconnect());
             Assert.Equal(0, dev.PingTest());
