@@ -171,6 +171,8 @@ public class Part002Tests
         }
     }
 
+    class DerivedRF620 : RF620DeviceNet { }
+
     [Fact]
     public void EthernetDeviceHasSocketOnlyWhileConnected()
     {
@@ -178,11 +180,14 @@ public class Part002Tests
         int live = RFDevice.LiveDevices;
         using (var device = RFEthernetDeviceNet.CreateRFEthernetDevice())
         using (var scanner = RF620DeviceNet.CreateRF620Device())
+        using (var derived = new DerivedRF620())
         {
-            Assert.Equal(live + 2, RFDevice.LiveDevices);
+            Assert.Equal(live + 3, RFDevice.LiveDevices);
             Assert.Equal(0ul, device.GetSocket());
             Assert.Equal(1, scanner.Connect());
             Assert.NotEqual(0ul, scanner.GetSocket());
+            Assert.Equal(1, derived.Connect());
+            Assert.NotEqual(0ul, derived.GetSocket());
             Assert.Equal(1, scanner.Disconnect());
             Assert.Equal(0ul, scanner.GetSocket());
         }
@@ -362,6 +367,9 @@ public class Part002Tests
             Assert.Equal(1, clone.PingTest());
             Assert.Equal(1, clone.SetLaserLevel(77));
             Assert.Equal(77, s.GetLaserLevel());
+            int live = RFDevice.LiveDevices;
+            clone.Dispose();
+            Assert.Equal(live, RFDevice.LiveDevices);
             Assert.Equal(1, s.Disconnect());
         }
     }
@@ -461,6 +469,9 @@ public class Part002Tests
             Assert.Equal(1, clone.PingTest());
             Assert.Equal(1, clone.Disconnect());
             Assert.Equal(0, s.PingTest());
+            int live = RFDevice.LiveDevices;
+            clone.Dispose();
+            Assert.Equal(live, RFDevice.LiveDevices);
         }
     }
 

@@ -23,10 +23,12 @@ namespace RFDeviceNet
         public unsafe int OpenPort(String port_Name, UInt32 speed)
         {
             // The native call takes a null-terminated ANSI char pointer, so the managed string is
-            // first copied into unmanaged memory with Marshal.StringToHGlobalAnsi.
+            // first copied into unmanaged memory with Marshal.StringToHGlobalAnsi, and freed after.
             sbyte* port_NamePtr = (sbyte*)(void*)Marshal.StringToHGlobalAnsi(port_Name);
             // This call goes through the RFSerialDevice view of the same native object.
-            return ((RFDevice.RFSerialDevice*)_rf60xDevice)->OpenPort(port_NamePtr, speed);
+            int result = ((RFDevice.RFSerialDevice*)_rf60xDevice)->OpenPort(port_NamePtr, speed);
+            Marshal.FreeHGlobal((IntPtr)port_NamePtr);
+            return result;
         }
 
         public unsafe void BindNetworkAddress(Byte address)

@@ -64,9 +64,11 @@ namespace RFDeviceNet
         public unsafe int UDPConnect(UInt16 UDPPort, String localIPAddress)
         {
             // The native call takes a null-terminated ANSI char pointer, so the address string is
-            // copied into unmanaged memory first.
+            // copied into unmanaged memory first, and freed after.
             sbyte* localIPAddressPtr = (sbyte*)(void*)Marshal.StringToHGlobalAnsi(localIPAddress);
-            return _rf620Device->UDPConnect(UDPPort, localIPAddressPtr);
+            int result = _rf620Device->UDPConnect(UDPPort, localIPAddressPtr);
+            Marshal.FreeHGlobal((IntPtr)localIPAddressPtr);
+            return result;
         }
 
         public unsafe int UDPDisconnect()
@@ -379,11 +381,12 @@ namespace RFDeviceNet
 
         /// <summary>
         /// dev is replaced with a new wrapper built on this instance's native pointer, and no new
-        /// native device is created.
+        /// native device is created. Only this wrapper owns the device: disposing dev leaves it alive.
         /// </summary>
         public unsafe void CloneParameters(ref RF620DeviceNet dev)
         {
             dev = new RF620DeviceNet((RFDevice.RF620Device*)_rf620Device);
+            dev._rfDeviceObject = null;
         }
 
         /// <summary>
@@ -402,16 +405,9 @@ namespace RFDeviceNet
         }
 
         // default
-        protected unsafe RF620DeviceNet()
+        // The new native RF620 device is handed to every level, so they all share one object.
+        protected unsafe RF620DeviceNet() : this(RFDevice.CreateRF620Device())
         {
-            try{
-            // The parameterless base constructor has already run, and this wrapper creates its own
-            // native RF620 device.
-            _rf620Device = RFDevice.CreateRF620Device();
-            }catch{
-                base.Dispose(true);
-                throw;
-            }
         }
 
         // Drops this level's view; the base deletes the shared native object once.

@@ -74,13 +74,15 @@ namespace RFDeviceNet
 
 		/// <summary>
 		/// The IP string is converted to a null-terminated ANSI copy in unmanaged memory, and the
-		/// native call receives a pointer to that copy.
+		/// native call receives a pointer to that copy, which is freed after the call.
 		/// </summary>
 		public unsafe int UDPConnect(ushort UDPPort, string localIPAddress)
 		{
 			IntPtr hglobal = Marshal.StringToHGlobalAnsi(localIPAddress);
 			sbyte * ptr = (sbyte *) (void *) hglobal;
-			return Module1.Legacy_UDPConnect(this._rf625Device_Legacy, UDPPort, ptr);
+			int num = Module1.Legacy_UDPConnect(this._rf625Device_Legacy, UDPPort, ptr);
+			Marshal.FreeHGlobal(hglobal);
+			return num;
 		}
 
 		public unsafe int UDPDisconnect() => Module1.Legacy_UDPDisconnect(this._rf625Device_Legacy);
@@ -213,11 +215,13 @@ namespace RFDeviceNet
 
 		/// <summary>
 		/// The new wrapper points at the same native object as this one, so settings changed
-		/// through either wrapper are visible through both.
+		/// through either wrapper are visible through both. Only this wrapper owns the native object:
+		/// disposing dev leaves it alive.
 		/// </summary>
 		public unsafe void CloneParameters(ref RF625DeviceNet_Legacy dev)
 		{
 			dev = new RF625DeviceNet_Legacy(this._rf625Device_Legacy);
+			dev._rfDeviceObject = null;
 		}
 
 		public unsafe int Reboot() => Module1.Legacy_Reboot(this._rf625Device_Legacy);
@@ -683,6 +687,7 @@ namespace RFDeviceNet
 			{
 				*ptr
 			};
+			Module1.delete((void *) ptr);
 			return num;
 		}
 
@@ -714,6 +719,7 @@ namespace RFDeviceNet
 			{
 				*ptr
 			};
+			Module1.delete((void *) ptr);
 			return num;
 		}
 

@@ -139,10 +139,12 @@ namespace RFDeviceNet
         public unsafe int OpenPort(string port_name, uint speed)
         {
             // The port name is copied into unmanaged ANSI memory because the native call takes a
-            // char pointer. This buffer is never released with Marshal.FreeHGlobal.
+            // char pointer. This buffer is released with Marshal.FreeHGlobal after the call.
             IntPtr ptr = Marshal.StringToHGlobalAnsi(port_name);
             sbyte* portName = (sbyte*)ptr.ToPointer();
-            return Module1.aii(_rfSerialDevice, portName, speed);
+            int num = Module1.aii(_rfSerialDevice, portName, speed);
+            Marshal.FreeHGlobal(ptr);
+            return num;
         }
 
         public unsafe int ClosePort()
@@ -164,6 +166,7 @@ namespace RFDeviceNet
                 // For example, a stored 0xFFFFFFFF comes back as 4294967295.
                 value = (uint)(int)(*buffer);
             }
+            Module1.delete(buffer);
             // This is the native status code; value is meaningful only when the call succeeds.
             return num;
         }
@@ -189,14 +192,15 @@ namespace RFDeviceNet
         }
 
         /// <summary>
-        /// nBufLengt is ignored. The native call is always given a length of 2, while the buffer
-        /// here is 1 byte and only that first byte is returned.
+        /// nBufLengt is ignored. The native call is always given a 2-byte buffer and a length of 2,
+        /// and only the first byte is returned.
         /// </summary>
         public unsafe int GetMeasure(byte address, ref byte value, int nBufLengt)
         {
-            byte* buffer = (byte*)Module1.@new(1);
+            byte* buffer = (byte*)Module1.@new(2);
             int num = Module1.asj(_rfSerialDevice, address, buffer, 2);
             value = *buffer;
+            Module1.delete(buffer);
             return num;
         }
 
@@ -219,6 +223,7 @@ namespace RFDeviceNet
             ushort* buffer = (ushort*)Module1.@new(2);
             int num = Module1.asg(_rfSerialDevice, buffer);
             value = *buffer;
+            Module1.delete(buffer);
             return num;
         }
 
