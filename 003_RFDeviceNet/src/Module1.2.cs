@@ -173,10 +173,10 @@ internal partial class Module1
           {
             try
             {
-              // Growth doubles the entry count up to 512 extra entries; for example, 32 entries of
-              // 4 bytes (128 bytes) grow to 256 bytes and 64 entries.
-              uint num2 = *__pexit_list_size * 4U < 2048U ? *__pexit_list_size * 4U : 2048U;
-              IntPtr pointer = Marshal.ReAllocHGlobal(new IntPtr((void*) newOnexitbeginE), new IntPtr((int) (*__pexit_list_size * 4U + num2)));
+              // Growth doubles the entry count up to 512 extra entries of one function pointer each;
+              // for example, 32 entries grow to 64.
+              uint num2 = *__pexit_list_size < 512U ? *__pexit_list_size : 512U;
+              IntPtr pointer = Marshal.ReAllocHGlobal(new IntPtr((void*) newOnexitbeginE), new IntPtr((int) ((*__pexit_list_size + num2) * sizeof (delegate*<void>))));
               // The end pointer is rebuilt from its byte offset because the reallocation may move
               // the block.
               newOnexitendE = (delegate*<void>*) ((byte*) pointer.ToPointer() + ((byte*) newOnexitendE - (byte*) newOnexitbeginE));
@@ -185,9 +185,8 @@ internal partial class Module1
             }
             catch (OutOfMemoryException)
             {
-              // On the first failure it retries with only 8 more bytes, but adds 4 to the entry
-              // count.
-              IntPtr pointer = Marshal.ReAllocHGlobal(new IntPtr((void*) newOnexitbeginE), new IntPtr((int) (*__pexit_list_size * 4U + 8U)));
+              // On the first failure it retries with room for only 4 more entries.
+              IntPtr pointer = Marshal.ReAllocHGlobal(new IntPtr((void*) newOnexitbeginE), new IntPtr((int) ((*__pexit_list_size + 4U) * sizeof (delegate*<void>))));
               newOnexitendE = (delegate*<void>*) ((byte*) pointer.ToPointer() + ((byte*) newOnexitendE - (byte*) newOnexitbeginE));
               newOnexitbeginE = (delegate*<void>*) pointer.ToPointer();
               *__pexit_list_size += 4U;
@@ -214,7 +213,7 @@ internal partial class Module1
   }
 
   /// <summary>
-  /// Sets up the default-domain exit table with 32 four-byte entries, which is 128 bytes, and
+  /// Sets up the default-domain exit table with 32 function-pointer entries, and
   /// returns 0 if the lock could not be allocated.
   /// </summary>
   [SecurityCritical]
@@ -225,7 +224,7 @@ internal partial class Module1
     int num = 0;
     if (Module1.AllocGlobalLock())
     {
-      void* pointer = Marshal.AllocHGlobal(128).ToPointer();
+      void* pointer = Marshal.AllocHGlobal(32 * sizeof (delegate*<void>)).ToPointer();
       Module1.rt = (delegate*<void>*) Module1.EncodePointer(pointer);
       Module1.ru = Module1.rt;
       Module1.rs = 32U;
@@ -244,7 +243,7 @@ internal partial class Module1
   {
     if (Module1.AllocGlobalLock())
     {
-      void* pointer = Marshal.AllocHGlobal(128).ToPointer();
+      void* pointer = Marshal.AllocHGlobal(32 * sizeof (delegate*<void>)).ToPointer();
       Module1.__onexitbegin_app_domain = (delegate*<void>*) Module1.EncodePointer(pointer);
       Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
       Module1.__exit_list_size_app_domain = 32U;

@@ -273,6 +273,9 @@ public class Part003Tests
             d.CloneParameters(ref clone);
             Assert.Equal(1, clone.SetLaserLevel(99));
             Assert.Equal(99, d.GetLaserLevel());
+            int live = RFDevice.LiveDevices;
+            clone.Dispose();
+            Assert.Equal(live, RFDevice.LiveDevices);
         }
         finally
         {

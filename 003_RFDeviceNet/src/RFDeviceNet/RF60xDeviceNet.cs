@@ -17,14 +17,16 @@ namespace RFDeviceNet
     public static unsafe RF60xDeviceNet CreateRF60xDevice() => new RF60xDeviceNet(RFDevice.CreateRF60xDevice());
 
     /// <summary>
-    /// Hides the base OpenPort; it makes the same native call and the ANSI string is not freed
-    /// either.
+    /// Hides the base OpenPort; it makes the same native call and frees the ANSI string after it
+    /// too.
     /// </summary>
     public new unsafe int OpenPort(string port_Name, uint speed)
     {
       IntPtr num = Marshal.StringToHGlobalAnsi(port_Name);
       sbyte* pointer = (sbyte*) num.ToPointer();
-      return Module1.ace((RFDevice.RFSerialDevice*) this._rf60xDevice, pointer, speed);
+      int result = Module1.ace((RFDevice.RFSerialDevice*) this._rf60xDevice, pointer, speed);
+      Marshal.FreeHGlobal(num);
+      return result;
     }
 
     public unsafe void BindNetworkAddress(byte address) => Module1.acd(this._rf60xDevice, address);
@@ -49,6 +51,11 @@ namespace RFDeviceNet
       readTotalTimeoutConstant = *(uint*) pointer3;
       writeTotalTimeoutMultiplier = *(uint*) pointer4;
       writeTotalTimeoutConstant = *(uint*) pointer5;
+      Module1.delete(pointer1);
+      Module1.delete(pointer2);
+      Module1.delete(pointer3);
+      Module1.delete(pointer4);
+      Module1.delete(pointer5);
       return timeouts;
     }
 
@@ -72,6 +79,7 @@ namespace RFDeviceNet
       // The trailing byte argument is always 0 here.
       int singleMeasure = Module1.aby(this._rf60xDevice, (ushort*) pointer, (byte) 0);
       lpwValue = *(ushort*) pointer;
+      Module1.delete(pointer);
       return singleMeasure;
     }
 

@@ -56,6 +56,7 @@ namespace RFDeviceNet {
                 // becomes 255 and -128 becomes 128.
                 buffer[num] = (byte)local2[num];
             }
+            Module1.delete((void*)local2);
             return local;
         }
 
@@ -70,6 +71,7 @@ namespace RFDeviceNet {
             for (uint num = 0; num < 0x50000u; num++) {
                 buffer[num] = (byte)local2[num];
             }
+            Module1.delete((void*)local2);
             return local;
         }
 
@@ -100,11 +102,12 @@ namespace RFDeviceNet {
         /// <summary>
         /// The local address is converted to a null-terminated ANSI string in unmanaged heap memory
         /// before the native call. Characters outside the system code page will not survive this
-        /// conversion.
+        /// conversion. The copy is freed after the call.
         /// </summary>
         public unsafe int UDPConnect(ushort UDPPort, string localIPAddress) {
             sbyte* local = (sbyte*)((void*)Marshal.StringToHGlobalAnsi(localIPAddress));
             int num2 = Module1.UDPConnect_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, UDPPort, local);
+            Marshal.FreeHGlobal((IntPtr)local);
             return num2;
         }
 
@@ -123,6 +126,7 @@ namespace RFDeviceNet {
             for (uint num = 0; num < 0x280au; num++) {
                 buffer[num] = (byte)local2[num];
             }
+            Module1.delete((void*)local2);
             return local;
         }
 
@@ -142,8 +146,8 @@ namespace RFDeviceNet {
         /// <summary>
         /// Converts a raw profile held as ushorts into float points. The return value comes from
         /// the native converter, and count receives how many points it produced. The managed output
-        /// array always holds 2562 floats, so callers should rely on count rather than the array
-        /// length.
+        /// array always holds 2562 floats, of which the native block fills the first 2560, so callers
+        /// should rely on count rather than the array length.
         /// </summary>
         public unsafe ushort ConvertResultToPoints(ushort[] resultBuffer, ref float[] pointsBuffer, ref ushort count, ref ushort MeasureCnt, ref ushort PacketCnt, int ChecksumCheck) {
             ushort* pointer5 = (ushort*)Module1.@new(5124u);
@@ -165,9 +169,14 @@ namespace RFDeviceNet {
             MeasureCnt = *pointer3;
             PacketCnt = *pointer4;
             pointsBuffer = new float[2562];
-            for (int num6 = 0; num6 < 2562; num6++) {
+            for (int num6 = 0; num6 < 2560; num6++) {
                 pointsBuffer[num6] = pointer[num6];
             }
+            Module1.delete((void*)pointer5);
+            Module1.delete((void*)pointer);
+            Module1.delete((void*)pointer2);
+            Module1.delete((void*)pointer3);
+            Module1.delete((void*)pointer4);
             return local7;
         }
 
@@ -185,6 +194,8 @@ namespace RFDeviceNet {
             for (int num = 0; num < 0xa00; num++) {
                 pointsBuffer[num] = local2[num];
             }
+            Module1.delete((void*)local2);
+            Module1.delete((void*)pointer2);
             return local3;
         }
 
@@ -201,6 +212,8 @@ namespace RFDeviceNet {
             for (int num = 0; num < 0xa00; num++) {
                 pointsBuffer[num] = local2[num];
             }
+            Module1.delete((void*)local2);
+            Module1.delete((void*)pointer2);
             return local3;
         }
 
@@ -489,10 +502,12 @@ namespace RFDeviceNet {
 
         /// <summary>
         /// The clone shares this instance's native device pointer; the native device is not copied.
-        /// Changes made through either wrapper act on the same device.
+        /// Changes made through either wrapper act on the same device. Only this wrapper owns it:
+        /// disposing the clone leaves the device alive.
         /// </summary>
         public unsafe void CloneParameters(ref RF625DeviceNet_Legacy dev) {
             dev = new RF625DeviceNet_Legacy(this._rf625Device_Legacy);
+            dev._rfDeviceObject = null;
         }
 
         public unsafe int Reboot() {

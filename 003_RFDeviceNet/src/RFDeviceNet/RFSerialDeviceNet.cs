@@ -26,10 +26,12 @@ namespace RFDeviceNet
 
     public unsafe int OpenPort(string port_name, uint speed)
     {
-      // The ANSI copy is handed to native code as a char*, and this method never frees it.
+      // The ANSI copy is handed to native code as a char*, and freed after the call.
       IntPtr num = Marshal.StringToHGlobalAnsi(port_name);
       sbyte* pointer = (sbyte*) num.ToPointer();
-      return Module1.ace(this._rfSerialDevice, pointer, speed);
+      int result = Module1.ace(this._rfSerialDevice, pointer, speed);
+      Marshal.FreeHGlobal(num);
+      return result;
     }
 
     public unsafe int ClosePort() => Module1.amm(this._rfSerialDevice);
@@ -44,6 +46,7 @@ namespace RFDeviceNet
       int num = Module1.aml(this._rfSerialDevice, address, parameter, (uint*) pointer);
       if (pointer != null)
         value = *(uint*) pointer;
+      Module1.delete(pointer);
       return num;
     }
 
@@ -62,6 +65,7 @@ namespace RFDeviceNet
         value = new byte[(int) parameterSize];
       for (int index = 0; index < (int) parameterSize; ++index)
         value[index] = pointer[index];
+      Module1.delete((void*) pointer);
       return parameter;
     }
 
@@ -81,6 +85,7 @@ namespace RFDeviceNet
         value = new byte[(int) parameterSize];
       for (int index = 0; index < (int) parameterSize; ++index)
         value[index] = pointer[index];
+      Module1.delete((void*) pointer);
       return parameter;
     }
 
@@ -100,6 +105,7 @@ namespace RFDeviceNet
       nBufLengt = 2;
       int measure = Module1.ame(this._rfSerialDevice, address, pointer, nBufLengt);
       value = *pointer;
+      Module1.delete((void*) pointer);
       return measure;
     }
 
@@ -112,6 +118,7 @@ namespace RFDeviceNet
       void* pointer = Module1.@new(2U);
       int streamMeasure = Module1.amb(this._rfSerialDevice, (ushort*) pointer);
       value = *(ushort*) pointer;
+      Module1.delete(pointer);
       return streamMeasure;
     }
 
@@ -140,6 +147,9 @@ namespace RFDeviceNet
         for (int index = 0; index < (int) outSize; ++index)
           outData[index] = (byte) pointer2[index];
       }
+      Module1.delete((void*) pointer1);
+      Module1.delete((void*) pointer2);
+      Module1.delete(pointer3);
       return num;
     }
 
@@ -161,7 +171,9 @@ namespace RFDeviceNet
         pointer[index] = num;
         ++index;
       }
-      return Module1.aly(pointer, dataLength);
+      int valid = Module1.aly(pointer, dataLength);
+      Module1.delete((void*) pointer);
+      return valid;
     }
 
     // Drops this level's view; the base deletes the shared native object.
