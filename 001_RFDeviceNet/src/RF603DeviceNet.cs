@@ -144,16 +144,7 @@ public unsafe partial class RF603DeviceNet : RF605DeviceNet
         }
     }
 
-    protected RF603DeviceNet() : base() {
-        bool handleAllocated = false;
-        try {
-            RF603Device* device = (RF603Device*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RF603Device));
-            *device = new RF603Device();
-            _rf603Device = device;;
-            handleAllocated = true;
-        } finally {
-            if(!handleAllocated) base.Dispose(true);
-        }
+    protected RF603DeviceNet() : this(RFDevice.CreateRF603Device()) {
     }
 
     // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.

@@ -30,16 +30,7 @@ public unsafe partial class RF605DeviceNet : RF60xDeviceNet
         }
     }
 
-    protected RF605DeviceNet() : base() {
-        bool handleAllocated = false;
-        try {
-            RF605Device* device = (RF605Device*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RF605Device));
-            *device = new RF605Device();
-            _rf605Device = device;;
-            handleAllocated = true;
-        } finally {
-            if(!handleAllocated) base.Dispose(true);
-        }
+    protected RF605DeviceNet() : this(RFDevice.CreateRF605Device()) {
     }
 
     // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.

@@ -117,19 +117,10 @@ public unsafe partial class RF60xDeviceNet : RFSerialDeviceNet
     }
 
     /// <summary>
-    /// The parameterless chain also runs the base parameterless constructors, and each of them
-    /// allocates its own native object, so every level ends up holding a different instance.
+    /// The parameterless path allocates one native object and hands it to every level, as the
+    /// factory does.
     /// </summary>
-    protected RF60xDeviceNet() : base() {
-        bool handleAllocated = false;
-        try {
-            RF60xDevice* device = (RF60xDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RF60xDevice));
-            *device = new RF60xDevice();
-            _rf60xDevice = device;;
-            handleAllocated = true;
-        } finally {
-            if(!handleAllocated) base.Dispose(true);
-        }
+    protected RF60xDeviceNet() : this(RFDevice.CreateRF60xDevice()) {
     }
 
     // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.

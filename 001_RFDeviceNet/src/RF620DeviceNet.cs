@@ -658,15 +658,11 @@ namespace RFDeviceNet
         }
 
         /// <summary>
-        /// This path creates its own native device. The base is built with its parameterless
-        /// constructor, so the base holds no link to this pointer.
+        /// This path creates its own native device and hands it to the base too, so every level
+        /// holds one object.
         /// </summary>
-        unsafe protected RF620DeviceNet ():base()
+        unsafe protected RF620DeviceNet ():this(RFDevice.RF620Device.createRF620Device())
         {
-            RFDevice.RF620Device* tmpPointer; 
-
-            tmpPointer = RFDevice.RF620Device.createRF620Device(); 
-            this._rf620Device = tmpPointer;
         }
 
         // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.

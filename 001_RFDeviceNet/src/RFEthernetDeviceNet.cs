@@ -31,18 +31,9 @@ public unsafe partial class RFEthernetDeviceNet : RFDeviceObjectNet
     }
 
     /// <summary>
-    /// Allocates its own native device, just as CreateRFEthernetDevice does.
+    /// Allocates one native device, just as CreateRFEthernetDevice does, and hands it to every level.
     /// </summary>
-    protected RFEthernetDeviceNet() : base() {
-        bool handleAllocated = false;
-        try {
-            RFEthernetDevice* device = (RFEthernetDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RFEthernetDevice));
-            *device = new RFEthernetDevice();
-            _rfEthernetDevice = device;;
-            handleAllocated = true;
-        } finally {
-            if(!handleAllocated) base.Dispose(true);
-        }
+    protected RFEthernetDeviceNet() : this(RFDevice.CreateRFEthernetDevice()) {
     }
 
     // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.

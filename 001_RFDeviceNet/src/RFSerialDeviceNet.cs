@@ -166,18 +166,16 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
     }
 
     /// <summary>
-    /// This constructor allocates its own native object, in the same way as the factory.
+    /// This constructor allocates one native object in the same way as the factory, and hands it
+    /// to every level.
     /// </summary>
-    protected RFSerialDeviceNet() : base() {
-        bool handleAllocated = false;
-        try {
-            RFSerialDevice* device = (RFSerialDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RFSerialDevice));
-            *device = new RFSerialDevice();
-            _rfSerialDevice = device;;
-            handleAllocated = true;
-        } finally {
-            if(!handleAllocated) base.Dispose(true);
-        }
+    protected RFSerialDeviceNet() : this(ConstructNative()) {
+    }
+
+    private static RFSerialDevice* ConstructNative() {
+        RFSerialDevice* device = (RFSerialDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RFSerialDevice));
+        *device = new RFSerialDevice();
+        return device;
     }
 
     // Drops this level's view; the RFDeviceObjectNet base deletes the shared native object once.

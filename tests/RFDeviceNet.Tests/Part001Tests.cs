@@ -481,6 +481,14 @@ public unsafe class Part001Tests
         Assert.Equal(new byte[] { 1, 2, 3, 0 }, back);
     }
 
+    // Subclasses reach the protected parameterless constructors, which must build one shared native object.
+    class DerivedSerial : RFSerialDeviceNet { }
+    class DerivedRF60x : RF60xDeviceNet { }
+    class DerivedRF605 : RF605DeviceNet { }
+    class DerivedRF603 : RF603DeviceNet { }
+    class DerivedEthernet : RFEthernetDeviceNet { }
+    class DerivedRF620 : RF620DeviceNet { }
+
     [Fact]
     public void DisposeFreesTheLinkAndDeletesTheNativeObjectOnce()
     {
@@ -489,6 +497,8 @@ public unsafe class Part001Tests
         {
             RFSerialDeviceNet.CreateRFSerialDevice, RF60xDeviceNet.CreateRF60xDevice, RF605DeviceNet.CreateRF605Device,
             RF603DeviceNet.CreateRF603Device, RFEthernetDeviceNet.CreateRFEthernetDevice, RF620DeviceNet.CreateRF620Device,
+            () => new DerivedSerial(), () => new DerivedRF60x(), () => new DerivedRF605(), () => new DerivedRF603(),
+            () => new DerivedEthernet(), () => new DerivedRF620(),
         };
         foreach (Func<IDisposable> create in factories)
         {

@@ -171,8 +171,6 @@ public class Part002Tests
         }
     }
 
-    class DerivedRF620 : RF620DeviceNet { }
-
     [Fact]
     public void EthernetDeviceHasSocketOnlyWhileConnected()
     {
@@ -180,14 +178,11 @@ public class Part002Tests
         int live = RFDevice.LiveDevices;
         using (var device = RFEthernetDeviceNet.CreateRFEthernetDevice())
         using (var scanner = RF620DeviceNet.CreateRF620Device())
-        using (var derived = new DerivedRF620())
         {
-            Assert.Equal(live + 3, RFDevice.LiveDevices);
+            Assert.Equal(live + 2, RFDevice.LiveDevices);
             Assert.Equal(0ul, device.GetSocket());
             Assert.Equal(1, scanner.Connect());
             Assert.NotEqual(0ul, scanner.GetSocket());
-            Assert.Equal(1, derived.Connect());
-            Assert.NotEqual(0ul, derived.GetSocket());
             Assert.Equal(1, scanner.Disconnect());
             Assert.Equal(0ul, scanner.GetSocket());
         }
@@ -224,6 +219,16 @@ public class Part002Tests
         }
     }
 
+    // Subclasses reach the protected parameterless constructors, which must build one shared native object.
+    class DerivedSerial : RFSerialDeviceNet { }
+    class DerivedRF60x : RF60xDeviceNet { }
+    class DerivedRF605 : RF605DeviceNet { }
+    class DerivedRF603 : RF603DeviceNet { }
+    class DerivedEthernet : RFEthernetDeviceNet { }
+    class DerivedRF620 : RF620DeviceNet { }
+    class DerivedRF625Legacy : RF625DeviceNet_Legacy { }
+    class DerivedRF625 : RF625DeviceNet { }
+
     [Fact]
     public void DisposingSerialDevicesFreesPortAndDeletesNativeObjectOnce()
     {
@@ -231,6 +236,7 @@ public class Part002Tests
         {
             RFSerialDeviceNet.CreateRFSerialDevice, RF60xDeviceNet.CreateRF60xDevice, RF605DeviceNet.CreateRF605Device,
             RF603DeviceNet.CreateRF603Device, RF65xDeviceNet.CreateRF65xDevice, RF656DeviceNet.CreateRF656Device,
+            () => new DerivedSerial(), () => new DerivedRF60x(), () => new DerivedRF605(), () => new DerivedRF603(),
         };
         foreach (var create in factories)
         {
@@ -256,6 +262,7 @@ public class Part002Tests
         {
             RFEthernetDeviceNet.CreateRFEthernetDevice, RF620DeviceNet.CreateRF620Device,
             RF625DeviceNet_Legacy.CreateRF625Device_Legacy, RF625DeviceNet.CreateRF625Device,
+            () => new DerivedEthernet(), () => new DerivedRF620(), () => new DerivedRF625Legacy(), () => new DerivedRF625(),
         };
         foreach (var create in factories)
         {

@@ -147,16 +147,9 @@ namespace RFDeviceNet
         }
 
         // default
-        protected unsafe RF603DeviceNet()
+        // The new native device is handed to every level, so they all share one object.
+        protected unsafe RF603DeviceNet() : this(RFDevice.CreateRF603Device())
         {
-            try{
-            // The parameterless base constructor has already run, and this wrapper creates its own
-            // native RF603 device.
-            _rf603Device = RFDevice.CreateRF603Device();
-            }catch{
-                base.Dispose(true);
-                throw;
-            }
         }
 
         // Drops this level's view; the base deletes the shared native object once.

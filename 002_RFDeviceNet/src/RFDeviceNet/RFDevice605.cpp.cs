@@ -29,16 +29,9 @@ namespace RFDeviceNet
         }
 
         // default
-        protected unsafe RF605DeviceNet()
+        // The new native device is handed to every level, so they all share one object.
+        protected unsafe RF605DeviceNet() : this(RFDevice.CreateRF605Device())
         {
-            try{
-             // The parameterless base constructor has already run, and this wrapper creates its
-             // own native RF605 device.
-             _rf605Device = RFDevice.CreateRF605Device();
-            }catch{
-                base.Dispose(true);
-                throw;
-            }
         }
 
         // Drops this level's view; the base deletes the shared native object once.

@@ -166,16 +166,9 @@ namespace RFDeviceNet
         }
 
         // default
-        protected unsafe RF60xDeviceNet()
+        // The new native device is handed to every level, so they all share one object.
+        protected unsafe RF60xDeviceNet() : this(RFDevice.CreateRF60xDevice())
         {
-            try{
-            // The parameterless base constructor has already run, and this wrapper creates its own
-            // native device. On failure the base part is disposed and the exception is rethrown.
-            _rf60xDevice = RFDevice.CreateRF60xDevice();
-            }catch{
-                base.Dispose(true);
-                throw;
-            }
         }
 
         // Drops this level's view; the base deletes the shared native object once.

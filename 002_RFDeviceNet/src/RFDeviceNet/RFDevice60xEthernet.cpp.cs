@@ -41,16 +41,9 @@ namespace RFDeviceNet
         }
 
         // default
-        protected unsafe RFEthernetDeviceNet()
+        // The new native device is handed to every level, so they all share one object.
+        protected unsafe RFEthernetDeviceNet() : this(RFDevice.CreateRFEthernetDevice())
         {
-            try{
-            // The parameterless base constructor has already run, and this wrapper creates its own
-            // native Ethernet device.
-            _rfEthernetDevice = RFDevice.CreateRFEthernetDevice();
-            }catch{
-                base.Dispose(true);
-                throw;
-            }
         }
 
         // Drops this level's view; the base deletes the shared native object once.

@@ -277,40 +277,35 @@ namespace RFDeviceNet
 		}
 
 		/// <summary>
-		/// Does the same allocate-construct-or-delete steps as CreateRF625Device_Legacy, but stores
-		/// the result in this instance. If any step throws, the base part is disposed before
-		/// rethrowing.
+		/// Does the same allocate-construct-or-delete steps as CreateRF625Device_Legacy, and hands the
+		/// result to every level, so they all share one object.
 		/// </summary>
-		protected unsafe RF625DeviceNet_Legacy()
+		protected unsafe RF625DeviceNet_Legacy() : this(RF625DeviceNet_Legacy.ConstructNative())
 		{
+		}
+
+		private unsafe static RFDevice.RF625Device_Legacy * ConstructNative()
+		{
+			RFDevice.RF625Device_Legacy * device = (RFDevice.RF625Device_Legacy *) Module1.@new(0x438UL);
+			RFDevice.RF625Device_Legacy * device2;
 			try
 			{
-				RFDevice.RF625Device_Legacy * device = (RFDevice.RF625Device_Legacy *) Module1.@new(0x438UL);
-				RFDevice.RF625Device_Legacy * device2;
-				try
+				if (device != null)
 				{
-					if (device != null)
-					{
-						device2 = Module1.Legacy_Construct(device);
-					}
-					else
-					{
-						device2 = null;
-					}
+					device2 = Module1.Legacy_Construct(device);
 				}
-				catch
+				else
 				{
-					// Construction threw, so only the raw allocation is released here.
-					Module1.delete((void *) device);
-					throw;
+					device2 = null;
 				}
-				this._rf625Device_Legacy = device2;
 			}
 			catch
 			{
-				base.Dispose(true);
+				// Construction threw, so only the raw allocation is released here.
+				Module1.delete((void *) device);
 				throw;
 			}
+			return device2;
 		}
 
 		// Drops this level's view; the base deletes the shared native object once.
@@ -545,35 +540,35 @@ namespace RFDeviceNet
 			}
 		}
 
-		protected unsafe RF625DeviceNet()
+		protected unsafe RF625DeviceNet() : this(RF625DeviceNet.ConstructNative())
 		{
+		}
+
+		/// <summary>
+		/// Builds the native device that the parameterless constructor hands to every level, so they
+		/// all share one object.
+		/// </summary>
+		private unsafe static RFDevice.RF625Device * ConstructNative()
+		{
+			RFDevice.RF625Device * ptr = (RFDevice.RF625Device *) Module1.@new(0x638UL);
+			RFDevice.RF625Device * ptr2;
 			try
 			{
-				RFDevice.RF625Device * ptr = (RFDevice.RF625Device *) Module1.@new(0x638UL);
-				RFDevice.RF625Device * ptr2;
-				try
+				if (ptr != null)
 				{
-					if (ptr != null)
-					{
-						ptr2 = Module1.RF625_Construct(ptr, 0U);
-					}
-					else
-					{
-						ptr2 = null;
-					}
+					ptr2 = Module1.RF625_Construct(ptr, 0U);
 				}
-				catch
+				else
 				{
-					Module1.delete((void *) ptr);
-					throw;
+					ptr2 = null;
 				}
-				this._rf625Device = ptr2;
 			}
 			catch
 			{
-				base.Dispose(true);
+				Module1.delete((void *) ptr);
 				throw;
 			}
+			return ptr2;
 		}
 
 		// Drops this level's view; the base deletes the shared native object once.

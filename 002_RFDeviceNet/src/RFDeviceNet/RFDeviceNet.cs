@@ -264,48 +264,42 @@ namespace RFDeviceNet
         }
 
         /// <summary>
-        /// Builds its own native serial device. Both levels of the try/finally are needed: the
-        /// inner one frees the raw memory if the constructor throws, and the outer one runs base
-        /// cleanup.
+        /// Builds its own native serial device and hands it to every level, so they all share one
+        /// object.
         /// </summary>
-        protected unsafe RFSerialDeviceNet()
+        protected unsafe RFSerialDeviceNet() : this(ConstructNative())
         {
-            bool initialized = false;
+        }
+
+        /// <summary>
+        /// The try/finally frees the raw memory if the in-place constructor throws.
+        /// </summary>
+        private static unsafe RFDevice.RFSerialDevice* ConstructNative()
+        {
+            RFDevice.RFSerialDevice* pNative = (RFDevice.RFSerialDevice*)Module1.@new(0x58);
+            RFDevice.RFSerialDevice* serialDevice;
+            bool constructed = false;
             try
             {
-                RFDevice.RFSerialDevice* pNative = (RFDevice.RFSerialDevice*)Module1.@new(0x58);
-                RFDevice.RFSerialDevice* serialDevice;
-                bool constructed = false;
-                try
+                if (pNative != null)
                 {
-                    if (pNative != null)
-                    {
-                        serialDevice = Module1.aae(pNative);
-                        constructed = true;
-                    }
-                    else
-                    {
-                        serialDevice = null;
-                        constructed = true;
-                    }
+                    serialDevice = Module1.aae(pNative);
+                    constructed = true;
                 }
-                finally
+                else
                 {
-                    if (!constructed)
-                    {
-                        Module1.delete(pNative);
-                    }
+                    serialDevice = null;
+                    constructed = true;
                 }
-                _rfSerialDevice = serialDevice;
-                initialized = true;
             }
             finally
             {
-                if (!initialized)
+                if (!constructed)
                 {
-                    base.Dispose(true);
+                    Module1.delete(pNative);
                 }
             }
+            return serialDevice;
         }
 
         /// <summary>
