@@ -108,32 +108,9 @@ namespace RFDeviceNet
         /// </summary>
         public static unsafe RFSerialDeviceNet CreateRFSerialDevice()
         {
-            RFDevice.RFSerialDevice* pNative = (RFDevice.RFSerialDevice*)Module1.@new(0x58);
-            RFDevice.RFSerialDevice* serialDevice;
-            bool constructed = false;
-            try
-            {
-                if (pNative != null)
-                {
-                    serialDevice = Module1.aae(pNative);
-                    constructed = true;
-                }
-                else
-                {
-                    serialDevice = null;
-                    constructed = true;
-                }
-            }
-            finally
-            {
-                if (!constructed)
-                {
-                    Module1.delete(pNative);
-                }
-            }
             // The native pointer may be null if allocation failed, and the wrapper is still
             // returned in that case.
-            return new RFSerialDeviceNet(serialDevice);
+            return new RFSerialDeviceNet(ConstructNative());
         }
 
         public unsafe int OpenPort(string port_name, uint speed)
@@ -272,7 +249,8 @@ namespace RFDeviceNet
         }
 
         /// <summary>
-        /// The try/finally frees the raw memory if the in-place constructor throws.
+        /// Builds the native device for the factory and the parameterless constructor; the
+        /// try/finally frees the raw memory if the in-place constructor throws.
         /// </summary>
         private static unsafe RFDevice.RFSerialDevice* ConstructNative()
         {
