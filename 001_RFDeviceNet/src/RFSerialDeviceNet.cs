@@ -16,7 +16,9 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
     /// address the native methods can rely on; the wrapper takes over that memory.
     /// </summary>
     public static RFSerialDeviceNet CreateRFSerialDevice() {
-        return new RFSerialDeviceNet(ConstructNative());
+        RFSerialDevice*  device1 = (RFSerialDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RFSerialDevice));
+        *device1 = new RFSerialDevice();
+        return new RFSerialDeviceNet((RFSerialDevice*)device1);
     }
     public int OpenPort(System.String port_name, uint speed) {
         sbyte* port_name2 = (sbyte*) System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(port_name);

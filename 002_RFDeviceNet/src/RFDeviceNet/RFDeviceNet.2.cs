@@ -27,9 +27,29 @@ namespace RFDeviceNet
 		/// </summary>
 		public unsafe static RF625DeviceNet_Legacy CreateRF625Device_Legacy()
 		{
+			RFDevice.RF625Device_Legacy * ptr = (RFDevice.RF625Device_Legacy *) Module1.@new(0x438UL);
+			RFDevice.RF625Device_Legacy * ptr2;
+			try
+			{
+				if (ptr != null)
+				{
+					ptr2 = Module1.Legacy_Construct(ptr);
+				}
+				else
+				{
+					ptr2 = null;
+				}
+			}
+			catch
+			{
+				// Only the raw block is freed here, because construction did not finish and there
+				// is no built object to destroy.
+				Module1.delete((void *) ptr);
+				throw;
+			}
 			// The wrapper takes over the native object, and its Dispose later destroys it through
 			// DestroyLegacyDevice.
-			return new RF625DeviceNet_Legacy(RF625DeviceNet_Legacy.ConstructNative());
+			return new RF625DeviceNet_Legacy(ptr2);
 		}
 
 		public unsafe int Connect() => Module1.Legacy_Connect(this._rf625Device_Legacy);
@@ -257,8 +277,8 @@ namespace RFDeviceNet
 		}
 
 		/// <summary>
-		/// Builds the native device as CreateRF625Device_Legacy does, and hands it to every level, so
-		/// they all share one object.
+		/// Does the same allocate-construct-or-delete steps as CreateRF625Device_Legacy, and hands the
+		/// result to every level, so they all share one object.
 		/// </summary>
 		protected unsafe RF625DeviceNet_Legacy() : this(RF625DeviceNet_Legacy.ConstructNative())
 		{
@@ -476,7 +496,25 @@ namespace RFDeviceNet
 		/// </summary>
 		public unsafe static RF625DeviceNet CreateRF625Device()
 		{
-			return new RF625DeviceNet(RF625DeviceNet.ConstructNative());
+			RFDevice.RF625Device * ptr = (RFDevice.RF625Device *) Module1.@new(0x638UL);
+			RFDevice.RF625Device * ptr2;
+			try
+			{
+				if (ptr != null)
+				{
+					ptr2 = Module1.RF625_Construct(ptr, 0U);
+				}
+				else
+				{
+					ptr2 = null;
+				}
+			}
+			catch
+			{
+				Module1.delete((void *) ptr);
+				throw;
+			}
+			return new RF625DeviceNet(ptr2);
 		}
 
 		/// <summary>
@@ -507,8 +545,8 @@ namespace RFDeviceNet
 		}
 
 		/// <summary>
-		/// Builds the native device that the factory and the parameterless constructor hand to every
-		/// level, so they all share one object.
+		/// Builds the native device that the parameterless constructor hands to every level, so they
+		/// all share one object.
 		/// </summary>
 		private unsafe static RFDevice.RF625Device * ConstructNative()
 		{
@@ -588,7 +626,25 @@ namespace RFDeviceNet
 		/// </summary>
 		public unsafe static RF65xDeviceNet CreateRF65xDevice()
 		{
-			return new RF65xDeviceNet(RF65xDeviceNet.ConstructNative());
+			RFDevice.RF65xDevice * ptr = (RFDevice.RF65xDevice *) Module1.@new(0x100UL);
+			RFDevice.RF65xDevice * ptr2;
+			try
+			{
+				if (ptr != null)
+				{
+					ptr2 = Module1.RF65x_Construct(ptr);
+				}
+				else
+				{
+					ptr2 = null;
+				}
+			}
+			catch
+			{
+				Module1.delete((void *) ptr);
+				throw;
+			}
+			return new RF65xDeviceNet(ptr2);
 		}
 
 		public unsafe int HelloCmd() => Module1.RF65x_HelloCmd(this._rf65xDevice);
@@ -684,8 +740,8 @@ namespace RFDeviceNet
 		}
 
 		/// <summary>
-		/// Builds the native device that the factory and the public constructor hand to every level,
-		/// so the base levels and this one share a single object.
+		/// Builds the native device that the public constructor hands to every level, so the
+		/// base levels and this one share a single object.
 		/// </summary>
 		private unsafe static RFDevice.RF65xDevice * ConstructNative()
 		{
@@ -747,7 +803,25 @@ namespace RFDeviceNet
 		/// </summary>
 		public unsafe static RF656DeviceNet CreateRF656Device()
 		{
-			return new RF656DeviceNet(RF656DeviceNet.ConstructNative());
+			RFDevice.RF656Device * ptr = (RFDevice.RF656Device *) Module1.@new(0x100UL);
+			RFDevice.RF656Device * ptr2;
+			try
+			{
+				if (ptr != null)
+				{
+					ptr2 = Module1.RF656_Construct(ptr);
+				}
+				else
+				{
+					ptr2 = null;
+				}
+			}
+			catch
+			{
+				Module1.delete((void *) ptr);
+				throw;
+			}
+			return new RF656DeviceNet(ptr2);
 		}
 
 		public unsafe int SetResTypeBoundaryQuantity(uint value) => Module1.RF656_SetResTypeBoundaryQuantity(this._rf656Device, value);
@@ -795,8 +869,8 @@ namespace RFDeviceNet
 		}
 
 		/// <summary>
-		/// Builds the native device that the factory and the public constructor hand to every level,
-		/// so the base levels and this one share a single object.
+		/// Builds the native device that the public constructor hands to every level, so the
+		/// base levels and this one share a single object.
 		/// </summary>
 		private unsafe static RFDevice.RF656Device * ConstructNative()
 		{

@@ -108,9 +108,32 @@ namespace RFDeviceNet
         /// </summary>
         public static unsafe RFSerialDeviceNet CreateRFSerialDevice()
         {
+            RFDevice.RFSerialDevice* pNative = (RFDevice.RFSerialDevice*)Module1.@new(0x58);
+            RFDevice.RFSerialDevice* serialDevice;
+            bool constructed = false;
+            try
+            {
+                if (pNative != null)
+                {
+                    serialDevice = Module1.aae(pNative);
+                    constructed = true;
+                }
+                else
+                {
+                    serialDevice = null;
+                    constructed = true;
+                }
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    Module1.delete(pNative);
+                }
+            }
             // The native pointer may be null if allocation failed, and the wrapper is still
             // returned in that case.
-            return new RFSerialDeviceNet(ConstructNative());
+            return new RFSerialDeviceNet(serialDevice);
         }
 
         public unsafe int OpenPort(string port_name, uint speed)
@@ -249,8 +272,7 @@ namespace RFDeviceNet
         }
 
         /// <summary>
-        /// Builds the native device for the factory and the parameterless constructor; the
-        /// try/finally frees the raw memory if the in-place constructor throws.
+        /// The try/finally frees the raw memory if the in-place constructor throws.
         /// </summary>
         private static unsafe RFDevice.RFSerialDevice* ConstructNative()
         {
