@@ -14,7 +14,7 @@ public unsafe partial class RF603DeviceNet : RF605DeviceNet
     public static RF603DeviceNet CreateRF603Device() {
         RF603Device*  device1 = (RF603Device*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RF603Device));
         *device1 = new RF603Device();
-        return new RF603DeviceNet((RF603Device*)device1);
+        return new RF603DeviceNet(device1);
     }
     public int SetCanSpeed(uint value) {
         return _rf603Device->SetCanSpeed(value);
@@ -137,7 +137,7 @@ public unsafe partial class RF603DeviceNet : RF605DeviceNet
     protected RF603DeviceNet(RF603Device* device) : base((RF605Device*)device) {
         bool handleAllocated = false;
         try {
-            _rf603Device = device;;
+            _rf603Device = device;
             handleAllocated = true;
         } finally {
             if(!handleAllocated) base.Dispose(true);

@@ -14,7 +14,7 @@ public unsafe partial class RF605DeviceNet : RF60xDeviceNet
     public static RF605DeviceNet CreateRF605Device() {
         RF605Device*  device1 = (RF605Device*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RF605Device));
         *device1 = new RF605Device();
-        return new RF605DeviceNet((RF605Device*)device1);
+        return new RF605DeviceNet(device1);
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ public unsafe partial class RF605DeviceNet : RF60xDeviceNet
     protected RF605DeviceNet(RF605Device* device) : base((RF60xDevice*)device) {
         bool handleAllocated = false;
         try {
-            _rf605Device = device;;
+            _rf605Device = device;
             handleAllocated = true;
         } finally {
             if(!handleAllocated) base.Dispose(true);

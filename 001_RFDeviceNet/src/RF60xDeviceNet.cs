@@ -14,7 +14,7 @@ public unsafe partial class RF60xDeviceNet : RFSerialDeviceNet
     public static RF60xDeviceNet CreateRF60xDevice() {
         RF60xDevice*  device1 = (RF60xDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RF60xDevice));
         *device1 = new RF60xDevice();
-        return new RF60xDeviceNet((RF60xDevice*)device1);
+        return new RF60xDeviceNet(device1);
     }
     /// <summary>
     /// Hides the base OpenPort but calls the same native routine, and frees the ANSI copy after it.
@@ -31,8 +31,8 @@ public unsafe partial class RF60xDeviceNet : RFSerialDeviceNet
         _rf60xDevice->BindNetworkAddress(address);
     }
     /// <summary>
-    /// Five timeouts are read in a single native call; each one is copied back through an int
-    /// reinterpretation, and all are written even when ret signals a failure.
+    /// Five timeouts are read in a single native call, and all five are written back even when ret
+    /// signals a failure.
     /// </summary>
     public int GetTimeouts(ref uint readIntervalTimeout, ref uint readTotalTimeoutMultiplier, ref uint readTotalTimeoutConstant, ref uint writeTotalTimeoutMultiplier, ref uint writeTotalTimeoutConstant) {
         uint* readIntervalTimeout2 = stackalloc uint[1];
@@ -41,12 +41,11 @@ public unsafe partial class RF60xDeviceNet : RFSerialDeviceNet
         uint* writeTotalTimeoutMultiplier2 = stackalloc uint[1];
         uint* writeTotalTimeoutConstant2 = stackalloc uint[1];
         int ret = _rf60xDevice->GetTimeouts(readIntervalTimeout2, readTotalTimeoutMultiplier2, readTotalTimeoutConstant2, writeTotalTimeoutMultiplier2, writeTotalTimeoutConstant2);
-        // Read as int and cast to uint, so the bit pattern is kept unchanged.
-        readIntervalTimeout = (uint)(*((int*)readIntervalTimeout2));
-        readTotalTimeoutMultiplier = (uint)(*((int*)readTotalTimeoutMultiplier2));
-        readTotalTimeoutConstant = (uint)(*((int*)readTotalTimeoutConstant2));
-        writeTotalTimeoutMultiplier = (uint)(*((int*)writeTotalTimeoutMultiplier2));
-        writeTotalTimeoutConstant = (uint)(*((int*)writeTotalTimeoutConstant2));
+        readIntervalTimeout = *readIntervalTimeout2;
+        readTotalTimeoutMultiplier = *readTotalTimeoutMultiplier2;
+        readTotalTimeoutConstant = *readTotalTimeoutConstant2;
+        writeTotalTimeoutMultiplier = *writeTotalTimeoutMultiplier2;
+        writeTotalTimeoutConstant = *writeTotalTimeoutConstant2;
         return ret;
     }
     public int SetTimeouts(uint readIntervalTimeout, uint readTotalTimeoutMultiplier, uint readTotalTimeoutConstant, uint writeTotalTimeoutMultiplier, uint writeTotalTimeoutConstant) {
@@ -109,7 +108,7 @@ public unsafe partial class RF60xDeviceNet : RFSerialDeviceNet
     protected RF60xDeviceNet(RF60xDevice* device) : base((RFSerialDevice*)device) {
         bool handleAllocated = false;
         try {
-            _rf60xDevice = device;;
+            _rf60xDevice = device;
             handleAllocated = true;
         } finally {
             if(!handleAllocated) base.Dispose(true);

@@ -17,9 +17,7 @@ namespace RFDeviceNet
         unsafe public static RF620DeviceNet CreateRF620Device ()
         {
             {
-                RF620DeviceNet tmpObject;
-                tmpObject = new RF620DeviceNet (RFDevice.RF620Device.createRF620Device ()); 
-                return tmpObject;
+                return new RF620DeviceNet (RFDevice.RF620Device.createRF620Device ()); 
             }
         }
 

@@ -11,7 +11,7 @@ public unsafe partial class RFEthernetDeviceNet : RFDeviceObjectNet
     public static RFEthernetDeviceNet CreateRFEthernetDevice() {
         RFEthernetDevice*  device1 = (RFEthernetDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RFEthernetDevice));
         *device1 = new RFEthernetDevice();
-        return new RFEthernetDeviceNet((RFEthernetDevice*)device1);
+        return new RFEthernetDeviceNet(device1);
     }
     /// <summary>
     /// Returns the native socket value unchanged.
@@ -23,7 +23,7 @@ public unsafe partial class RFEthernetDeviceNet : RFDeviceObjectNet
     protected RFEthernetDeviceNet(RFEthernetDevice* device) : base((RFDeviceObject*)device) {
         bool handleAllocated = false;
         try {
-            _rfEthernetDevice = device;;
+            _rfEthernetDevice = device;
             handleAllocated = true;
         } finally {
             if(!handleAllocated) base.Dispose(true);

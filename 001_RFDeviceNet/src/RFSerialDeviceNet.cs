@@ -18,7 +18,7 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
     public static RFSerialDeviceNet CreateRFSerialDevice() {
         RFSerialDevice*  device1 = (RFSerialDevice*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RFSerialDevice));
         *device1 = new RFSerialDevice();
-        return new RFSerialDeviceNet((RFSerialDevice*)device1);
+        return new RFSerialDeviceNet(device1);
     }
     public int OpenPort(System.String port_name, uint speed) {
         sbyte* port_name2 = (sbyte*) System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(port_name);
@@ -37,7 +37,7 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
         // A stackalloc pointer is never null, so this check always passes and value is always
         // overwritten, even when ret reports a failure.
         if(value2 != null)
-            value = (uint)(*((int*)value2));
+            value = *value2;
         return ret;
     }
     public int WriteParameter(byte address, ushort parameter, uint value) {
@@ -119,7 +119,7 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
         int ret;
         try {
             ret = _rfSerialDevice->CustomCmd(inData2, inSize, outData2, outSize2);
-            uint tmpOutSize = (uint)(*((int*)outSize2));
+            uint tmpOutSize = *outSize2;
             // A reported size above the buffer is clamped, so the copy never reads past the
             // allocation. For example, capacity 8 with 12 reported copies 8 bytes.
             if(tmpOutSize > outBufferSize)
@@ -148,7 +148,7 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
         // data.Length.
         byte* data2 = stackalloc byte[data.Length];
         for(int i=0; i<data.Length; i++)
-            data2[i] = data[(int)i];
+            data2[i] = data[i];
         return RFSerialDevice.ValidateData(data2, dataLength);
     }
 
@@ -158,7 +158,7 @@ public unsafe partial class RFSerialDeviceNet : RFDeviceObjectNet
     protected RFSerialDeviceNet(RFSerialDevice* device) : base((RFDeviceObject*)device) {
         bool handleAllocated = false;
         try {
-            _rfSerialDevice = device;;
+            _rfSerialDevice = device;
             handleAllocated = true;
         } finally {
             if(!handleAllocated) base.Dispose(true);

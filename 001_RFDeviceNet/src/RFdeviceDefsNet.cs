@@ -56,17 +56,14 @@ public unsafe class _UDP_DEVINFOBLOCK_PC_Net
 		// A null block leaves zeroed arrays and null pointers, which GetNext uses to mark the end
 		// of the list.
 		if(pDevBlock != null) {
-			sbyte* p_IP = (sbyte*)(pDevBlock->IP);
 			for(int i = 0; i < 4; i++) {
-				IP[(Int32)i] = ((byte)(*(p_IP + (sbyte)i)));
+				IP[i] = pDevBlock->IP[i];
 			}
-			sbyte* p_Info = (sbyte*)(pDevBlock->Info);
 			for(int i = 0; i < 256; i++) {
-				Info[(Int32)i] = ((byte)(*(p_Info + i)));
+				Info[i] = pDevBlock->Info[i];
 			}
-			sbyte* p_MAC = (sbyte*)(pDevBlock->MAC);
 			for(int i = 0; i < 6; i++) {
-				MAC[(Int32)i] = ((byte)(*(p_MAC + (sbyte)i)));
+				MAC[i] = pDevBlock->MAC[i];
 			}
 			DeviceType = pDevBlock->DeviceType;
 			pNextDevBlock = pDevBlock->pNextDevBlock;
@@ -94,17 +91,14 @@ public unsafe class _UDP_DEVINFOBLOCK_PC_Net
 	/// </summary>
 	public void GetDevBlock(_UDP_DEVINFOBLOCK_PC* devBlock) {
 		if(devBlock != null) {
-			byte[] tmp_IP = IP;
 			for(int i = 0; i < 4; i++) {
-				*((sbyte*)(devBlock->IP)+i) = ((sbyte)tmp_IP[(Int32)i]);
+				devBlock->IP[i] = IP[i];
 			}
-			byte[] tmp_MAC = MAC;
 			for(int i = 0; i < 6; i++) {
-				*((sbyte*)(devBlock->MAC) + i) = ((sbyte)tmp_MAC[(Int32)i]);
+				devBlock->MAC[i] = MAC[i];
 			}
-			byte[] tmp_Info = Info;
 			for(int i = 0; i < 256; i++) {
-				*((sbyte*)(devBlock->Info)+i) = ((sbyte)tmp_Info[(Int32)i]);
+				devBlock->Info[i] = Info[i];
 			}
 			devBlock->DeviceType = DeviceType;
 			devBlock->pNextDevBlock = pNextDevBlock;
