@@ -85,7 +85,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void* DeleteRFDeviceObject(RFDevice.RFDeviceObject* self, uint flags)
     {
-        ahj(self);
+        DestroyRFDeviceObject(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -95,7 +95,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRFSerialDevice(RFDevice.RFSerialDevice* self, uint flags)
     {
-        ahi(self);
+        DestroyRFSerialDevice(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -105,7 +105,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRF60xDevice(RFDevice.RF60xDevice* self, uint flags)
     {
-        ahh(self);
+        DestroyRF60xDevice(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -115,7 +115,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRF605Device(RFDevice.RF605Device* self, uint flags)
     {
-        ahg(self);
+        DestroyRF605Device(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -125,7 +125,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRF603Device(RFDevice.RF603Device* self, uint flags)
     {
-        ahf(self);
+        DestroyRF603Device(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -188,7 +188,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRFEthernetDevice(RFDevice.RFEthernetDevice* self, uint flags)
     {
-        all(self);
+        DestroyRFEthernetDevice(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -198,7 +198,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRF620Device(RFDevice.RF620Device* self, uint flags)
     {
-        alk(self);
+        DestroyRF620Device(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -208,7 +208,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRF625DeviceLegacy(RFDevice.RF625Device_Legacy* self, uint flags)
     {
-        anw(self);
+        DestroyRF625DeviceLegacy(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -218,7 +218,7 @@ internal partial class Module1
 
     internal unsafe static int RF625Read(RFDevice.RF625Device* self, void* lpBuffer)
     {
-        return anv((RFDevice.RF625Device_Legacy*)self, lpBuffer);
+        return Legacy_GetResult((RFDevice.RF625Device_Legacy*)self, lpBuffer);
     }
 
     internal unsafe static ushort RF625GetWord(RFDevice.RF625Device* self)
@@ -286,7 +286,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRF625Device(RFDevice.RF625Device* self, uint flags)
     {
-        anu(self);
+        DestroyRF625Device(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -296,7 +296,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRF65xDevice(RFDevice.RF65xDevice* self, uint flags)
     {
-        aru(self);
+        DestroyRF65xDevice(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -312,7 +312,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteRF656Device(RFDevice.RF656Device* self, uint flags)
     {
-        art(self);
+        DestroyRF656Device(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);

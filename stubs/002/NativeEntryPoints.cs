@@ -10,40 +10,40 @@ internal partial class Module1
     internal static int Initialize() => RFDevice.Initialize();
     internal static void Cleanup() => RFDevice.Cleanup();
 
-    internal static unsafe RFDevice.RFDeviceObject* aaa(RFDevice.RFDeviceObject* self) { *self = new RFDevice.RFDeviceObject(); return self; }
-    internal static unsafe RFDevice.RFSerialDevice* aae(RFDevice.RFSerialDevice* self) { *self = new RFDevice.RFSerialDevice(); return self; }
+    internal static unsafe RFDevice.RFDeviceObject* DeviceObject_Construct(RFDevice.RFDeviceObject* self) { *self = new RFDevice.RFDeviceObject(); return self; }
+    internal static unsafe RFDevice.RFSerialDevice* Serial_Construct(RFDevice.RFSerialDevice* self) { *self = new RFDevice.RFSerialDevice(); return self; }
     internal static unsafe RFDevice.RF625Device_Legacy* Legacy_Construct(RFDevice.RF625Device_Legacy* self) { *self = new RFDevice.RF625Device_Legacy(); return self; }
     internal static unsafe RFDevice.RF625Device* RF625_Construct(RFDevice.RF625Device* self, uint flags) { *self = new RFDevice.RF625Device(); return self; }
     internal static unsafe RFDevice.RF65xDevice* RF65x_Construct(RFDevice.RF65xDevice* self) { *self = new RFDevice.RF65xDevice(); return self; }
     internal static unsafe RFDevice.RF656Device* RF656_Construct(RFDevice.RF656Device* self) { *self = new RFDevice.RF656Device(); return self; }
 
     // Native destructors: every level destroys the one simulated device behind the object.
-    internal static unsafe void ahj(RFDevice.RFDeviceObject* self) => self->Destroy();
-    internal static unsafe void ahi(RFDevice.RFSerialDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void ahh(RFDevice.RF60xDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void ahg(RFDevice.RF605Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void ahf(RFDevice.RF603Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void all(RFDevice.RFEthernetDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void alk(RFDevice.RF620Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void anw(RFDevice.RF625Device_Legacy* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void anu(RFDevice.RF625Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void aru(RFDevice.RF65xDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe void art(RFDevice.RF656Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
-    internal static unsafe int anv(RFDevice.RF625Device_Legacy* self, void* buffer) => self->GetResult(buffer);
+    internal static unsafe void DestroyRFDeviceObject(RFDevice.RFDeviceObject* self) => self->Destroy();
+    internal static unsafe void DestroyRFSerialDevice(RFDevice.RFSerialDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRF60xDevice(RFDevice.RF60xDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRF605Device(RFDevice.RF605Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRF603Device(RFDevice.RF603Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRFEthernetDevice(RFDevice.RFEthernetDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRF620Device(RFDevice.RF620Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRF625DeviceLegacy(RFDevice.RF625Device_Legacy* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRF625Device(RFDevice.RF625Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRF65xDevice(RFDevice.RF65xDevice* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe void DestroyRF656Device(RFDevice.RF656Device* self) => ((RFDevice.RFDeviceObject*)self)->Destroy();
+    internal static unsafe int Legacy_GetResult(RFDevice.RF625Device_Legacy* self, void* buffer) => self->GetResult(buffer);
 
     // Serial sensors.
-    internal static unsafe int aii(RFDevice.RFSerialDevice* self, sbyte* portName, uint speed) => self->OpenPort(portName, speed);
-    internal static unsafe int asr(RFDevice.RFSerialDevice* self) => self->ClosePort();
-    internal static unsafe int asq(RFDevice.RFSerialDevice* self, byte address, ushort parameter, uint* value) => self->ReadParameter(address, parameter, value);
-    internal static unsafe int asp(RFDevice.RFSerialDevice* self, byte address, ushort parameter, uint value) => self->WriteParameter(address, parameter, value);
-    internal static unsafe int asm(RFDevice.RFSerialDevice* self, byte address) => self->FlushToFlash(address);
-    internal static unsafe int asl(RFDevice.RFSerialDevice* self, byte address) => self->RestoreFromFlash(address);
-    internal static unsafe int ask(RFDevice.RFSerialDevice* self, byte address) => self->LockResult(address);
-    internal static unsafe int asj(RFDevice.RFSerialDevice* self, byte address, byte* buffer, int length) => self->GetMeasure(address, buffer, length);
-    internal static unsafe int asi(RFDevice.RFSerialDevice* self, byte address) => self->StartStream(address);
-    internal static unsafe int ash(RFDevice.RFSerialDevice* self, byte address) => self->StopStream(address);
-    internal static unsafe int asg(RFDevice.RFSerialDevice* self, ushort* value) => self->GetStreamMeasure(value);
-    internal static unsafe int asf(RFDevice.RFSerialDevice* self) => self->GetPortHandle();
+    internal static unsafe int Serial_OpenPort(RFDevice.RFSerialDevice* self, sbyte* portName, uint speed) => self->OpenPort(portName, speed);
+    internal static unsafe int Serial_ClosePort(RFDevice.RFSerialDevice* self) => self->ClosePort();
+    internal static unsafe int Serial_ReadParameter(RFDevice.RFSerialDevice* self, byte address, ushort parameter, uint* value) => self->ReadParameter(address, parameter, value);
+    internal static unsafe int Serial_WriteParameter(RFDevice.RFSerialDevice* self, byte address, ushort parameter, uint value) => self->WriteParameter(address, parameter, value);
+    internal static unsafe int Serial_FlushToFlash(RFDevice.RFSerialDevice* self, byte address) => self->FlushToFlash(address);
+    internal static unsafe int Serial_RestoreFromFlash(RFDevice.RFSerialDevice* self, byte address) => self->RestoreFromFlash(address);
+    internal static unsafe int Serial_LockResult(RFDevice.RFSerialDevice* self, byte address) => self->LockResult(address);
+    internal static unsafe int Serial_GetMeasure(RFDevice.RFSerialDevice* self, byte address, byte* buffer, int length) => self->GetMeasure(address, buffer, length);
+    internal static unsafe int Serial_StartStream(RFDevice.RFSerialDevice* self, byte address) => self->StartStream(address);
+    internal static unsafe int Serial_StopStream(RFDevice.RFSerialDevice* self, byte address) => self->StopStream(address);
+    internal static unsafe int Serial_GetStreamMeasure(RFDevice.RFSerialDevice* self, ushort* value) => self->GetStreamMeasure(value);
+    internal static unsafe int Serial_GetPortHandle(RFDevice.RFSerialDevice* self) => self->GetPortHandle();
 
     // RF625 legacy and RF625 scanners, RF65x and RF656 sensors.
     internal static unsafe int Legacy_Connect(RFDevice.RF625Device_Legacy* self) => self->Connect();

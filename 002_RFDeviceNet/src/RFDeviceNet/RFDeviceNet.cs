@@ -31,7 +31,7 @@ namespace RFDeviceNet
             {
                 if (pNative != null)
                 {
-                    deviceObject = Module1.aaa(pNative);
+                    deviceObject = Module1.DeviceObject_Construct(pNative);
                     constructed = true;
                 }
                 else
@@ -73,14 +73,14 @@ namespace RFDeviceNet
         {
             if (disposing)
             {
-                ast();
+                DestroyDeviceObject();
             }
         }
 
         /// <summary>
         /// Deletes the shared native object once, through its deleting destructor, and forgets it.
         /// </summary>
-        private unsafe void ast()
+        private unsafe void DestroyDeviceObject()
         {
             if (_rfDeviceObject != null)
             {
@@ -115,7 +115,7 @@ namespace RFDeviceNet
             {
                 if (pNative != null)
                 {
-                    serialDevice = Module1.aae(pNative);
+                    serialDevice = Module1.Serial_Construct(pNative);
                     constructed = true;
                 }
                 else
@@ -142,14 +142,14 @@ namespace RFDeviceNet
             // char pointer. This buffer is released with Marshal.FreeHGlobal after the call.
             IntPtr ptr = Marshal.StringToHGlobalAnsi(port_name);
             sbyte* portName = (sbyte*)ptr.ToPointer();
-            int num = Module1.aii(_rfSerialDevice, portName, speed);
+            int num = Module1.Serial_OpenPort(_rfSerialDevice, portName, speed);
             Marshal.FreeHGlobal(ptr);
             return num;
         }
 
         public unsafe int ClosePort()
         {
-            return Module1.asr(_rfSerialDevice);
+            return Module1.Serial_ClosePort(_rfSerialDevice);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace RFDeviceNet
         public unsafe int ReadParameter(byte address, ushort parameter, ref uint value)
         {
             uint* buffer = (uint*)Module1.@new(4);
-            int num = Module1.asq(_rfSerialDevice, address, parameter, buffer);
+            int num = Module1.Serial_ReadParameter(_rfSerialDevice, address, parameter, buffer);
             if (buffer != null)
             {
                 // The stored 32 bits are reinterpreted as an unsigned value with no range change.
@@ -173,22 +173,22 @@ namespace RFDeviceNet
 
         public unsafe int WriteParameter(byte address, ushort parameter, uint value)
         {
-            return Module1.asp(_rfSerialDevice, address, parameter, value);
+            return Module1.Serial_WriteParameter(_rfSerialDevice, address, parameter, value);
         }
 
         public unsafe int FlushToFlash(byte address)
         {
-            return Module1.asm(_rfSerialDevice, address);
+            return Module1.Serial_FlushToFlash(_rfSerialDevice, address);
         }
 
         public unsafe int RestoreFromFlash(byte address)
         {
-            return Module1.asl(_rfSerialDevice, address);
+            return Module1.Serial_RestoreFromFlash(_rfSerialDevice, address);
         }
 
         public unsafe int LockResult(byte address)
         {
-            return Module1.ask(_rfSerialDevice, address);
+            return Module1.Serial_LockResult(_rfSerialDevice, address);
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace RFDeviceNet
         public unsafe int GetMeasure(byte address, ref byte value, int nBufLengt)
         {
             byte* buffer = (byte*)Module1.@new(2);
-            int num = Module1.asj(_rfSerialDevice, address, buffer, 2);
+            int num = Module1.Serial_GetMeasure(_rfSerialDevice, address, buffer, 2);
             value = *buffer;
             Module1.delete(buffer);
             return num;
@@ -206,12 +206,12 @@ namespace RFDeviceNet
 
         public unsafe int StartStream(byte address)
         {
-            return Module1.asi(_rfSerialDevice, address);
+            return Module1.Serial_StartStream(_rfSerialDevice, address);
         }
 
         public unsafe int StopStream(byte address)
         {
-            return Module1.ash(_rfSerialDevice, address);
+            return Module1.Serial_StopStream(_rfSerialDevice, address);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace RFDeviceNet
         public unsafe int GetStreamMeasure(ref ushort value)
         {
             ushort* buffer = (ushort*)Module1.@new(2);
-            int num = Module1.asg(_rfSerialDevice, buffer);
+            int num = Module1.Serial_GetStreamMeasure(_rfSerialDevice, buffer);
             value = *buffer;
             Module1.delete(buffer);
             return num;
@@ -234,7 +234,7 @@ namespace RFDeviceNet
         public unsafe IntPtr GetPortHandle()
         {
             IntPtr ptr;
-            int num = Module1.asf(_rfSerialDevice);
+            int num = Module1.Serial_GetPortHandle(_rfSerialDevice);
             ptr = new IntPtr(num);
             return ptr;
         }
@@ -283,7 +283,7 @@ namespace RFDeviceNet
             {
                 if (pNative != null)
                 {
-                    serialDevice = Module1.aae(pNative);
+                    serialDevice = Module1.Serial_Construct(pNative);
                     constructed = true;
                 }
                 else
@@ -305,7 +305,7 @@ namespace RFDeviceNet
         /// <summary>
         /// Drops this level's view; the base deletes the shared native object.
         /// </summary>
-        private unsafe void asu()
+        private unsafe void DestroySerialDevice()
         {
             _rfSerialDevice = null;
         }
@@ -323,7 +323,7 @@ namespace RFDeviceNet
                 {
                     // Serial-device teardown must run before base disposal. The finally block
                     // guarantees base disposal runs even if this step throws.
-                    asu();
+                    DestroySerialDevice();
                 }
                 finally
                 {
