@@ -55,28 +55,28 @@ internal partial class Module1
 
     internal unsafe static void RuntimeErrorDestroy(std.runtime_error* self)
     {
-        ahp((std.exception*)self);
+        ExceptionDestroy((std.exception*)self);
     }
 
     [SpecialName]
     internal unsafe static std.locale* LocaleCopy(std.locale* self, std.locale* _Right)
     {
-        // The 8-byte implementation pointer is copied, and agd is then called on it, so both
+        // The 8-byte implementation pointer is copied, and LocaleImplAddReference is then called on it, so both
         // locale objects share a single implementation.
         long localeImpl = *(long*)_Right;
         *(long*)self = localeImpl;
-        agd(localeImpl);
+        LocaleImplAddReference(localeImpl);
         return self;
     }
 
     internal unsafe static void SystemErrorDestroy(std.system_error* self)
     {
-        ahp((std.exception*)self);
+        ExceptionDestroy((std.exception*)self);
     }
 
     internal unsafe static void IosFailureDestroy(std.ios_base.failure* self)
     {
-        ahp((std.exception*)self);
+        ExceptionDestroy((std.exception*)self);
     }
 
     /// <summary>
@@ -277,11 +277,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Resets the mode by calling adi with 0.
+    /// Resets the mode by calling RF625SetMode with 0.
     /// </summary>
     internal unsafe static void RF625ResetMode(RFDevice.RF625Device* self)
     {
-        adi(self, 0);
+        RF625SetMode(self, 0);
     }
 
     internal unsafe static void* DeleteRF625Device(RFDevice.RF625Device* self, uint flags)
@@ -306,7 +306,7 @@ internal partial class Module1
 
     internal unsafe static RFDevice.RF656Device* RF656Assign(RFDevice.RF656Device* self, RFDevice.RF656Device* other)
     {
-        ado((RFDevice.RF65xDevice*)self, (RFDevice.RF65xDevice*)other);
+        RF65xAssign((RFDevice.RF65xDevice*)self, (RFDevice.RF65xDevice*)other);
         return self;
     }
 
@@ -391,55 +391,55 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsInitialization()
     {
-        return (aeh() && !vg) || (aei() && !vj && __native_startup_state == __enative_startup_state.__uninitialized);
+        return (HasDefaultDomainInitializers() && !DefaultDomainInitialized) || (HasNativeInitializers() && !NativeInitialized && __native_startup_state == __enative_startup_state.__uninitialized);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsUninitialization()
     {
-        return vi;
+        return UninitializationNeeded;
     }
 
     internal static void ResetEnteredCount()
     {
-        ve = 0;
+        EnteredCount = 0;
     }
 
     internal static void ResetUninitializedCount()
     {
-        vc = 0;
+        UninitializedCount = 0;
     }
 
     internal static void ResetLoadedFlag()
     {
-        ut = false;
+        ModuleLoaded = false;
     }
 
     internal static void ResetVtablesProgress()
     {
-        ur = CrtImplementationDetails.Progress.State.NotStarted;
+        VtablesProgress = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetNativeProgress()
     {
-        uz = CrtImplementationDetails.Progress.State.NotStarted;
+        NativeProgress = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetPerProcessProgress()
     {
-        vh = CrtImplementationDetails.Progress.State.NotStarted;
+        PerProcessProgress = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetPerAppDomainProgress()
     {
-        uw = CrtImplementationDetails.Progress.State.NotStarted;
+        PerAppDomainProgress = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     [SecurityCritical]
     internal unsafe static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* self)
     {
         GcRootAssign((GcRootString*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        ael();
+        DefaultDomainInitialize();
     }
 
     [DebuggerStepThrough]
@@ -462,16 +462,16 @@ internal partial class Module1
         _exit_callback();
         // These flags are cleared so that a later load sees the default domain as needing
         // initialization again.
-        vg = false;
+        DefaultDomainInitialized = false;
         // _cexit runs only if the native startup was started by this module, and it runs only once
         // because the flag is cleared straight after.
-        if (vs)
+        if (NativeStartedByModule)
         {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            vs = false;
+            NativeStartedByModule = false;
         }
-        vj = false;
+        NativeInitialized = false;
         return 0;
     }
 
@@ -480,16 +480,16 @@ internal partial class Module1
     [SecurityCritical]
     internal static void DomainUnload(object source, EventArgs arguments)
     {
-        // Only the first unload event goes on to do the work. The Interlocked.Exchange on vc makes
+        // Only the first unload event goes on to do the work. The Interlocked.Exchange on UninitializedCount makes
         // any repeat or concurrent call a no-op, and nothing happens unless something was entered.
-        if (ve != 0 && Interlocked.Exchange(ref vc, 1) == 0)
+        if (EnteredCount != 0 && Interlocked.Exchange(ref UninitializedCount, 1) == 0)
         {
             // Only the caller that brings the count to zero does the process-wide cleanup through
-            // afc, and it does so after the app-domain exit callbacks.
-            bool lastReference = Interlocked.Decrement(ref vk) == 0;
+            // UninitializeProcess, and it does so after the app-domain exit callbacks.
+            bool lastReference = Interlocked.Decrement(ref InitializedDomainCount) == 0;
             UninitializeAppDomain();
             if (lastReference)
-                afc();
+                UninitializeProcess();
         }
     }
 
@@ -500,10 +500,10 @@ internal partial class Module1
     {
         try
         {
-            bool lastReference = Interlocked.Decrement(ref vk) == 0;
+            bool lastReference = Interlocked.Decrement(ref InitializedDomainCount) == 0;
             UninitializeAppDomain();
             if (lastReference)
-                afc();
+                UninitializeProcess();
         }
         catch (Exception nestedException)
         {
@@ -544,14 +544,14 @@ internal partial class Module1
             {
                 // The increment sits in an empty try's finally block so that a thread abort cannot
                 // split the increment from the setting of cleanupNeeded.
-                Interlocked.Increment(ref vk);
+                Interlocked.Increment(ref InitializedDomainCount);
                 cleanupNeeded = true;
             }
-            aez(self);
+            LanguageSupportInitializeCore(self);
         }
         catch (Exception ex)
         {
-            // The count is undone only if it was actually raised, which keeps vk balanced when
+            // The count is undone only if it was actually raised, which keeps InitializedDomainCount balanced when
             // startup fails.
             if (cleanupNeeded)
                 LanguageSupportCleanup(self, ex);
@@ -601,9 +601,9 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static ValueType GetLockHandle()
     {
-        if (xv != null)
+        if (LockHandle != null)
         {
-            IntPtr handlePointer = new IntPtr(xv);
+            IntPtr handlePointer = new IntPtr(LockHandle);
             return (ValueType)GCHandle.FromIntPtr(handlePointer);
         }
         return null;
@@ -613,8 +613,8 @@ internal partial class Module1
     [SecurityCritical]
     internal unsafe static void InitializeLock(object value)
     {
-        xv = null;
-        afp(value);
+        LockHandle = null;
+        SetLockObject(value);
     }
 
     [SecuritySafeCritical]
@@ -622,7 +622,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsLockInitialized()
     {
-        return afq() != null;
+        return GetLockObject() != null;
     }
 
     [SecurityCritical]
@@ -634,34 +634,34 @@ internal partial class Module1
         if (!IsLockInitialized())
         {
             InitializeLock(new object());
-            xu = 0;
+            LockReferenceCount = 0;
         }
-        xu = xu + 1;
+        LockReferenceCount = LockReferenceCount + 1;
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static void RemoveLockReference()
     {
-        // The reference that brings the count to zero releases the lock through afr, so each Add
+        // The reference that brings the count to zero releases the lock through FreeLockHandle, so each Add
         // must be matched by exactly one Remove.
-        xu = xu - 1;
-        if (xu == 0)
-            afr();
+        LockReferenceCount = LockReferenceCount - 1;
+        if (LockReferenceCount == 0)
+            FreeLockHandle();
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static void EnterLock()
     {
-        Monitor.Enter(afq());
+        Monitor.Enter(GetLockObject());
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static void ExitLock()
     {
-        Monitor.Exit(afq());
+        Monitor.Exit(GetLockObject());
     }
 
     [SecurityCritical]
@@ -717,13 +717,13 @@ internal partial class Module1
         if (AcquireLockReference() == expected)
         {
             // 256 bytes are allocated for the exit table, which gives room for 32 eight-byte
-            // function pointers. xr is set to that capacity.
+            // function pointers. __exit_list_size_m is set to that capacity.
             IntPtr table = Marshal.AllocHGlobal(256);
             // The stored pointer is encoded, so any reader has to decode it before use. Begin and
             // end start out equal, which means the list is empty.
-            xs = (delegate*<void>*)EncodePointer(table.ToPointer());
-            xt = xs;
-            xr = 32;
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(table.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size_m = 32;
             result = 1;
         }
         return result;

@@ -127,26 +127,26 @@ internal partial class Module1
     internal static uint __native_vcclrit_reason = uint.MaxValue;
     internal static __enative_startup_state __native_startup_state;
 
-    internal static bool vg;
-    internal static bool vj;
-    internal static bool vi;
-    internal static bool vs;
-    internal static bool ut;
-    internal static int ve;
-    internal static int vc;
-    internal static int vk;
-    internal static CrtImplementationDetails.Progress.State ur;
-    internal static CrtImplementationDetails.Progress.State uz;
-    internal static CrtImplementationDetails.Progress.State vh;
-    internal static CrtImplementationDetails.Progress.State uw;
+    internal static bool DefaultDomainInitialized;
+    internal static bool NativeInitialized;
+    internal static bool UninitializationNeeded;
+    internal static bool NativeStartedByModule;
+    internal static bool ModuleLoaded;
+    internal static int EnteredCount;
+    internal static int UninitializedCount;
+    internal static int InitializedDomainCount;
+    internal static CrtImplementationDetails.Progress.State VtablesProgress;
+    internal static CrtImplementationDetails.Progress.State NativeProgress;
+    internal static CrtImplementationDetails.Progress.State PerProcessProgress;
+    internal static CrtImplementationDetails.Progress.State PerAppDomainProgress;
 
-    internal unsafe static void* xv;
-    internal static int xu;
+    internal unsafe static void* LockHandle;
+    internal static int LockReferenceCount;
     // The exit-table pointers are void* rather than delegate*<void>*, because Mono aborts on
     // fields of function-pointer type.
-    internal unsafe static void* xs;
-    internal unsafe static void* xt;
-    internal static ulong xr;
+    internal unsafe static void* __onexitbegin_m;
+    internal unsafe static void* __onexitend_m;
+    internal static ulong __exit_list_size_m;
     internal unsafe static void* __onexitbegin_app_domain;
     internal unsafe static void* __onexitend_app_domain;
     internal static ulong __exit_list_size_app_domain;
@@ -174,63 +174,63 @@ internal partial class Module1
         return _Dst;
     }
 
-    internal unsafe static void ahp(std.exception* self)
+    internal unsafe static void ExceptionDestroy(std.exception* self)
     {
     }
 
-    internal static void agd(long localeImpl)
+    internal static void LocaleImplAddReference(long localeImpl)
     {
     }
 
-    internal unsafe static void adi(RFDevice.RF625Device* self, int mode)
+    internal unsafe static void RF625SetMode(RFDevice.RF625Device* self, int mode)
     {
     }
 
-    internal unsafe static void ado(RFDevice.RF65xDevice* self, RFDevice.RF65xDevice* other)
+    internal unsafe static void RF65xAssign(RFDevice.RF65xDevice* self, RFDevice.RF65xDevice* other)
     {
     }
 
-    internal static bool aeh()
+    internal static bool HasDefaultDomainInitializers()
     {
         return false;
     }
 
-    internal static bool aei()
+    internal static bool HasNativeInitializers()
     {
         return false;
     }
 
-    internal static void ael()
+    internal static void DefaultDomainInitialize()
     {
     }
 
-    internal unsafe static void aez(CrtImplementationDetails.LanguageSupport* self)
+    internal unsafe static void LanguageSupportInitializeCore(CrtImplementationDetails.LanguageSupport* self)
     {
     }
 
-    internal static void afc()
+    internal static void UninitializeProcess()
     {
     }
 
-    // The lock object is kept through a GCHandle whose value is stored in xv, as GetLockHandle reads it.
-    internal unsafe static void afp(object value)
+    // The lock object is kept through a GCHandle whose value is stored in LockHandle, as GetLockHandle reads it.
+    internal unsafe static void SetLockObject(object value)
     {
-        xv = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+        LockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
     }
 
-    internal unsafe static object afq()
+    internal unsafe static object GetLockObject()
     {
-        if (xv == null)
+        if (LockHandle == null)
             return null;
-        return GCHandle.FromIntPtr(new IntPtr(xv)).Target;
+        return GCHandle.FromIntPtr(new IntPtr(LockHandle)).Target;
     }
 
-    internal unsafe static void afr()
+    internal unsafe static void FreeLockHandle()
     {
-        if (xv != null)
+        if (LockHandle != null)
         {
-            GCHandle.FromIntPtr(new IntPtr(xv)).Free();
-            xv = null;
+            GCHandle.FromIntPtr(new IntPtr(LockHandle)).Free();
+            LockHandle = null;
         }
     }
 
