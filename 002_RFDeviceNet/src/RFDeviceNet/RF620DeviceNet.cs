@@ -385,7 +385,7 @@ namespace RFDeviceNet
         /// </summary>
         public unsafe void CloneParameters(ref RF620DeviceNet dev)
         {
-            dev = new RF620DeviceNet((RFDevice.RF620Device*)_rf620Device);
+            dev = new RF620DeviceNet(_rf620Device);
             dev._rfDeviceObject = null;
         }
 

@@ -162,9 +162,7 @@ namespace RFDeviceNet
             int num = Module1.Serial_ReadParameter(_rfSerialDevice, address, parameter, buffer);
             if (buffer != null)
             {
-                // The stored 32 bits are reinterpreted as an unsigned value with no range change.
-                // For example, a stored 0xFFFFFFFF comes back as 4294967295.
-                value = (uint)(int)(*buffer);
+                value = *buffer;
             }
             Module1.delete(buffer);
             // This is the native status code; value is meaningful only when the call succeeds.
@@ -233,10 +231,7 @@ namespace RFDeviceNet
         /// </summary>
         public unsafe IntPtr GetPortHandle()
         {
-            IntPtr ptr;
-            int num = Module1.Serial_GetPortHandle(_rfSerialDevice);
-            ptr = new IntPtr(num);
-            return ptr;
+            return new IntPtr(Module1.Serial_GetPortHandle(_rfSerialDevice));
         }
 
         /// <summary>
