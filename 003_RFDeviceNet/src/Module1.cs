@@ -162,7 +162,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void* DeviceObjectDeletingDestruct(RFDevice.RFDeviceObject* self, uint flags)
 	{
-		abe(self);
+		Destruct_RFDeviceObject(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -173,7 +173,7 @@ internal partial class Module1
 
 	internal static unsafe void* SerialDeviceDeletingDestruct(RFDevice.RFSerialDevice* self, uint flags)
 	{
-		abd(self);
+		Destruct_RFSerialDevice(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -184,7 +184,7 @@ internal partial class Module1
 
 	internal static unsafe void* RF60xDeviceDeletingDestruct(RFDevice.RF60xDevice* self, uint flags)
 	{
-		abc(self);
+		Destruct_RF60xDevice(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -202,7 +202,7 @@ internal partial class Module1
 
 	internal static unsafe void* RF605DeviceDeletingDestruct(RFDevice.RF605Device* self, uint flags)
 	{
-		abb(self);
+		Destruct_RF605Device(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -220,7 +220,7 @@ internal partial class Module1
 
 	internal static unsafe void* RF603DeviceDeletingDestruct(RFDevice.RF603Device* self, uint flags)
 	{
-		aba(self);
+		Destruct_RF603Device(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -806,7 +806,7 @@ internal partial class Module1
 
 	internal static unsafe void* EthernetDeviceDeletingDestruct(RFDevice.RFEthernetDevice* self, uint flags)
 	{
-		afi(self);
+		Destruct_RFEthernetDevice(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -817,7 +817,7 @@ internal partial class Module1
 
 	internal static unsafe void* RF620DeviceDeletingDestruct(RFDevice.RF620Device* self, uint flags)
 	{
-		afh(self);
+		Destruct_RF620Device(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -828,7 +828,7 @@ internal partial class Module1
 
 	internal static unsafe void* RF625LegacyDeviceDeletingDestruct(RFDevice.RF625Device_Legacy* self, uint flags)
 	{
-		ahr(self);
+		Destruct_RF625Device_Legacy(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -839,7 +839,7 @@ internal partial class Module1
 
 	internal static unsafe int RF625DeviceGetResult(RFDevice.RF625Device* self, void* lpBuffer)
 	{
-		int result = ahq((RFDevice.RF625Device_Legacy*)self, lpBuffer);
+		int result = GetResult_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)self, lpBuffer);
 		return result;
 	}
 
@@ -919,7 +919,7 @@ internal partial class Module1
 
 	internal static unsafe void* RF625DeviceDeletingDestruct(RFDevice.RF625Device* self, uint flags)
 	{
-		ahp(self);
+		Destruct_RF625Device(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -930,7 +930,7 @@ internal partial class Module1
 
 	internal static unsafe void* RF65xDeviceDeletingDestruct(RFDevice.RF65xDevice* self, uint flags)
 	{
-		alp(self);
+		Destruct_RF65xDevice(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);
@@ -948,7 +948,7 @@ internal partial class Module1
 
 	internal static unsafe void* RF656DeviceDeletingDestruct(RFDevice.RF656Device* self, uint flags)
 	{
-		alo(self);
+		Destruct_RF656Device(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self);

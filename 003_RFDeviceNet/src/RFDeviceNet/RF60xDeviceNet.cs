@@ -24,12 +24,12 @@ namespace RFDeviceNet
     {
       IntPtr num = Marshal.StringToHGlobalAnsi(port_Name);
       sbyte* pointer = (sbyte*) num.ToPointer();
-      int result = Module1.ace((RFDevice.RFSerialDevice*) this._rf60xDevice, pointer, speed);
+      int result = Module1.OpenPort_RFSerialDevice((RFDevice.RFSerialDevice*) this._rf60xDevice, pointer, speed);
       Marshal.FreeHGlobal(num);
       return result;
     }
 
-    public unsafe void BindNetworkAddress(byte address) => Module1.acd(this._rf60xDevice, address);
+    public unsafe void BindNetworkAddress(byte address) => Module1.BindNetworkAddress_RF60xDevice(this._rf60xDevice, address);
 
     public unsafe int GetTimeouts(
       ref uint readIntervalTimeout,
@@ -45,7 +45,7 @@ namespace RFDeviceNet
       void* pointer3 = Module1.@new(4U);
       void* pointer4 = Module1.@new(4U);
       void* pointer5 = Module1.@new(4U);
-      int timeouts = Module1.acc(this._rf60xDevice, (uint*) pointer1, (uint*) pointer2, (uint*) pointer3, (uint*) pointer4, (uint*) pointer5);
+      int timeouts = Module1.GetTimeouts_RF60xDevice(this._rf60xDevice, (uint*) pointer1, (uint*) pointer2, (uint*) pointer3, (uint*) pointer4, (uint*) pointer5);
       readIntervalTimeout = *(uint*) pointer1;
       readTotalTimeoutMultiplier = *(uint*) pointer2;
       readTotalTimeoutConstant = *(uint*) pointer3;
@@ -66,44 +66,44 @@ namespace RFDeviceNet
       uint writeTotalTimeoutMultiplier,
       uint writeTotalTimeoutConstant)
     {
-      return Module1.acb(this._rf60xDevice, readIntervalTimeout, readTotalTimeoutMultiplier, readTotalTimeoutConstant, writeTotalTimeoutMultiplier, writeTotalTimeoutConstant);
+      return Module1.SetTimeouts_RF60xDevice(this._rf60xDevice, readIntervalTimeout, readTotalTimeoutMultiplier, readTotalTimeoutConstant, writeTotalTimeoutMultiplier, writeTotalTimeoutConstant);
     }
 
-    public unsafe int HelloCmd() => Module1.aca(this._rf60xDevice);
+    public unsafe int HelloCmd() => Module1.HelloCmd_RF60xDevice(this._rf60xDevice);
 
-    public unsafe int SetLogicOutModeToResZeroing() => Module1.abo(this._rf60xDevice);
+    public unsafe int SetLogicOutModeToResZeroing() => Module1.SetLogicOutModeToResZeroing_RF60xDevice(this._rf60xDevice);
 
     public unsafe int GetSingleMeasure(ref ushort lpwValue)
     {
       void* pointer = Module1.@new(2U);
       // The trailing byte argument is always 0 here.
-      int singleMeasure = Module1.aby(this._rf60xDevice, (ushort*) pointer, (byte) 0);
+      int singleMeasure = Module1.GetSingleMeasure_RF60xDevice(this._rf60xDevice, (ushort*) pointer, (byte) 0);
       lpwValue = *(ushort*) pointer;
       Module1.delete(pointer);
       return singleMeasure;
     }
 
-    public unsafe int EnableSensor([MarshalAs(UnmanagedType.U1)] bool enable) => Module1.abx(this._rf60xDevice, enable ? (byte) 1 : (byte) 0);
+    public unsafe int EnableSensor([MarshalAs(UnmanagedType.U1)] bool enable) => Module1.EnableSensor_RF60xDevice(this._rf60xDevice, enable ? (byte) 1 : (byte) 0);
 
-    public unsafe int EnableAnalogOut([MarshalAs(UnmanagedType.U1)] bool enable) => Module1.abw(this._rf60xDevice, enable ? (byte) 1 : (byte) 0);
+    public unsafe int EnableAnalogOut([MarshalAs(UnmanagedType.U1)] bool enable) => Module1.EnableAnalogOut_RF60xDevice(this._rf60xDevice, enable ? (byte) 1 : (byte) 0);
 
-    public unsafe int SetSampleAveraging(byte value) => Module1.abv(this._rf60xDevice, value);
+    public unsafe int SetSampleAveraging(byte value) => Module1.SetSampleAveraging_RF60xDevice(this._rf60xDevice, value);
 
-    public unsafe int SetAverageModeByQuantity() => Module1.abu(this._rf60xDevice);
+    public unsafe int SetAverageModeByQuantity() => Module1.SetAverageModeByQuantity_RF60xDevice(this._rf60xDevice);
 
-    public unsafe int SetAverageModeByTime() => Module1.abt(this._rf60xDevice);
+    public unsafe int SetAverageModeByTime() => Module1.SetAverageModeByTime_RF60xDevice(this._rf60xDevice);
 
-    public unsafe int SetCANModeByRequest() => Module1.abs(this._rf60xDevice);
+    public unsafe int SetCANModeByRequest() => Module1.SetCANModeByRequest_RF60xDevice(this._rf60xDevice);
 
-    public unsafe int SetCANModeByClk() => Module1.abr(this._rf60xDevice);
+    public unsafe int SetCANModeByClk() => Module1.SetCANModeByClk_RF60xDevice(this._rf60xDevice);
 
-    public unsafe int SetLogicOutModeToRangeOverflow() => Module1.abq(this._rf60xDevice);
+    public unsafe int SetLogicOutModeToRangeOverflow() => Module1.SetLogicOutModeToRangeOverflow_RF60xDevice(this._rf60xDevice);
 
-    public unsafe int SetLogicOutModeToMutualSynchronization() => Module1.abp(this._rf60xDevice);
+    public unsafe int SetLogicOutModeToMutualSynchronization() => Module1.SetLogicOutModeToMutualSynchronization_RF60xDevice(this._rf60xDevice);
 
-    public unsafe int SetLogicOutModeToLaserPower() => Module1.abn(this._rf60xDevice);
+    public unsafe int SetLogicOutModeToLaserPower() => Module1.SetLogicOutModeToLaserPower_RF60xDevice(this._rf60xDevice);
 
-    public unsafe int SetAnalogOutModeToFrameMode() => Module1.abm(this._rf60xDevice);
+    public unsafe int SetAnalogOutModeToFrameMode() => Module1.SetAnalogOutModeToFrameMode_RF60xDevice(this._rf60xDevice);
 
     // Drops this level's view; the base deletes the shared native object.
     private unsafe void amq() => this._rf60xDevice = null;

@@ -29,12 +29,12 @@ namespace RFDeviceNet
       // The ANSI copy is handed to native code as a char*, and freed after the call.
       IntPtr num = Marshal.StringToHGlobalAnsi(port_name);
       sbyte* pointer = (sbyte*) num.ToPointer();
-      int result = Module1.ace(this._rfSerialDevice, pointer, speed);
+      int result = Module1.OpenPort_RFSerialDevice(this._rfSerialDevice, pointer, speed);
       Marshal.FreeHGlobal(num);
       return result;
     }
 
-    public unsafe int ClosePort() => Module1.amm(this._rfSerialDevice);
+    public unsafe int ClosePort() => Module1.ClosePort_RFSerialDevice(this._rfSerialDevice);
 
     /// <summary>
     /// The native call writes its result into a 4-byte heap cell, and value is left unchanged when
@@ -43,14 +43,14 @@ namespace RFDeviceNet
     public unsafe int ReadParameter(byte address, ushort parameter, ref uint value)
     {
       void* pointer = Module1.@new(4U);
-      int num = Module1.aml(this._rfSerialDevice, address, parameter, (uint*) pointer);
+      int num = Module1.ReadParameter_RFSerialDevice(this._rfSerialDevice, address, parameter, (uint*) pointer);
       if (pointer != null)
         value = *(uint*) pointer;
       Module1.delete(pointer);
       return num;
     }
 
-    public unsafe int WriteParameter(byte address, ushort parameter, uint value) => Module1.amk(this._rfSerialDevice, address, parameter, value);
+    public unsafe int WriteParameter(byte address, ushort parameter, uint value) => Module1.WriteParameter_RFSerialDevice(this._rfSerialDevice, address, parameter, value);
 
     public unsafe int ReadCustomParameter(
       byte address,
@@ -60,7 +60,7 @@ namespace RFDeviceNet
     {
       // value may arrive with any length; it is replaced to match parameterSize before the copy.
       byte* pointer = (byte*) Module1.@new((uint) parameterSize);
-      int parameter = Module1.amj(this._rfSerialDevice, address, parameterAddress, parameterSize, (void*) pointer);
+      int parameter = Module1.ReadCustomParameter_RFSerialDevice(this._rfSerialDevice, address, parameterAddress, parameterSize, (void*) pointer);
       if (value.Length != (int) parameterSize)
         value = new byte[(int) parameterSize];
       for (int index = 0; index < (int) parameterSize; ++index)
@@ -80,7 +80,7 @@ namespace RFDeviceNet
       byte* pointer = (byte*) Module1.@new((uint) parameterSize);
       for (int index = 0; index < (int) parameterSize && index < value.Length; ++index)
         pointer[index] = value[index];
-      int parameter = Module1.ami(this._rfSerialDevice, address, parameterAddress, parameterSize, (void*) pointer);
+      int parameter = Module1.WriteCustomParameter_RFSerialDevice(this._rfSerialDevice, address, parameterAddress, parameterSize, (void*) pointer);
       if (value.Length != (int) parameterSize)
         value = new byte[(int) parameterSize];
       for (int index = 0; index < (int) parameterSize; ++index)
@@ -89,11 +89,11 @@ namespace RFDeviceNet
       return parameter;
     }
 
-    public unsafe int FlushToFlash(byte address) => Module1.amh(this._rfSerialDevice, address);
+    public unsafe int FlushToFlash(byte address) => Module1.FlushToFlash_RFSerialDevice(this._rfSerialDevice, address);
 
-    public unsafe int RestoreFromFlash(byte address) => Module1.amg(this._rfSerialDevice, address);
+    public unsafe int RestoreFromFlash(byte address) => Module1.RestoreFromFlash_RFSerialDevice(this._rfSerialDevice, address);
 
-    public unsafe int LockResult(byte address) => Module1.amf(this._rfSerialDevice, address);
+    public unsafe int LockResult(byte address) => Module1.LockResult_RFSerialDevice(this._rfSerialDevice, address);
 
     /// <summary>
     /// nBufLengt is ignored and forced to 2, and only the first byte of the 2-byte result reaches
@@ -103,20 +103,20 @@ namespace RFDeviceNet
     {
       byte* pointer = (byte*) Module1.@new(2U);
       nBufLengt = 2;
-      int measure = Module1.ame(this._rfSerialDevice, address, pointer, nBufLengt);
+      int measure = Module1.GetMeasure_RFSerialDevice(this._rfSerialDevice, address, pointer, nBufLengt);
       value = *pointer;
       Module1.delete((void*) pointer);
       return measure;
     }
 
-    public unsafe int StartStream(byte address) => Module1.amd(this._rfSerialDevice, address);
+    public unsafe int StartStream(byte address) => Module1.StartStream_RFSerialDevice(this._rfSerialDevice, address);
 
-    public unsafe int StopStream(byte address) => Module1.amc(this._rfSerialDevice, address);
+    public unsafe int StopStream(byte address) => Module1.StopStream_RFSerialDevice(this._rfSerialDevice, address);
 
     public unsafe int GetStreamMeasure(ref ushort value)
     {
       void* pointer = Module1.@new(2U);
-      int streamMeasure = Module1.amb(this._rfSerialDevice, (ushort*) pointer);
+      int streamMeasure = Module1.GetStreamMeasure_RFSerialDevice(this._rfSerialDevice, (ushort*) pointer);
       value = *(ushort*) pointer;
       Module1.delete(pointer);
       return streamMeasure;
@@ -137,7 +137,7 @@ namespace RFDeviceNet
       sbyte* pointer2 = (sbyte*) Module1.@new(outCapacity);
       void* pointer3 = Module1.@new(4U);
       *(uint*) pointer3 = outCapacity;
-      int num = Module1.alz(this._rfSerialDevice, pointer1, inSize, pointer2, (uint*) pointer3);
+      int num = Module1.CustomCmd_RFSerialDevice(this._rfSerialDevice, pointer1, inSize, pointer2, (uint*) pointer3);
       outSize = *(uint*) pointer3;
       if (outSize > outCapacity)
         outSize = outCapacity;
@@ -155,7 +155,7 @@ namespace RFDeviceNet
 
     public unsafe IntPtr GetPortHandle()
     {
-      int portHandle = Module1.ama(this._rfSerialDevice);
+      int portHandle = Module1.GetPortHandle_RFSerialDevice(this._rfSerialDevice);
       return new IntPtr(portHandle);
     }
 
@@ -171,7 +171,7 @@ namespace RFDeviceNet
         pointer[index] = num;
         ++index;
       }
-      int valid = Module1.aly(pointer, dataLength);
+      int valid = Module1.ValidateData_RFSerialDevice(pointer, dataLength);
       Module1.delete((void*) pointer);
       return valid;
     }
