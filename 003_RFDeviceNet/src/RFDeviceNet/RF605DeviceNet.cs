@@ -16,7 +16,7 @@ namespace RFDeviceNet
     public static unsafe RF605DeviceNet CreateRF605Device() => new RF605DeviceNet(RFDevice.CreateRF605Device());
 
     // Drops this level's view; the base deletes the shared native object.
-    private unsafe void amr() => this._rf605Device = null;
+    private unsafe void ReleaseRF605Device() => this._rf605Device = null;
 
     /// <summary>
     /// Same ordering as RF60xDeviceNet: the derived native release comes first, and base disposal
@@ -29,7 +29,7 @@ namespace RFDeviceNet
       {
         try
         {
-          this.amr();
+          this.ReleaseRF605Device();
         }
         finally
         {

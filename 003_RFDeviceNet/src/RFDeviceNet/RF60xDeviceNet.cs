@@ -106,7 +106,7 @@ namespace RFDeviceNet
     public unsafe int SetAnalogOutModeToFrameMode() => Module1.SetAnalogOutModeToFrameMode_RF60xDevice(this._rf60xDevice);
 
     // Drops this level's view; the base deletes the shared native object.
-    private unsafe void amq() => this._rf60xDevice = null;
+    private unsafe void ReleaseRF60xDevice() => this._rf60xDevice = null;
 
     /// <summary>
     /// Releases the RF60x native part first, then runs the base chain even if that release throws.
@@ -118,7 +118,7 @@ namespace RFDeviceNet
       {
         try
         {
-          this.amq();
+          this.ReleaseRF60xDevice();
         }
         finally
         {

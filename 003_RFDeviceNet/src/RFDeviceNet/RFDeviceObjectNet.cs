@@ -23,13 +23,13 @@ namespace RFDeviceNet
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
       if (disposing)
-        this.amo();
+        this.ReleaseDeviceObject();
     }
 
     /// <summary>
     /// Deletes the shared native object once, through its deleting destructor, and forgets it.
     /// </summary>
-    private unsafe void amo()
+    private unsafe void ReleaseDeviceObject()
     {
       if (this._rfDeviceObject == null)
         return;

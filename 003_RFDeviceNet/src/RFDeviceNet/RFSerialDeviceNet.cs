@@ -177,7 +177,7 @@ namespace RFDeviceNet
     }
 
     // Drops this level's view; the base deletes the shared native object.
-    private unsafe void amp() => this._rfSerialDevice = null;
+    private unsafe void ReleaseSerialDevice() => this._rfSerialDevice = null;
 
     /// <summary>
     /// The native release runs inside try so base disposal still happens if it throws, including
@@ -190,7 +190,7 @@ namespace RFDeviceNet
       {
         try
         {
-          this.amp();
+          this.ReleaseSerialDevice();
         }
         finally
         {
