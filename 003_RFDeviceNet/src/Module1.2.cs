@@ -14,7 +14,7 @@ internal partial class Module1
   /// throws if the target is not a string.
   /// </summary>
   [SecuritySafeCritical]
-  internal static unsafe string GcRootToString(iw* s)
+  internal static unsafe string GcRootToString(GcRootString* s)
   {
     IntPtr target = new IntPtr(*(int*) s);
     return (string) ((GCHandle) target).Target;
@@ -252,7 +252,7 @@ internal partial class Module1
   }
 
   [DebuggerStepThrough]
-  internal static ModuleHandle GetThisModuleHandle() => typeof (b.ThisModule).Module.ModuleHandle;
+  internal static ModuleHandle GetThisModuleHandle() => typeof (CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 
   /// <summary>
   /// The pointer value carries a metadata method token, which is resolved against this module to

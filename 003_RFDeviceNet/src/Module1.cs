@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Security;
-using b;
+using CrtImplementationDetails;
 using std;
 
 internal partial class Module1
@@ -117,7 +117,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal static unsafe br* AssignEmptyBase(br* self, br* other)
+	internal static unsafe empty_base* AssignEmptyBase(empty_base* self, empty_base* other)
 	{
 		return self;
 	}
@@ -233,7 +233,7 @@ internal partial class Module1
 	/// The ANSI buffer is freed right after AssignNarrowString returns, so the assignment must be
 	/// finished with chars by then. MarshalString for wide strings follows the same order.
 	/// </summary>
-	internal static unsafe void MarshalString(string source, bs* os)
+	internal static unsafe void MarshalString(string source, basic_string_char* os)
 	{
 		IntPtr intPtr = Marshal.StringToHGlobalAnsi(source);
 		sbyte* chars = (sbyte*)intPtr.ToPointer();
@@ -242,7 +242,7 @@ internal partial class Module1
 		Marshal.FreeHGlobal(buffer);
 	}
 
-	internal static unsafe void MarshalString(string source, cd* os)
+	internal static unsafe void MarshalString(string source, basic_string_wchar* os)
 	{
 		IntPtr intPtr = Marshal.StringToHGlobalUni(source);
 		char* chars = (char*)intPtr.ToPointer();
@@ -251,36 +251,36 @@ internal partial class Module1
 		Marshal.FreeHGlobal(buffer);
 	}
 
-	internal static unsafe bs* AssignNarrowString(bs* self, sbyte* _Ptr)
+	internal static unsafe basic_string_char* AssignNarrowString(basic_string_char* self, sbyte* _Ptr)
 	{
-		bs* result = ue(self, _Ptr);
+		basic_string_char* result = ue(self, _Ptr);
 		return result;
 	}
 
-	internal static unsafe cd* AssignWideString(cd* self, char* _Ptr)
+	internal static unsafe basic_string_wchar* AssignWideString(basic_string_wchar* self, char* _Ptr)
 	{
-		cd* result = uj(self, _Ptr);
+		basic_string_wchar* result = uj(self, _Ptr);
 		return result;
 	}
 
-	internal static unsafe void StringIteratorDestruct(de* self)
+	internal static unsafe void StringIteratorDestruct(string_iterator* self)
 	{
-		StringConstIteratorDestruct((di*)self);
+		StringConstIteratorDestruct((string_const_iterator*)self);
 	}
 
 	[SpecialName]
-	internal static unsafe di* StringConstIteratorCopyConstruct(di* self, di* other)
+	internal static unsafe string_const_iterator* StringConstIteratorCopyConstruct(string_const_iterator* self, string_const_iterator* other)
 	{
 		IteratorBaseCopyConstruct((_Iterator_base12*)self, (_Iterator_base12*)other);
 		return self;
 	}
 
-	internal static unsafe void StringConstIteratorDestruct(di* self)
+	internal static unsafe void StringConstIteratorDestruct(string_const_iterator* self)
 	{
 		sn((_Iterator_base12*)self);
 	}
 
-	internal static unsafe uint NarrowStringSize(bs* self)
+	internal static unsafe uint NarrowStringSize(basic_string_char* self)
 	{
 		uint result = (uint)(*(int*)((long)self + 20L));
 		return result;
@@ -293,7 +293,7 @@ internal partial class Module1
 	/// heap block of capacity + 1 bytes is freed. _Newsize must be at most 15 here, and
 	/// NarrowStringGrow only calls this with a value below 16.
 	/// </summary>
-	internal static unsafe void NarrowStringTidy(bs* self, [MarshalAs(UnmanagedType.U1)] bool _Built, uint _Newsize)
+	internal static unsafe void NarrowStringTidy(basic_string_char* self, [MarshalAs(UnmanagedType.U1)] bool _Built, uint _Newsize)
 	{
 		if (_Built)
 		{
@@ -304,14 +304,14 @@ internal partial class Module1
 				{
 					CharCopy((sbyte*)((long)self + 4L), buffer, _Newsize);
 				}
-				CharAllocatorDeallocate((da*)((long)self + 28L), buffer, (uint)(*(int*)((long)self + 24L) + 1));
+				CharAllocatorDeallocate((allocator_char*)((long)self + 28L), buffer, (uint)(*(int*)((long)self + 24L) + 1));
 			}
 		}
 		*(int*)((long)self + 24L) = 15;
 		uq(self, _Newsize);
 	}
 
-	internal static unsafe sbyte* NarrowStringConstPtr(bs* self)
+	internal static unsafe sbyte* NarrowStringConstPtr(basic_string_char* self)
 	{
 		long address;
 		// The capacity at offset 24 decides where the characters live. At 16 or more, offset 4
@@ -330,12 +330,12 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal static unsafe da* CharAllocatorAssign(da* self, da* other)
+	internal static unsafe allocator_char* CharAllocatorAssign(allocator_char* self, allocator_char* other)
 	{
 		return self;
 	}
 
-	internal static unsafe cd* WideStringAssign(cd* self, cd* _Right, uint _Roff, uint _Count)
+	internal static unsafe basic_string_wchar* WideStringAssign(basic_string_wchar* self, basic_string_wchar* _Right, uint _Roff, uint _Count)
 	{
 		// Checked before the unsigned subtraction below, which would wrap for an offset past the
 		// end. An offset equal to the size is allowed and yields an empty copy.
@@ -364,11 +364,11 @@ internal partial class Module1
 			WideCharCopy(WideStringPtr(self), (char*)((long)WideStringConstPtr(_Right) + (int)(_Roff * 2u)), val);
 			uu(self, val);
 		}
-		cd* result = self;
+		basic_string_wchar* result = self;
 		return result;
 	}
 
-	internal static unsafe uint WideStringSize(cd* self)
+	internal static unsafe uint WideStringSize(basic_string_wchar* self)
 	{
 		uint result = (uint)(*(int*)((long)self + 20L));
 		return result;
@@ -378,7 +378,7 @@ internal partial class Module1
 	/// Wide counterpart of NarrowStringTidy. A string is inline when capacity is below 8, since 7
 	/// two-byte chars plus a terminator fill the same 16 bytes.
 	/// </summary>
-	internal static unsafe void WideStringTidy(cd* self, [MarshalAs(UnmanagedType.U1)] bool _Built, uint _Newsize)
+	internal static unsafe void WideStringTidy(basic_string_wchar* self, [MarshalAs(UnmanagedType.U1)] bool _Built, uint _Newsize)
 	{
 		if (_Built)
 		{
@@ -389,14 +389,14 @@ internal partial class Module1
 				{
 					WideCharCopy((char*)((long)self + 4L), buffer, _Newsize);
 				}
-				WideCharAllocatorDeallocate((df*)((long)self + 28L), buffer, (uint)(*(int*)((long)self + 24L) + 1));
+				WideCharAllocatorDeallocate((allocator_wchar*)((long)self + 28L), buffer, (uint)(*(int*)((long)self + 24L) + 1));
 			}
 		}
 		*(int*)((long)self + 24L) = 7;
 		uu(self, _Newsize);
 	}
 
-	internal static unsafe char* WideStringConstPtr(cd* self)
+	internal static unsafe char* WideStringConstPtr(basic_string_wchar* self)
 	{
 		long address;
 		// Same rule for wide strings, with a threshold of 8 chars.
@@ -413,12 +413,12 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal static unsafe df* WideCharAllocatorAssign(df* self, df* other)
+	internal static unsafe allocator_wchar* WideCharAllocatorAssign(allocator_wchar* self, allocator_wchar* other)
 	{
 		return self;
 	}
 
-	internal static unsafe sbyte* NarrowStringPtr(bs* self)
+	internal static unsafe sbyte* NarrowStringPtr(basic_string_char* self)
 	{
 		long address;
 		if (16u <= (uint)(*(int*)((long)self + 24L)))
@@ -433,12 +433,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void CharAllocatorDeallocate(da* self, sbyte* _Ptr, uint count)
+	internal static unsafe void CharAllocatorDeallocate(allocator_char* self, sbyte* _Ptr, uint count)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal static unsafe cd* WideStringErase(cd* self, uint _Off, uint _Count)
+	internal static unsafe basic_string_wchar* WideStringErase(basic_string_wchar* self, uint _Off, uint _Count)
 	{
 		if ((uint)(*(int*)((long)self + 20L)) < _Off)
 		{
@@ -449,7 +449,7 @@ internal partial class Module1
 		{
 			_Count = (uint)(*(int*)((long)self + 20L)) - _Off;
 		}
-		cd* result;
+		basic_string_wchar* result;
 		// Erasing zero chars leaves the string and its size untouched.
 		if (0u < _Count)
 		{
@@ -471,7 +471,7 @@ internal partial class Module1
 	/// assign methods copy only then.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool WideStringGrow(cd* self, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
+	internal static unsafe bool WideStringGrow(basic_string_wchar* self, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
 	{
 		if (WideStringMaxSize(self) < _Newsize)
 		{
@@ -511,7 +511,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe char* WideStringPtr(cd* self)
+	internal static unsafe char* WideStringPtr(basic_string_wchar* self)
 	{
 		long address;
 		if (8u <= (uint)(*(int*)((long)self + 24L)))
@@ -526,30 +526,30 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void WideCharAllocatorDeallocate(df* self, char* _Ptr, uint count)
+	internal static unsafe void WideCharAllocatorDeallocate(allocator_wchar* self, char* _Ptr, uint count)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal static unsafe void ProxyAllocatorDeallocate(dl* self, _Container_proxy* _Ptr, uint count)
+	internal static unsafe void ProxyAllocatorDeallocate(allocator_container_proxy* self, _Container_proxy* _Ptr, uint count)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal static unsafe _Container_proxy* ProxyAllocatorAllocate(dl* self, uint _Count)
+	internal static unsafe _Container_proxy* ProxyAllocatorAllocate(allocator_container_proxy* self, uint _Count)
 	{
 		_Container_proxy* result = vu(_Count, 0);
 		return result;
 	}
 
 	[SpecialName]
-	internal static unsafe dd* StringIteratorCopyConstruct(dd* self, dd* other)
+	internal static unsafe derived_string_iterator* StringIteratorCopyConstruct(derived_string_iterator* self, derived_string_iterator* other)
 	{
-		ua((de*)self, (de*)other);
+		ua((string_iterator*)self, (string_iterator*)other);
 		return self;
 	}
 
-	internal static unsafe bs* NarrowStringAssign(bs* self, bs* _Right, uint _Roff, uint _Count)
+	internal static unsafe basic_string_char* NarrowStringAssign(basic_string_char* self, basic_string_char* _Right, uint _Roff, uint _Count)
 	{
 		if (NarrowStringSize(_Right) < _Roff)
 		{
@@ -571,7 +571,7 @@ internal partial class Module1
 			CharCopy(NarrowStringPtr(self), (sbyte*)((long)NarrowStringConstPtr(_Right) + (int)_Roff), val);
 			uq(self, val);
 		}
-		bs* result = self;
+		basic_string_char* result = self;
 		return result;
 	}
 
@@ -579,7 +579,7 @@ internal partial class Module1
 	/// Same cases as WideStringGrow, with an inline limit of 16 chars.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool NarrowStringGrow(bs* self, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
+	internal static unsafe bool NarrowStringGrow(basic_string_char* self, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
 	{
 		if (NarrowStringMaxSize(self) < _Newsize)
 		{
@@ -624,7 +624,7 @@ internal partial class Module1
 	/// never inside.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool NarrowStringInside(bs* self, sbyte* _Ptr)
+	internal static unsafe bool NarrowStringInside(basic_string_char* self, sbyte* _Ptr)
 	{
 		bool result;
 		if (_Ptr != null && (ulong)(nuint)_Ptr >= (ulong)(nuint)NarrowStringPtr(self) && (ulong)((long)NarrowStringPtr(self) + (long)(*(int*)((long)self + 20L))) > (ulong)(nuint)_Ptr)
@@ -641,9 +641,9 @@ internal partial class Module1
 	/// <summary>
 	/// One char is reserved for the terminator. An allocator limit of 0 or 1 still reports 1.
 	/// </summary>
-	internal static unsafe uint WideStringMaxSize(cd* self)
+	internal static unsafe uint WideStringMaxSize(basic_string_wchar* self)
 	{
-		uint val = WideCharAllocatorMaxSize((df*)((long)self + 28L));
+		uint val = WideCharAllocatorMaxSize((allocator_wchar*)((long)self + 28L));
 		int num;
 		if (val <= 1u)
 		{
@@ -658,7 +658,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool WideStringInside(cd* self, char* _Ptr)
+	internal static unsafe bool WideStringInside(basic_string_wchar* self, char* _Ptr)
 	{
 		bool result;
 		// The end of the range is measured in bytes, size * 2.
@@ -673,7 +673,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe bs* NarrowStringErase(bs* self, uint _Off, uint _Count)
+	internal static unsafe basic_string_char* NarrowStringErase(basic_string_char* self, uint _Off, uint _Count)
 	{
 		if ((uint)(*(int*)((long)self + 20L)) < _Off)
 		{
@@ -683,7 +683,7 @@ internal partial class Module1
 		{
 			_Count = (uint)(*(int*)((long)self + 20L)) - _Off;
 		}
-		bs* result;
+		basic_string_char* result;
 		if (0u < _Count)
 		{
 			CharMove((sbyte*)((long)NarrowStringPtr(self) + (int)_Off), (sbyte*)((long)NarrowStringPtr(self) + (int)_Off + (int)_Count), (uint)(*(int*)((long)self + 20L)) - _Off - _Count);
@@ -694,9 +694,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe uint NarrowStringMaxSize(bs* self)
+	internal static unsafe uint NarrowStringMaxSize(basic_string_char* self)
 	{
-		uint val = CharAllocatorMaxSize((da*)((long)self + 28L));
+		uint val = CharAllocatorMaxSize((allocator_char*)((long)self + 28L));
 		int num;
 		if (val <= 1u)
 		{
@@ -710,13 +710,13 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe char* WideCharAllocatorAllocate(df* self, uint _Count)
+	internal static unsafe char* WideCharAllocatorAllocate(allocator_wchar* self, uint _Count)
 	{
 		char* result = vv(_Count, 0);
 		return result;
 	}
 
-	internal static unsafe uint WideCharAllocatorMaxSize(df* self)
+	internal static unsafe uint WideCharAllocatorMaxSize(allocator_wchar* self)
 	{
 		// Half of uint.MaxValue, because each char takes 2 bytes.
 		uint val = 2147483647u;
@@ -733,13 +733,13 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe sbyte* CharAllocatorAllocate(da* self, uint _Count)
+	internal static unsafe sbyte* CharAllocatorAllocate(allocator_char* self, uint _Count)
 	{
 		sbyte* result = vw(_Count, 0);
 		return result;
 	}
 
-	internal static unsafe uint CharAllocatorMaxSize(da* self)
+	internal static unsafe uint CharAllocatorMaxSize(allocator_char* self)
 	{
 		uint val = uint.MaxValue;
 		uint num;
@@ -755,22 +755,22 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void ConstructProxyValue(dl* _Alval, _Container_proxy* _Pdest, _Container_proxy* _Src)
+	internal static unsafe void ConstructProxyValue(allocator_container_proxy* _Alval, _Container_proxy* _Pdest, _Container_proxy* _Src)
 	{
 		vx(_Alval, _Pdest, ForwardProxy(_Src));
 	}
 
-	internal static unsafe void DestroyProxyValue(dl* _Alval, _Container_proxy* _Pdest)
+	internal static unsafe void DestroyProxyValue(allocator_container_proxy* _Alval, _Container_proxy* _Pdest)
 	{
 		ProxyAllocatorDestroy(_Alval, _Pdest);
 	}
 
-	internal static unsafe dl* ProxyAllocatorConvert(dl* self, df* other)
+	internal static unsafe allocator_container_proxy* ProxyAllocatorConvert(allocator_container_proxy* self, allocator_wchar* other)
 	{
 		return self;
 	}
 
-	internal static unsafe void ProxyAllocatorDestroy(dl* self, _Container_proxy* _Ptr)
+	internal static unsafe void ProxyAllocatorDestroy(allocator_container_proxy* self, _Container_proxy* _Ptr)
 	{
 		DestroyProxy(_Ptr);
 	}
@@ -1160,7 +1160,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* self)
 	{
-		GcRootAssign((iw*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		GcRootAssign((GcRootString*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		yd();
 	}
 
@@ -1171,7 +1171,7 @@ internal partial class Module1
 		// DomainUnload is registered only after the message for this stage is stored, so a failure
 		// during registration reports this stage.
 		EventHandler handler = null;
-		GcRootAssign((iw*)self, "The C++ module failed to load during registration for the unload events.\n");
+		GcRootAssign((GcRootString*)self, "The C++ module failed to load during registration for the unload events.\n");
 		handler = DomainUnload;
 		RegisterModuleUninitializer(handler);
 	}
@@ -1277,14 +1277,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static LanguageSupport* LanguageSupportConstruct(LanguageSupport* self)
 	{
-		GcRootConstruct((iw*)self);
+		GcRootConstruct((GcRootString*)self);
 		return self;
 	}
 
 	[SecurityCritical]
 	internal static unsafe void LanguageSupportDestruct(LanguageSupport* self)
 	{
-		GcRootDestruct((iw*)self);
+		GcRootDestruct((GcRootString*)self);
 	}
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -1303,7 +1303,7 @@ internal partial class Module1
 		{
 			// Each stage stores its own message in self's handle before its work starts. The catch
 			// passes zd of that handle to the load exception.
-			GcRootAssign((iw*)self, "The C++ module failed to load.\n");
+			GcRootAssign((GcRootString*)self, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
@@ -1322,7 +1322,7 @@ internal partial class Module1
 			{
 				Cleanup(self, ex);
 			}
-			ThrowModuleLoadException(zd((iw*)self), ex);
+			ThrowModuleLoadException(zd((GcRootString*)self), ex);
 		}
 		catch
 		{
@@ -1330,7 +1330,7 @@ internal partial class Module1
 			{
 				Cleanup(self, (System.Exception)null);
 			}
-			ThrowModuleLoadException(zd((iw*)self), (System.Exception)null);
+			ThrowModuleLoadException(zd((GcRootString*)self), (System.Exception)null);
 		}
 	}
 
@@ -1339,7 +1339,7 @@ internal partial class Module1
 	/// </summary>
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal static unsafe iw* GcRootConstruct(iw* self)
+	internal static unsafe GcRootString* GcRootConstruct(GcRootString* self)
 	{
 		nint intPtr = GCHandle.ToIntPtr(GCHandle.Alloc((object)null));
 		*(int*)self = (int)(void*)intPtr;
@@ -1348,7 +1348,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe void GcRootDestruct(iw* self)
+	internal static unsafe void GcRootDestruct(GcRootString* self)
 	{
 		// After Free the field is zeroed, so no stale handle value is left in self.
 		nint value = *(int*)self;
@@ -1362,9 +1362,9 @@ internal partial class Module1
 	/// </summary>
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe iw* GcRootAssign(iw* self, string text)
+	internal static unsafe GcRootString* GcRootAssign(GcRootString* self, string text)
 	{
-		iw* result;
+		GcRootString* result;
 		nint value = *(int*)self;
 		GCHandle gCHandle = (GCHandle)value;
 		gCHandle.Target = text;

@@ -4,7 +4,7 @@
 // two Module1 files compile. Bodies are empty except where the obvious one is a line or two.
 using System;
 using System.Runtime.InteropServices;
-using b;
+using CrtImplementationDetails;
 using std;
 
 namespace std
@@ -44,44 +44,44 @@ namespace std
 	{
 	}
 
-	internal struct br
+	internal struct empty_base
 	{
 	}
 
-	internal struct bs
+	internal struct basic_string_char
 	{
 	}
 
-	internal struct cd
+	internal struct basic_string_wchar
 	{
 	}
 
-	internal struct da
+	internal struct allocator_char
 	{
 	}
 
-	internal struct df
+	internal struct allocator_wchar
 	{
 	}
 
-	internal struct dl
+	internal struct allocator_container_proxy
 	{
 	}
 
-	internal struct dd
+	internal struct derived_string_iterator
 	{
 	}
 
-	internal struct de
+	internal struct string_iterator
 	{
 	}
 
-	internal struct di
+	internal struct string_const_iterator
 	{
 	}
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	internal struct ThisModule
 	{
@@ -135,7 +135,7 @@ namespace b
 	}
 }
 
-internal struct iw
+internal struct GcRootString
 {
 }
 
@@ -243,49 +243,49 @@ internal partial class Module1
 	{
 	}
 
-	internal static unsafe bs* ue(bs* self, sbyte* ptr)
+	internal static unsafe basic_string_char* ue(basic_string_char* self, sbyte* ptr)
 	{
 		return self;
 	}
 
-	internal static unsafe cd* uj(cd* self, char* ptr)
+	internal static unsafe basic_string_wchar* uj(basic_string_wchar* self, char* ptr)
 	{
 		return self;
 	}
 
-	internal static unsafe void ur(bs* self)
+	internal static unsafe void ur(basic_string_char* self)
 	{
 	}
 
-	internal static unsafe void uw(cd* self)
+	internal static unsafe void uw(basic_string_wchar* self)
 	{
 	}
 
-	internal static unsafe void uq(bs* self, uint newSize)
+	internal static unsafe void uq(basic_string_char* self, uint newSize)
 	{
 	}
 
-	internal static unsafe void uu(cd* self, uint newSize)
+	internal static unsafe void uu(basic_string_wchar* self, uint newSize)
 	{
 	}
 
-	internal static unsafe void vd(bs* self)
+	internal static unsafe void vd(basic_string_char* self)
 	{
 	}
 
-	internal static unsafe void vh(cd* self)
+	internal static unsafe void vh(basic_string_wchar* self)
 	{
 	}
 
-	internal static unsafe void vk(bs* self, uint newSize, uint oldSize)
+	internal static unsafe void vk(basic_string_char* self, uint newSize, uint oldSize)
 	{
 	}
 
-	internal static unsafe void vf(cd* self, uint newSize, uint oldSize)
+	internal static unsafe void vf(basic_string_wchar* self, uint newSize, uint oldSize)
 	{
 	}
 
-	internal static unsafe void ua(de* self, de* other)
+	internal static unsafe void ua(string_iterator* self, string_iterator* other)
 	{
 	}
 
@@ -304,7 +304,7 @@ internal partial class Module1
 		return null;
 	}
 
-	internal static unsafe void vx(dl* alval, _Container_proxy* dest, _Container_proxy* src)
+	internal static unsafe void vx(allocator_container_proxy* alval, _Container_proxy* dest, _Container_proxy* src)
 	{
 	}
 
@@ -330,7 +330,7 @@ internal partial class Module1
 	{
 	}
 
-	internal static unsafe string zd(iw* self)
+	internal static unsafe string zd(GcRootString* self)
 	{
 		return GcRootToString(self);
 	}
