@@ -36,14 +36,14 @@ internal partial class Module1
   }
 
   /// <summary>
-  /// Returns null while rv is unset, so callers must treat null as "no lock yet".
+  /// Returns null while AtExitLockHandle is unset, so callers must treat null as "no lock yet".
   /// </summary>
   [SecurityCritical]
   [DebuggerStepThrough]
   internal static unsafe ValueType GetAtExitLockHandle()
   {
-    if (Module1.rv != null)
-      return (ValueType) GCHandle.FromIntPtr(new IntPtr(Module1.rv));
+    if (Module1.AtExitLockHandle != null)
+      return (ValueType) GCHandle.FromIntPtr(new IntPtr(Module1.AtExitLockHandle));
     return null;
   }
 
@@ -51,14 +51,14 @@ internal partial class Module1
   [DebuggerStepThrough]
   internal static unsafe void ConstructAtExitLock(object value)
   {
-    Module1.rv = null;
-    Module1.zh(value);
+    Module1.AtExitLockHandle = null;
+    Module1.AllocAtExitLockHandle(value);
   }
 
   [SecuritySafeCritical]
   [DebuggerStepThrough]
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool IsAtExitLockInitialized() => Module1.zi() != null;
+  internal static bool IsAtExitLockInitialized() => Module1.GetAtExitLockObject() != null;
 
   /// <summary>
   /// The first reference creates the lock object and resets the count, so the count always starts
@@ -71,34 +71,34 @@ internal partial class Module1
     if (!Module1.IsAtExitLockInitialized())
     {
       Module1.ConstructAtExitLock(new object());
-      Module1.rw = 0;
+      Module1.AtExitLockRefCount = 0;
     }
-    ++Module1.rw;
+    ++Module1.AtExitLockRefCount;
   }
 
   /// <summary>
-  /// The count must be positive on entry; the lock is released through zj only when the last
+  /// The count must be positive on entry; the lock is released through FreeAtExitLockHandle only when the last
   /// reference goes.
   /// </summary>
   [SecurityCritical]
   [DebuggerStepThrough]
   internal static void RemoveAtExitLockRef()
   {
-    Debug.Assert(Module1.rw > 0, "Reference count must be greater than zero");
-    --Module1.rw;
-    if (Module1.rw != 0)
+    Debug.Assert(Module1.AtExitLockRefCount > 0, "Reference count must be greater than zero");
+    --Module1.AtExitLockRefCount;
+    if (Module1.AtExitLockRefCount != 0)
       return;
     Debug.Assert(Module1.IsAtExitLockInitialized(), "Lock must be initialized");
-    Module1.zj();
+    Module1.FreeAtExitLockHandle();
   }
 
   [SecurityCritical]
   [DebuggerStepThrough]
-  internal static void EnterAtExitLock() => Monitor.Enter(Module1.zi());
+  internal static void EnterAtExitLock() => Monitor.Enter(Module1.GetAtExitLockObject());
 
   [SecurityCritical]
   [DebuggerStepThrough]
-  internal static void ExitAtExitLock() => Monitor.Exit(Module1.zi());
+  internal static void ExitAtExitLock() => Monitor.Exit(Module1.GetAtExitLockObject());
 
   /// <summary>
   /// Returns false without locking when no lock exists, and callers must pass that result on so
@@ -225,9 +225,9 @@ internal partial class Module1
     if (Module1.AllocGlobalLock())
     {
       void* pointer = Marshal.AllocHGlobal(32 * sizeof (delegate*<void>)).ToPointer();
-      Module1.rt = (delegate*<void>*) Module1.EncodePointer(pointer);
-      Module1.ru = Module1.rt;
-      Module1.rs = 32U;
+      Module1.__onexitbegin_m = (delegate*<void>*) Module1.EncodePointer(pointer);
+      Module1.__onexitend_m = Module1.__onexitbegin_m;
+      Module1.__exit_list_size_m = 32U;
       num = 1;
     }
     return num;

@@ -104,7 +104,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// self's two fields are zeroed before sm runs, so the copy starts from zero rather than from
+	/// self's two fields are zeroed before IteratorBaseAssign runs, so the copy starts from zero rather than from
 	/// _Right's values.
 	/// </summary>
 	[SpecialName]
@@ -112,7 +112,7 @@ internal partial class Module1
 	{
 		*(int*)self = 0;
 		*(int*)((long)self + 4L) = 0;
-		sm(self, _Right);
+		IteratorBaseAssign(self, _Right);
 		return self;
 	}
 
@@ -124,14 +124,14 @@ internal partial class Module1
 
 	internal static unsafe void RuntimeErrorDestruct(runtime_error* self)
 	{
-		abl((exception*)self);
+		ExceptionDestruct((exception*)self);
 	}
 
 	[SpecialName]
 	internal static unsafe locale* LocaleCopyConstruct(locale* self, locale* _Right)
 	{
 		*(int*)self = *(int*)_Right;
-		zy(*(int*)self);
+		LocaleImplAddRef(*(int*)self);
 		return self;
 	}
 
@@ -195,7 +195,7 @@ internal partial class Module1
 
 	internal static unsafe RFDevice.RF605Device* RF605DeviceAssign(RFDevice.RF605Device* self, RFDevice.RF605Device* other)
 	{
-		tk((RFDevice.RF60xDevice*)self, (RFDevice.RF60xDevice*)other);
+		RF60xDeviceAssign((RFDevice.RF60xDevice*)self, (RFDevice.RF60xDevice*)other);
 		RFDevice.RF605Device* result = self;
 		return result;
 	}
@@ -253,13 +253,13 @@ internal partial class Module1
 
 	internal static unsafe basic_string_char* AssignNarrowString(basic_string_char* self, sbyte* _Ptr)
 	{
-		basic_string_char* result = ue(self, _Ptr);
+		basic_string_char* result = NarrowStringAssignPtr(self, _Ptr);
 		return result;
 	}
 
 	internal static unsafe basic_string_wchar* AssignWideString(basic_string_wchar* self, char* _Ptr)
 	{
-		basic_string_wchar* result = uj(self, _Ptr);
+		basic_string_wchar* result = WideStringAssignPtr(self, _Ptr);
 		return result;
 	}
 
@@ -277,7 +277,7 @@ internal partial class Module1
 
 	internal static unsafe void StringConstIteratorDestruct(string_const_iterator* self)
 	{
-		sn((_Iterator_base12*)self);
+		IteratorBaseDestruct((_Iterator_base12*)self);
 	}
 
 	internal static unsafe uint NarrowStringSize(basic_string_char* self)
@@ -308,7 +308,7 @@ internal partial class Module1
 			}
 		}
 		*(int*)((long)self + 24L) = 15;
-		uq(self, _Newsize);
+		NarrowStringSetSize(self, _Newsize);
 	}
 
 	internal static unsafe sbyte* NarrowStringConstPtr(basic_string_char* self)
@@ -341,7 +341,7 @@ internal partial class Module1
 		// end. An offset equal to the size is allowed and yields an empty copy.
 		if (WideStringSize(_Right) < _Roff)
 		{
-			uw(self);
+			WideStringThrowOutOfRange(self);
 		}
 		// val is the smaller of what remains and _Count. For size 10, _Roff 3, _Count 100 it is 7.
 		uint val = WideStringSize(_Right) - _Roff;
@@ -355,14 +355,14 @@ internal partial class Module1
 		// chars from 0, leaving 5.
 		if ((long)self == (long)_Right)
 		{
-			WideStringErase(self, _Roff + val, lo);
+			WideStringErase(self, _Roff + val, WideStringNpos);
 			WideStringErase(self, 0u, _Roff);
 		}
 		else if (WideStringGrow(self, val, false))
 		{
 			// Offsets count chars, so the byte offset into _Right is _Roff * 2.
 			WideCharCopy(WideStringPtr(self), (char*)((long)WideStringConstPtr(_Right) + (int)(_Roff * 2u)), val);
-			uu(self, val);
+			WideStringSetSize(self, val);
 		}
 		basic_string_wchar* result = self;
 		return result;
@@ -393,7 +393,7 @@ internal partial class Module1
 			}
 		}
 		*(int*)((long)self + 24L) = 7;
-		uu(self, _Newsize);
+		WideStringSetSize(self, _Newsize);
 	}
 
 	internal static unsafe char* WideStringConstPtr(basic_string_wchar* self)
@@ -442,7 +442,7 @@ internal partial class Module1
 	{
 		if ((uint)(*(int*)((long)self + 20L)) < _Off)
 		{
-			uw(self);
+			WideStringThrowOutOfRange(self);
 		}
 		// Clamps _Count so the erase stops at the end of the string.
 		if ((uint)(*(int*)((long)self + 20L) - (int)_Off) < _Count)
@@ -457,14 +457,14 @@ internal partial class Module1
 			// 10, _Off 3, _Count 4 moves the 3 chars at 7..9 down to 3..5, and the size becomes 6.
 			WideCharMove((char*)((long)WideStringPtr(self) + (int)(_Off * 2u)), (char*)((long)WideStringPtr(self) + (int)(_Off * 2u) + (int)(_Count * 2u)), (uint)(*(int*)((long)self + 20L)) - _Off - _Count);
 			uint newSize = (uint)(*(int*)((long)self + 20L)) - _Count;
-			uu(self, newSize);
+			WideStringSetSize(self, newSize);
 		}
 		result = self;
 		return result;
 	}
 
 	/// <summary>
-	/// Prepares room for _Newsize chars without copying any. A size above the capacity goes to vf
+	/// Prepares room for _Newsize chars without copying any. A size above the capacity goes to WideStringReallocate
 	/// together with the current size. With _Trim set and a size that fits inline, the string
 	/// returns to the inline buffer keeping min(_Newsize, size) chars. A request for 0 only sets
 	/// the size to 0 and keeps any heap block. Returns true only for a nonzero _Newsize, and the
@@ -475,12 +475,12 @@ internal partial class Module1
 	{
 		if (WideStringMaxSize(self) < _Newsize)
 		{
-			vh(self);
+			WideStringThrowLengthError(self);
 		}
 		uint val;
 		if ((uint)(*(int*)((long)self + 24L)) < _Newsize)
 		{
-			vf(self, _Newsize, (uint)(*(int*)((long)self + 20L)));
+			WideStringReallocate(self, _Newsize, (uint)(*(int*)((long)self + 20L)));
 		}
 		else if (_Trim && _Newsize < 8u)
 		{
@@ -496,7 +496,7 @@ internal partial class Module1
 		}
 		else if (_Newsize == 0u)
 		{
-			uu(self, 0u);
+			WideStringSetSize(self, 0u);
 		}
 		int num;
 		if (0u < _Newsize)
@@ -538,14 +538,14 @@ internal partial class Module1
 
 	internal static unsafe _Container_proxy* ProxyAllocatorAllocate(allocator_container_proxy* self, uint _Count)
 	{
-		_Container_proxy* result = vu(_Count, 0);
+		_Container_proxy* result = AllocateContainerProxies(_Count, 0);
 		return result;
 	}
 
 	[SpecialName]
 	internal static unsafe derived_string_iterator* StringIteratorCopyConstruct(derived_string_iterator* self, derived_string_iterator* other)
 	{
-		ua((string_iterator*)self, (string_iterator*)other);
+		CopyConstructStringIterator((string_iterator*)self, (string_iterator*)other);
 		return self;
 	}
 
@@ -553,7 +553,7 @@ internal partial class Module1
 	{
 		if (NarrowStringSize(_Right) < _Roff)
 		{
-			ur(self);
+			NarrowStringThrowOutOfRange(self);
 		}
 		uint val = NarrowStringSize(_Right) - _Roff;
 		if (_Count < val)
@@ -563,13 +563,13 @@ internal partial class Module1
 		// Tail before head, as in WideStringAssign, so _Roff stays valid for the second erase.
 		if ((long)self == (long)_Right)
 		{
-			NarrowStringErase(self, _Roff + val, ln);
+			NarrowStringErase(self, _Roff + val, NarrowStringNpos);
 			NarrowStringErase(self, 0u, _Roff);
 		}
 		else if (NarrowStringGrow(self, val, false))
 		{
 			CharCopy(NarrowStringPtr(self), (sbyte*)((long)NarrowStringConstPtr(_Right) + (int)_Roff), val);
-			uq(self, val);
+			NarrowStringSetSize(self, val);
 		}
 		basic_string_char* result = self;
 		return result;
@@ -583,12 +583,12 @@ internal partial class Module1
 	{
 		if (NarrowStringMaxSize(self) < _Newsize)
 		{
-			vd(self);
+			NarrowStringThrowLengthError(self);
 		}
 		uint val;
 		if ((uint)(*(int*)((long)self + 24L)) < _Newsize)
 		{
-			vk(self, _Newsize, (uint)(*(int*)((long)self + 20L)));
+			NarrowStringReallocate(self, _Newsize, (uint)(*(int*)((long)self + 20L)));
 		}
 		else if (_Trim && _Newsize < 16u)
 		{
@@ -604,7 +604,7 @@ internal partial class Module1
 		}
 		else if (_Newsize == 0u)
 		{
-			uq(self, 0u);
+			NarrowStringSetSize(self, 0u);
 		}
 		int num;
 		if (0u < _Newsize)
@@ -677,7 +677,7 @@ internal partial class Module1
 	{
 		if ((uint)(*(int*)((long)self + 20L)) < _Off)
 		{
-			ur(self);
+			NarrowStringThrowOutOfRange(self);
 		}
 		if ((uint)(*(int*)((long)self + 20L) - (int)_Off) < _Count)
 		{
@@ -688,7 +688,7 @@ internal partial class Module1
 		{
 			CharMove((sbyte*)((long)NarrowStringPtr(self) + (int)_Off), (sbyte*)((long)NarrowStringPtr(self) + (int)_Off + (int)_Count), (uint)(*(int*)((long)self + 20L)) - _Off - _Count);
 			uint newSize = (uint)(*(int*)((long)self + 20L)) - _Count;
-			uq(self, newSize);
+			NarrowStringSetSize(self, newSize);
 		}
 		result = self;
 		return result;
@@ -712,7 +712,7 @@ internal partial class Module1
 
 	internal static unsafe char* WideCharAllocatorAllocate(allocator_wchar* self, uint _Count)
 	{
-		char* result = vv(_Count, 0);
+		char* result = AllocateWideChars(_Count, 0);
 		return result;
 	}
 
@@ -735,7 +735,7 @@ internal partial class Module1
 
 	internal static unsafe sbyte* CharAllocatorAllocate(allocator_char* self, uint _Count)
 	{
-		sbyte* result = vw(_Count, 0);
+		sbyte* result = AllocateChars(_Count, 0);
 		return result;
 	}
 
@@ -757,7 +757,7 @@ internal partial class Module1
 
 	internal static unsafe void ConstructProxyValue(allocator_container_proxy* _Alval, _Container_proxy* _Pdest, _Container_proxy* _Src)
 	{
-		vx(_Alval, _Pdest, ForwardProxy(_Src));
+		ProxyAllocatorConstruct(_Alval, _Pdest, ForwardProxy(_Src));
 	}
 
 	internal static unsafe void DestroyProxyValue(allocator_container_proxy* _Alval, _Container_proxy* _Pdest)
@@ -914,7 +914,7 @@ internal partial class Module1
 
 	internal static unsafe void RF625DeviceRelease(RFDevice.RF625Device* self)
 	{
-		xa(self, 0u);
+		RF625DeviceReleaseWithFlags(self, 0u);
 	}
 
 	internal static unsafe void* RF625DeviceDeletingDestruct(RFDevice.RF625Device* self, uint flags)
@@ -941,7 +941,7 @@ internal partial class Module1
 
 	internal static unsafe RFDevice.RF656Device* RF656DeviceAssign(RFDevice.RF656Device* self, RFDevice.RF656Device* other)
 	{
-		xg((RFDevice.RF65xDevice*)self, (RFDevice.RF65xDevice*)other);
+		RF65xDeviceAssign((RFDevice.RF65xDevice*)self, (RFDevice.RF65xDevice*)other);
 		RFDevice.RF656Device* result = self;
 		return result;
 	}
@@ -1103,7 +1103,7 @@ internal partial class Module1
 	internal static bool NeedsInitialization()
 	{
 		int result;
-		if ((!xz() || rd) && (!ya() || rf || __native_startup_state != __enative_startup_state.__uninitialized))
+		if ((!HasPerProcess() || InitializedPerProcess) && (!HasNative() || InitializedNative || __native_startup_state != __enative_startup_state.__uninitialized))
 		{
 			result = 0;
 		}
@@ -1118,50 +1118,50 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool NeedsUninitialization()
 	{
-		bool result = re;
+		bool result = UninitializationNeeded;
 		return result;
 	}
 
 	internal static void InitializeInitializedFlag()
 	{
-		qv = 0;
+		Initialized = 0;
 	}
 
 	internal static void InitializeUninitializedFlag()
 	{
-		ql = 0;
+		Uninitialized = 0;
 	}
 
 	internal static void InitializeDefaultDomainFlag()
 	{
-		qq = false;
+		IsDefaultDomain = false;
 	}
 
 	internal static void InitializeFirstProgressState()
 	{
-		qy = Progress.State.None;
+		FirstProgressState = Progress.State.None;
 	}
 
 	internal static void InitializeSecondProgressState()
 	{
-		qt = Progress.State.None;
+		SecondProgressState = Progress.State.None;
 	}
 
 	internal static void InitializeThirdProgressState()
 	{
-		rb = Progress.State.None;
+		ThirdProgressState = Progress.State.None;
 	}
 
 	internal static void InitializeFourthProgressState()
 	{
-		qo = Progress.State.None;
+		FourthProgressState = Progress.State.None;
 	}
 
 	[SecurityCritical]
 	internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* self)
 	{
 		GcRootAssign((GcRootString*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		yd();
+		InitializeDefaultDomain();
 	}
 
 	[SecurityCritical]
@@ -1183,7 +1183,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Must run in the default domain. _cexit runs only when ro is set, and afterwards the startup
+	/// Must run in the default domain. _cexit runs only when InitializedNativeFromCCTOR is set, and afterwards the startup
 	/// state returns to __uninitialized so a later start-up begins from scratch.
 	/// </summary>
 	[SecurityCritical]
@@ -1191,32 +1191,32 @@ internal partial class Module1
 	{
 		Debug.Assert(AppDomain.CurrentDomain.IsDefaultAppDomain(), "This function must be called in the default domain");
 		_exit_callback();
-		rd = false;
-		if (ro)
+		InitializedPerProcess = false;
+		if (InitializedNativeFromCCTOR)
 		{
 			_cexit();
 			__native_startup_state = __enative_startup_state.__uninitialized;
-			ro = false;
+			InitializedNativeFromCCTOR = false;
 		}
-		rf = false;
+		InitializedNative = false;
 		int result = 0;
 		return result;
 	}
 
 	/// <summary>
-	/// The body runs at most once. Only the first caller whose exchange finds ql at 0 continues,
-	/// and only after qv has been set nonzero. The exit callback always runs here, while yu runs
-	/// only when this decrement brings rg to zero.
+	/// The body runs at most once. Only the first caller whose exchange finds Uninitialized at 0 continues,
+	/// and only after Initialized has been set nonzero. The exit callback always runs here, while UninitializeDefaultDomain runs
+	/// only when this decrement brings DefaultDomainRefCount to zero.
 	/// </summary>
 	[PrePrepareMethod]
 	[SecurityCritical]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	internal static void DomainUnload(object source, EventArgs arguments)
 	{
-		if (qv != 0 && System.Threading.Interlocked.Exchange(ref ql, 1) == 0)
+		if (Initialized != 0 && System.Threading.Interlocked.Exchange(ref Uninitialized, 1) == 0)
 		{
 			int num;
-			if (System.Threading.Interlocked.Decrement(ref rg) == 0)
+			if (System.Threading.Interlocked.Decrement(ref DefaultDomainRefCount) == 0)
 			{
 				num = 1;
 			}
@@ -1228,13 +1228,13 @@ internal partial class Module1
 			AppExitCallback();
 			if (flag)
 			{
-				yu();
+				UninitializeDefaultDomain();
 			}
 		}
 	}
 
 	/// <summary>
-	/// Undoes the increment of rg made in InitializeLanguageSupport. Any exception raised here is
+	/// Undoes the increment of DefaultDomainRefCount made in InitializeLanguageSupport. Any exception raised here is
 	/// rethrown as a nested load exception that keeps innerException, the failure that caused the
 	/// cleanup.
 	/// </summary>
@@ -1248,7 +1248,7 @@ internal partial class Module1
 		try
 		{
 			int num;
-			if (System.Threading.Interlocked.Decrement(ref rg) == 0)
+			if (System.Threading.Interlocked.Decrement(ref DefaultDomainRefCount) == 0)
 			{
 				num = 1;
 			}
@@ -1260,7 +1260,7 @@ internal partial class Module1
 			AppExitCallback();
 			if (flag)
 			{
-				yu();
+				UninitializeDefaultDomain();
 			}
 		}
 		catch (System.Exception nested)
@@ -1297,12 +1297,12 @@ internal partial class Module1
 		flag = false;
 		// The increment sits in the finally of an empty try inside a constrained region, so it and
 		// the setting of flag complete together without an asynchronous abort in between. flag
-		// then tells the catch whether rg must be decremented again.
+		// then tells the catch whether DefaultDomainRefCount must be decremented again.
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
 			// Each stage stores its own message in self's handle before its work starts. The catch
-			// passes zd of that handle to the load exception.
+			// passes GcRootGetString of that handle to the load exception.
 			GcRootAssign((GcRootString*)self, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
@@ -1310,10 +1310,10 @@ internal partial class Module1
 			}
 			finally
 			{
-				System.Threading.Interlocked.Increment(ref rg);
+				System.Threading.Interlocked.Increment(ref DefaultDomainRefCount);
 				flag = true;
 			}
-			yr(self);
+			InitializeLanguageSupportStages(self);
 		}
 		catch (System.Exception caught)
 		{
@@ -1322,7 +1322,7 @@ internal partial class Module1
 			{
 				Cleanup(self, ex);
 			}
-			ThrowModuleLoadException(zd((GcRootString*)self), ex);
+			ThrowModuleLoadException(GcRootGetString((GcRootString*)self), ex);
 		}
 		catch
 		{
@@ -1330,7 +1330,7 @@ internal partial class Module1
 			{
 				Cleanup(self, (System.Exception)null);
 			}
-			ThrowModuleLoadException(zd((GcRootString*)self), (System.Exception)null);
+			ThrowModuleLoadException(GcRootGetString((GcRootString*)self), (System.Exception)null);
 		}
 	}
 

@@ -156,28 +156,28 @@ internal partial class Module1
 	internal static uint __native_dllmain_reason = uint.MaxValue;
 	internal static uint __native_vcclrit_reason = uint.MaxValue;
 	internal static __enative_startup_state __native_startup_state;
-	internal static int qv;
-	internal static int ql;
-	internal static bool qq;
-	internal static Progress.State qy;
-	internal static Progress.State qt;
-	internal static Progress.State rb;
-	internal static Progress.State qo;
-	internal static bool rd;
-	internal static bool rf;
-	internal static bool re;
-	internal static bool ro;
-	internal static int rg;
-	internal static unsafe void* rv;
-	internal static int rw;
-	internal static uint rs;
-	internal static unsafe delegate*<void>* rt;
-	internal static unsafe delegate*<void>* ru;
+	internal static int Initialized;
+	internal static int Uninitialized;
+	internal static bool IsDefaultDomain;
+	internal static Progress.State FirstProgressState;
+	internal static Progress.State SecondProgressState;
+	internal static Progress.State ThirdProgressState;
+	internal static Progress.State FourthProgressState;
+	internal static bool InitializedPerProcess;
+	internal static bool InitializedNative;
+	internal static bool UninitializationNeeded;
+	internal static bool InitializedNativeFromCCTOR;
+	internal static int DefaultDomainRefCount;
+	internal static unsafe void* AtExitLockHandle;
+	internal static int AtExitLockRefCount;
+	internal static uint __exit_list_size_m;
+	internal static unsafe delegate*<void>* __onexitbegin_m;
+	internal static unsafe delegate*<void>* __onexitend_m;
 	internal static uint __exit_list_size_app_domain;
 	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
 	internal static unsafe delegate*<void>* __onexitend_app_domain;
-	internal static uint ln = uint.MaxValue;
-	internal static uint lo = uint.MaxValue;
+	internal static uint NarrowStringNpos = uint.MaxValue;
+	internal static uint WideStringNpos = uint.MaxValue;
 
 	internal static unsafe void __ExceptionPtrCopy(void* dest, void* src)
 	{
@@ -215,144 +215,144 @@ internal partial class Module1
 		return length;
 	}
 
-	internal static unsafe void sm(_Iterator_base12* self, _Iterator_base12* right)
+	internal static unsafe void IteratorBaseAssign(_Iterator_base12* self, _Iterator_base12* right)
 	{
 	}
 
-	internal static unsafe void sn(_Iterator_base12* self)
+	internal static unsafe void IteratorBaseDestruct(_Iterator_base12* self)
 	{
 	}
 
-	internal static unsafe void abl(exception* self)
+	internal static unsafe void ExceptionDestruct(exception* self)
 	{
 	}
 
-	internal static void zy(int facet)
+	internal static void LocaleImplAddRef(int localeImpl)
 	{
 	}
 
-	internal static unsafe void tk(RFDevice.RF60xDevice* self, RFDevice.RF60xDevice* other)
+	internal static unsafe void RF60xDeviceAssign(RFDevice.RF60xDevice* self, RFDevice.RF60xDevice* other)
 	{
 	}
 
-	internal static unsafe void xa(RFDevice.RF625Device* self, uint flags)
+	internal static unsafe void RF625DeviceReleaseWithFlags(RFDevice.RF625Device* self, uint flags)
 	{
 	}
 
-	internal static unsafe void xg(RFDevice.RF65xDevice* self, RFDevice.RF65xDevice* other)
+	internal static unsafe void RF65xDeviceAssign(RFDevice.RF65xDevice* self, RFDevice.RF65xDevice* other)
 	{
 	}
 
-	internal static unsafe basic_string_char* ue(basic_string_char* self, sbyte* ptr)
-	{
-		return self;
-	}
-
-	internal static unsafe basic_string_wchar* uj(basic_string_wchar* self, char* ptr)
+	internal static unsafe basic_string_char* NarrowStringAssignPtr(basic_string_char* self, sbyte* ptr)
 	{
 		return self;
 	}
 
-	internal static unsafe void ur(basic_string_char* self)
+	internal static unsafe basic_string_wchar* WideStringAssignPtr(basic_string_wchar* self, char* ptr)
+	{
+		return self;
+	}
+
+	internal static unsafe void NarrowStringThrowOutOfRange(basic_string_char* self)
 	{
 	}
 
-	internal static unsafe void uw(basic_string_wchar* self)
+	internal static unsafe void WideStringThrowOutOfRange(basic_string_wchar* self)
 	{
 	}
 
-	internal static unsafe void uq(basic_string_char* self, uint newSize)
+	internal static unsafe void NarrowStringSetSize(basic_string_char* self, uint newSize)
 	{
 	}
 
-	internal static unsafe void uu(basic_string_wchar* self, uint newSize)
+	internal static unsafe void WideStringSetSize(basic_string_wchar* self, uint newSize)
 	{
 	}
 
-	internal static unsafe void vd(basic_string_char* self)
+	internal static unsafe void NarrowStringThrowLengthError(basic_string_char* self)
 	{
 	}
 
-	internal static unsafe void vh(basic_string_wchar* self)
+	internal static unsafe void WideStringThrowLengthError(basic_string_wchar* self)
 	{
 	}
 
-	internal static unsafe void vk(basic_string_char* self, uint newSize, uint oldSize)
+	internal static unsafe void NarrowStringReallocate(basic_string_char* self, uint newSize, uint oldSize)
 	{
 	}
 
-	internal static unsafe void vf(basic_string_wchar* self, uint newSize, uint oldSize)
+	internal static unsafe void WideStringReallocate(basic_string_wchar* self, uint newSize, uint oldSize)
 	{
 	}
 
-	internal static unsafe void ua(string_iterator* self, string_iterator* other)
+	internal static unsafe void CopyConstructStringIterator(string_iterator* self, string_iterator* other)
 	{
 	}
 
-	internal static unsafe _Container_proxy* vu(uint count, int hint)
-	{
-		return null;
-	}
-
-	internal static unsafe char* vv(uint count, int hint)
-	{
-		return null;
-	}
-
-	internal static unsafe sbyte* vw(uint count, int hint)
+	internal static unsafe _Container_proxy* AllocateContainerProxies(uint count, int hint)
 	{
 		return null;
 	}
 
-	internal static unsafe void vx(allocator_container_proxy* alval, _Container_proxy* dest, _Container_proxy* src)
+	internal static unsafe char* AllocateWideChars(uint count, int hint)
+	{
+		return null;
+	}
+
+	internal static unsafe sbyte* AllocateChars(uint count, int hint)
+	{
+		return null;
+	}
+
+	internal static unsafe void ProxyAllocatorConstruct(allocator_container_proxy* alval, _Container_proxy* dest, _Container_proxy* src)
 	{
 	}
 
-	internal static bool xz()
+	internal static bool HasPerProcess()
 	{
 		return false;
 	}
 
-	internal static bool ya()
+	internal static bool HasNative()
 	{
 		return false;
 	}
 
-	internal static void yd()
+	internal static void InitializeDefaultDomain()
 	{
 	}
 
-	internal static unsafe void yr(LanguageSupport* self)
+	internal static unsafe void InitializeLanguageSupportStages(LanguageSupport* self)
 	{
 	}
 
-	internal static void yu()
+	internal static void UninitializeDefaultDomain()
 	{
 	}
 
-	internal static unsafe string zd(GcRootString* self)
+	internal static unsafe string GcRootGetString(GcRootString* self)
 	{
 		return GcRootToString(self);
 	}
 
-	internal static unsafe void zh(object value)
+	internal static unsafe void AllocAtExitLockHandle(object value)
 	{
-		rv = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+		AtExitLockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 	}
 
-	internal static unsafe object zi()
+	internal static unsafe object GetAtExitLockObject()
 	{
-		if (rv == null)
+		if (AtExitLockHandle == null)
 		{
 			return null;
 		}
-		return GCHandle.FromIntPtr(new IntPtr(rv)).Target;
+		return GCHandle.FromIntPtr(new IntPtr(AtExitLockHandle)).Target;
 	}
 
-	internal static unsafe void zj()
+	internal static unsafe void FreeAtExitLockHandle()
 	{
-		GCHandle.FromIntPtr(new IntPtr(rv)).Free();
-		rv = null;
+		GCHandle.FromIntPtr(new IntPtr(AtExitLockHandle)).Free();
+		AtExitLockHandle = null;
 	}
 
 	internal static void terminate()
