@@ -1,4 +1,4 @@
-// Stands in for the C++ runtime pieces that Module1.cs and Module1.2.cs name (std types, the
+// Stands in for the C++ runtime pieces that Module1.cs and Module1.AtExit.cs name (std types, the
 // CRT implementation details, startup flags, lock and at-exit helpers). This is not the real
 // runtime: nothing reachable from the library's public API calls these, they exist only so the
 // two Module1 files compile. Bodies are empty except where the obvious one is a line or two.
