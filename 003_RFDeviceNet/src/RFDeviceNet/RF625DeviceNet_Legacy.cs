@@ -17,12 +17,12 @@ namespace RFDeviceNet {
         }
 
         public unsafe int Connect() {
-            int local = Module1.Connect_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            int local = Module1.Connect_RF625Device_Legacy(this._rf625Device_Legacy);
             return local;
         }
 
         public unsafe int Disconnect() {
-            return Module1.Disconnect_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.Disconnect_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace RFDeviceNet {
         /// </summary>
         public unsafe int GetResult(ref byte[] buffer) {
             sbyte* local2 = (sbyte*)Module1.@new(10250u);
-            int local = Module1.GetResult_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, (void*)local2);
+            int local = Module1.GetResult_RF625Device_Legacy(this._rf625Device_Legacy, (void*)local2);
             // The array is created only after the native call. It is always replaced, even when
             // the call reports failure.
             buffer = new byte[0x280a];
@@ -66,7 +66,7 @@ namespace RFDeviceNet {
         /// </summary>
         public unsafe int GetImage(ref byte[] buffer) {
             sbyte* local2 = (sbyte*)Module1.@new(327680u);
-            int local = Module1.GetImage_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, (void*)local2);
+            int local = Module1.GetImage_RF625Device_Legacy(this._rf625Device_Legacy, (void*)local2);
             buffer = new byte[0x50000];
             for (uint num = 0; num < 0x50000u; num++) {
                 buffer[num] = (byte)local2[num];
@@ -76,11 +76,11 @@ namespace RFDeviceNet {
         }
 
         public unsafe short GetResultInclinationAngle() {
-            return Module1.GetResultInclinationAngle_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetResultInclinationAngle_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int ReadParams() {
-            return Module1.ReadParams_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.ReadParams_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace RFDeviceNet {
         /// from here.
         /// </summary>
         public unsafe int WriteParams() {
-            return Module1.WriteParams_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, 0, 0);
+            return Module1.WriteParams_RF625Device_Legacy(this._rf625Device_Legacy, 0, 0);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace RFDeviceNet {
         /// int argument.
         /// </summary>
         public unsafe int FlushParams([MarshalAs(UnmanagedType.U1)] bool bDefault) {
-            return Module1.FlushParams_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, bDefault ? 1 : 0);
+            return Module1.FlushParams_RF625Device_Legacy(this._rf625Device_Legacy, bDefault ? 1 : 0);
         }
 
         /// <summary>
@@ -106,13 +106,13 @@ namespace RFDeviceNet {
         /// </summary>
         public unsafe int UDPConnect(ushort UDPPort, string localIPAddress) {
             sbyte* local = (sbyte*)((void*)Marshal.StringToHGlobalAnsi(localIPAddress));
-            int num2 = Module1.UDPConnect_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, UDPPort, local);
+            int num2 = Module1.UDPConnect_RF625Device_Legacy(this._rf625Device_Legacy, UDPPort, local);
             Marshal.FreeHGlobal((IntPtr)local);
             return num2;
         }
 
         public unsafe int UDPDisconnect() {
-            return Module1.UDPDisconnect_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.UDPDisconnect_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace RFDeviceNet {
         /// </summary>
         public unsafe int UDPGetResult(ref byte[] buffer) {
             sbyte* local2 = (sbyte*)Module1.@new(10250u);
-            int local = Module1.UDPGetResult_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, (void*)local2, 0);
+            int local = Module1.UDPGetResult_RF625Device_Legacy(this._rf625Device_Legacy, (void*)local2, 0);
             buffer = new byte[0x280a];
             for (uint num = 0; num < 0x280au; num++) {
                 buffer[num] = (byte)local2[num];
@@ -131,7 +131,7 @@ namespace RFDeviceNet {
         }
 
         public unsafe int PingTest() {
-            return Module1.PingTest_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.PingTest_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace RFDeviceNet {
             ushort* pointer4 = (ushort*)Module1.@new(2u);
             // Pointers 2, 3 and 4 are each two-byte slots that the native code writes into. The
             // last argument is passed through as the checksum switch.
-            ushort local7 = Module1.ConvertResultToPoints_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, (void*)pointer5, pointer, pointer2, pointer3, pointer4, ChecksumCheck);
+            ushort local7 = Module1.ConvertResultToPoints_RF625Device_Legacy(this._rf625Device_Legacy, (void*)pointer5, pointer, pointer2, pointer3, pointer4, ChecksumCheck);
             // The point, measure and packet counts are copied back out of the native out slots.
             count = *pointer2;
             MeasureCnt = *pointer3;
@@ -188,7 +188,7 @@ namespace RFDeviceNet {
         public unsafe ushort GetNormalizedResult(ref float[] pointsBuffer, ref ushort count) {
             float* local2 = (float*)Module1.@new(10240u);
             ushort* pointer2 = (ushort*)Module1.@new(2u);
-            ushort local3 = Module1.GetNormalizedResult_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, local2, pointer2, 0, 0);
+            ushort local3 = Module1.GetNormalizedResult_RF625Device_Legacy(this._rf625Device_Legacy, local2, pointer2, 0, 0);
             count = *pointer2;
             pointsBuffer = new float[0xa00];
             for (int num = 0; num < 0xa00; num++) {
@@ -206,7 +206,7 @@ namespace RFDeviceNet {
         public unsafe ushort UDPGetNormalizedResult(ref float[] pointsBuffer, ref ushort count) {
             float* local2 = (float*)Module1.@new(10240u);
             ushort* pointer2 = (ushort*)Module1.@new(2u);
-            ushort local3 = Module1.UDPGetNormalizedResult_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, local2, pointer2, 0, 0);
+            ushort local3 = Module1.UDPGetNormalizedResult_RF625Device_Legacy(this._rf625Device_Legacy, local2, pointer2, 0, 0);
             count = *pointer2;
             pointsBuffer = new float[0xa00];
             for (int num = 0; num < 0xa00; num++) {
@@ -218,119 +218,119 @@ namespace RFDeviceNet {
         }
 
         public unsafe uint GetSerialNumber() {
-            return Module1.GetSerialNumber_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetSerialNumber_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetCapsExternalResultSync() {
-            return Module1.GetCapsExternalResultSync_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetCapsExternalResultSync_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetCapsExternalMeasurementSync() {
-            return Module1.GetCapsExternalMeasurementSync_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetCapsExternalMeasurementSync_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetCapsAnalogueOutputByCurrent() {
-            return Module1.GetCapsAnalogueOutputByCurrent_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetCapsAnalogueOutputByCurrent_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetCapsAnalogueOutputByVoltage() {
-            return Module1.GetCapsAnalogueOutputByVoltage_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetCapsAnalogueOutputByVoltage_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetCapsLaserModulation() {
-            return Module1.GetCapsLaserModulation_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetCapsLaserModulation_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe ushort GetBaseDistance() {
-            return Module1.GetBaseDistance_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetBaseDistance_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe ushort GetMeasurementRangeZ() {
-            return Module1.GetMeasurementRangeZ_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetMeasurementRangeZ_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe ushort GetMeasurementRangeXSMR() {
-            return Module1.GetMeasurementRangeXSMR_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetMeasurementRangeXSMR_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe ushort GetMeasurementRangeXEMR() {
-            return Module1.GetMeasurementRangeXEMR_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetMeasurementRangeXEMR_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe uint GetFirmwareVersion() {
-            return Module1.GetFirmwareVersion_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetFirmwareVersion_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetLaserLevel() {
-            return Module1.GetLaserLevel_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetLaserLevel_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe ushort GetExposureTime() {
-            return Module1.GetExposureTime_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetExposureTime_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe ushort GetSignalProcessingTime() {
-            return Module1.GetSignalProcessingTime_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetSignalProcessingTime_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetLeftBoundary() {
-            return Module1.GetLeftBoundary_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetLeftBoundary_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetWindowWidth() {
-            return Module1.GetWindowWidth_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetWindowWidth_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetUpperBoundary() {
-            return Module1.GetUpperBoundary_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetUpperBoundary_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetWindowHeight() {
-            return Module1.GetWindowHeight_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetWindowHeight_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetExternalResultSyncEnabled() {
-            return Module1.GetExternalResultSyncEnabled_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetExternalResultSyncEnabled_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetExternalResultSyncEdge() {
-            return Module1.GetExternalResultSyncEdge_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetExternalResultSyncEdge_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetExternalMeasurementSyncEnabled() {
-            return Module1.GetExternalMeasurementSyncEnabled_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetExternalMeasurementSyncEnabled_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetExternalMeasurementSyncEdge() {
-            return Module1.GetExternalMeasurementSyncEdge_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetExternalMeasurementSyncEdge_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetAnalogueOutputSyncEnabled() {
-            return Module1.GetAnalogueOutputSyncEnabled_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetAnalogueOutputSyncEnabled_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetAnalogueOutputSyncEdge() {
-            return Module1.GetAnalogueOutputSyncEdge_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetAnalogueOutputSyncEdge_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int GetAnalogueOutputTTL_OUT0Level() {
-            return Module1.GetAnalogueOutputTTL_OUT0Level_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetAnalogueOutputTTL_OUT0Level_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetExternalSignalDivisor() {
-            return Module1.GetExternalSignalDivisor_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetExternalSignalDivisor_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetMeasurementDelay() {
-            return Module1.GetMeasurementDelay_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetMeasurementDelay_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetAnalogueOutputNumberOfPoints() {
-            return Module1.GetAnalogueOutputNumberOfPoints_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetAnalogueOutputNumberOfPoints_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetAnalogueOutputPointHoldupTime() {
-            return Module1.GetAnalogueOutputPointHoldupTime_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetAnalogueOutputPointHoldupTime_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         /// <summary>
@@ -338,7 +338,7 @@ namespace RFDeviceNet {
         /// independent of the native storage behind the returned pointer.
         /// </summary>
         public unsafe byte[] GetDeviceIPAddress() {
-            byte* local = Module1.GetDeviceIPAddress_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            byte* local = Module1.GetDeviceIPAddress_RF625Device_Legacy(this._rf625Device_Legacy);
             byte[] buffer = new byte[4];
             buffer[0] = local[0];
             buffer[1] = local[1];
@@ -348,7 +348,7 @@ namespace RFDeviceNet {
         }
 
         public unsafe byte[] GetHostIPAddress() {
-            byte* local = Module1.GetHostIPAddress_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            byte* local = Module1.GetHostIPAddress_RF625Device_Legacy(this._rf625Device_Legacy);
             byte[] buffer = new byte[4];
             buffer[0] = local[0];
             buffer[1] = local[1];
@@ -358,7 +358,7 @@ namespace RFDeviceNet {
         }
 
         public unsafe byte[] GetNetworkMask() {
-            byte* local = Module1.GetNetworkMask_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            byte* local = Module1.GetNetworkMask_RF625Device_Legacy(this._rf625Device_Legacy);
             byte[] buffer = new byte[4];
             buffer[0] = local[0];
             buffer[1] = local[1];
@@ -373,62 +373,62 @@ namespace RFDeviceNet {
         /// </summary>
         public unsafe string GetHumanReadableDeviceIPAddress() {
             string local = null;
-            local = new string(((sbyte*)Module1.GetHumanReadableDeviceIPAddress_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy)));
+            local = new string(((sbyte*)Module1.GetHumanReadableDeviceIPAddress_RF625Device_Legacy(this._rf625Device_Legacy)));
             return local;
         }
 
         public unsafe string GetHumanReadableHostIPAddress() {
             string local = null;
-            local = new string(((sbyte*)Module1.GetHumanReadableHostIPAddress_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy)));
+            local = new string(((sbyte*)Module1.GetHumanReadableHostIPAddress_RF625Device_Legacy(this._rf625Device_Legacy)));
             return local;
         }
 
         public unsafe string GetHumanReadableNetworkMask() {
             string local = null;
-            local = new string(((sbyte*)Module1.GetHumanReadableNetworkMask_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy)));
+            local = new string(((sbyte*)Module1.GetHumanReadableNetworkMask_RF625Device_Legacy(this._rf625Device_Legacy)));
             return local;
         }
 
         public unsafe ushort GetHostPortNumber() {
-            return Module1.GetHostPortNumber_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetHostPortNumber_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe byte GetFrequency() {
-            return Module1.GetFrequency_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetFrequency_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe short GetRotationAngle() {
-            return Module1.GetRotationAngle_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetRotationAngle_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int SetLaserLevel(byte value) {
             byte local2 = value;
-            int local = Module1.SetLaserLevel_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, local2);
+            int local = Module1.SetLaserLevel_RF625Device_Legacy(this._rf625Device_Legacy, local2);
             return local;
         }
 
         public unsafe int SetExposureTime(ushort value) {
-            return Module1.SetExposureTime_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetExposureTime_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetSignalProcessingTime(ushort value) {
-            return Module1.SetSignalProcessingTime_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetSignalProcessingTime_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetLeftBoundary(byte value) {
-            return Module1.SetLeftBoundary_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetLeftBoundary_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetWindowWidth(byte value) {
-            return Module1.SetWindowWidth_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetWindowWidth_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetUpperBoundary(byte value) {
-            return Module1.SetUpperBoundary_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetUpperBoundary_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetWindowHeight(byte value) {
-            return Module1.SetWindowHeight_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetWindowHeight_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         /// <summary>
@@ -436,59 +436,59 @@ namespace RFDeviceNet {
         /// 1 for true or 0 for false.
         /// </summary>
         public unsafe int SetExternalResultSyncEnabled([MarshalAs(UnmanagedType.U1)] bool value) {
-            return Module1.SetExternalResultSyncEnabled_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value ? 1 : 0);
+            return Module1.SetExternalResultSyncEnabled_RF625Device_Legacy(this._rf625Device_Legacy, value ? 1 : 0);
         }
 
         public unsafe int SetExternalResultSyncEdge([MarshalAs(UnmanagedType.U1)] bool value) {
-            return Module1.SetExternalResultSyncEdge_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value ? 1 : 0);
+            return Module1.SetExternalResultSyncEdge_RF625Device_Legacy(this._rf625Device_Legacy, value ? 1 : 0);
         }
 
         public unsafe int SetExternalMeasurementSyncEnabled([MarshalAs(UnmanagedType.U1)] bool value) {
-            return Module1.SetExternalMeasurementSyncEnabled_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value ? 1 : 0);
+            return Module1.SetExternalMeasurementSyncEnabled_RF625Device_Legacy(this._rf625Device_Legacy, value ? 1 : 0);
         }
 
         public unsafe int SetExternalMeasurementSyncEdge([MarshalAs(UnmanagedType.U1)] bool value) {
-            return Module1.SetExternalMeasurementSyncEdge_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value ? 1 : 0);
+            return Module1.SetExternalMeasurementSyncEdge_RF625Device_Legacy(this._rf625Device_Legacy, value ? 1 : 0);
         }
 
         public unsafe int SetAnalogueOutputSyncEnabled([MarshalAs(UnmanagedType.U1)] bool value) {
-            return Module1.SetAnalogueOutputSyncEnabled_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value ? 1 : 0);
+            return Module1.SetAnalogueOutputSyncEnabled_RF625Device_Legacy(this._rf625Device_Legacy, value ? 1 : 0);
         }
 
         public unsafe int SetAnalogueOutputSyncEdge([MarshalAs(UnmanagedType.U1)] bool value) {
-            return Module1.SetAnalogueOutputSyncEdge_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value ? 1 : 0);
+            return Module1.SetAnalogueOutputSyncEdge_RF625Device_Legacy(this._rf625Device_Legacy, value ? 1 : 0);
         }
 
         public unsafe int SetAnalogueOutputTTL_OUT0Level([MarshalAs(UnmanagedType.U1)] bool value) {
-            return Module1.SetAnalogueOutputTTL_OUT0Level_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value ? 1 : 0);
+            return Module1.SetAnalogueOutputTTL_OUT0Level_RF625Device_Legacy(this._rf625Device_Legacy, value ? 1 : 0);
         }
 
         public unsafe int SetExternalSignalDivisor(byte value) {
-            return Module1.SetExternalSignalDivisor_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetExternalSignalDivisor_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetMeasurementDelay(byte value) {
-            return Module1.SetMeasurementDelay_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetMeasurementDelay_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetAnalogueOutputNumberOfPoints(byte value) {
-            return Module1.SetAnalogueOutputNumberOfPoints_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetAnalogueOutputNumberOfPoints_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetAnalogueOutputPointHoldupTime(byte value) {
-            return Module1.SetAnalogueOutputPointHoldupTime_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetAnalogueOutputPointHoldupTime_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetHostPortNumber(ushort value) {
-            return Module1.SetHostPortNumber_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetHostPortNumber_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetFrequency(byte value) {
-            return Module1.SetFrequency_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetFrequency_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         public unsafe int SetRotationAngle(short value) {
-            return Module1.SetRotationAngle_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, value);
+            return Module1.SetRotationAngle_RF625Device_Legacy(this._rf625Device_Legacy, value);
         }
 
         /// <summary>
@@ -496,7 +496,7 @@ namespace RFDeviceNet {
         /// </summary>
         public unsafe _UDP_DEVINFOBLOCK_PC_Net GetDevBlock() {
             _UDP_DEVINFOBLOCK_PC_Net local = null;
-            local = new _UDP_DEVINFOBLOCK_PC_Net(Module1.GetDevBlock_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy));
+            local = new _UDP_DEVINFOBLOCK_PC_Net(Module1.GetDevBlock_RF625Device_Legacy(this._rf625Device_Legacy));
             return local;
         }
 
@@ -511,59 +511,59 @@ namespace RFDeviceNet {
         }
 
         public unsafe int Reboot() {
-            return Module1.Reboot_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.Reboot_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int PowerOff() {
-            return Module1.PowerOff_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.PowerOff_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int SetDevicePortNumber(ushort Port) {
-            return Module1.SetDevicePortNumber_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, Port);
+            return Module1.SetDevicePortNumber_RF625Device_Legacy(this._rf625Device_Legacy, Port);
         }
 
         public unsafe ushort GetDevicePortNumber() {
-            return Module1.GetDevicePortNumber_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetDevicePortNumber_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int SetPixelBrightnessThreshold(byte Value) {
-            return Module1.SetPixelBrightnessThreshold_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, Value);
+            return Module1.SetPixelBrightnessThreshold_RF625Device_Legacy(this._rf625Device_Legacy, Value);
         }
 
         public unsafe byte GetPixelBrightnessThreshold() {
-            return Module1.GetPixelBrightnessThreshold_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetPixelBrightnessThreshold_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int SetAutoExposureMode(byte Mode) {
-            return Module1.SetAutoExposureMode_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, Mode);
+            return Module1.SetAutoExposureMode_RF625Device_Legacy(this._rf625Device_Legacy, Mode);
         }
 
         public unsafe byte GetAutoExposureMode() {
-            return Module1.GetAutoExposureMode_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetAutoExposureMode_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int SetEnableLegacyMode([MarshalAs(UnmanagedType.U1)] bool Enable) {
-            return Module1.SetEnableLegacyMode_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, Enable ? 1 : 0);
+            return Module1.SetEnableLegacyMode_RF625Device_Legacy(this._rf625Device_Legacy, Enable ? 1 : 0);
         }
 
         public unsafe int GetEnabledLegacyMode() {
-            return Module1.GetEnabledLegacyMode_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetEnabledLegacyMode_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int SetEnableRawImageMode([MarshalAs(UnmanagedType.U1)] bool Enable) {
-            return Module1.SetEnableRawImageMode_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, Enable ? 1 : 0);
+            return Module1.SetEnableRawImageMode_RF625Device_Legacy(this._rf625Device_Legacy, Enable ? 1 : 0);
         }
 
         public unsafe int GetEnabledRawImageMode() {
-            return Module1.GetEnabledRawImageMode_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetEnabledRawImageMode_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         public unsafe int SetEnableInterpolation([MarshalAs(UnmanagedType.U1)] bool Enable) {
-            return Module1.SetEnableInterpolation_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, Enable ? 1 : 0);
+            return Module1.SetEnableInterpolation_RF625Device_Legacy(this._rf625Device_Legacy, Enable ? 1 : 0);
         }
 
         public unsafe int GetEnabledInterpolation() {
-            return Module1.GetEnabledInterpolation_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy);
+            return Module1.GetEnabledInterpolation_RF625Device_Legacy(this._rf625Device_Legacy);
         }
 
         /// <summary>
@@ -571,7 +571,7 @@ namespace RFDeviceNet {
         /// auto-exposure value through it.
         /// </summary>
         public unsafe int GetAutoExposure(ushort* usValue) {
-            return Module1.GetAutoExposure_RF625Device_Legacy((RFDevice.RF625Device_Legacy*)this._rf625Device_Legacy, (ushort*)usValue);
+            return Module1.GetAutoExposure_RF625Device_Legacy(this._rf625Device_Legacy, (ushort*)usValue);
         }
 
         /// <summary>
